@@ -1,0 +1,185 @@
+using System;
+using System.Data;
+using System.Text;
+using System.IO;
+using System.Windows.Forms;
+using System.Security.Cryptography;
+using torveTec.wdCLib.Zip;
+using torveTec.wdCtrl;
+
+namespace torveTec.Filtering {
+
+  internal class DataFileStore {
+
+    private const string D_KEY = "a";
+    
+    private MainForm owner;
+    internal MainForm Owner {
+      get { return owner; }
+    }
+
+    private ZipFile archive;
+    private ZipFile Archive {
+      get { return archive; }
+      set { archive = value; }
+    }
+
+    private string password = "";
+    internal string Password {
+      get { return password; }
+      set { password = value; }
+    }
+
+    private string passwordHash = "";
+    internal string PasswordHash {
+      get { return passwordHash; }
+      set { passwordHash = value; }
+    }
+
+    private bool isPasswordProtected = false;
+    internal bool IsPasswordProtected {
+      get { return isPasswordProtected; }
+      set { isPasswordProtected = value; }
+    }
+
+    internal DataFileStore(MainForm owner) {
+      this.owner = owner;
+    }
+
+    internal bool LoadDataFile() {
+      if (!OpenDataArchive()) return false;
+      bool qq = true;
+
+      try {
+        Stream s = OpenDataEntry(this.DataEntryName());
+        if (s == null) {
+          qq = false;
+        } else {
+          this.Owner.Data.ReadXml(s, XmlReadMode.IgnoreSchema);
+        }
+      } catch {
+        wdMsgBox.ShowIt("Error reading datafile", "Error", wdMsgBoxButtons.OK, wdMsgBoxImage.Error);
+        qq = false;
+      } finally {
+        this.CloseDataArchive();
+      }
+      return qq;
+    }
+
+    internal void SaveDataFile() {
+      ZipOutputStream z = new ZipOutputStream(File.Create(this.Owner.Config.DataFile));
+      z.SetLevel(9); // maximum compression
+
+      // put data (type dataset)
+      ZipEntry entry = new ZipEntry(DataEntryName());
+      z.PutNextEntry(entry);
+      this.Owner.Data.WriteXml(z, XmlWriteMode.WriteSchema);
+      
+      // put key (type string)      
+      entry = new ZipEntry(KeyEntryName);
+      z.PutNextEntry(entry);
+      using (StreamWriter sw = new StreamWriter(z)) {
+        string key = this.IsPasswordProtected ? this.HashPassword(this.Password) : this.PasswordHash;
+
+        sw.Write(key);
+      }
+      this.IsPasswordProtected = false;
+      
+      // jump though hoops to do this so that close works
+      z.Finish();
+      z.Close();      
+    }
+
+    internal bool OpenDataArchive() {
+      try {
+        this.Archive = new ZipFile(File.Open(Owner.Config.DataFile, FileMode.Open));
+      } catch {
+        string msg = String.Format("{0}\nis not a valid datafile or may be corrupt",
+                                    Path.GetFileName(Owner.Config.DataFile));
+        wdMsgBox.ShowIt(msg, "Error", wdMsgBoxButtons.OK, wdMsgBoxImage.Error);
+        return false;
+      }
+	  
+      return true;
+    }
+
+    internal void CloseDataArchive() {
+      this.Archive.Close();
+    }
+
+    internal Stream OpenDataEntry(string entryName) {
+      int i = this.Archive.FindEntry(entryName, false);
+      if (i == -1) {
+        wdMsgBox.ShowIt("Unable to read datafile", "Error", wdMsgBoxButtons.OK, wdMsgBoxImage.Error);
+        return null;
+      }
+
+      return this.Archive.GetInputStream(i);
+    }
+
+    private string DataEntryName() {
+      return "dataFile.pio";
+    }
+
+    internal string HashPassword(string passwd) {
+      UTF8Encoding enc = new UTF8Encoding();
+      SHA1 hasher = new SHA1CryptoServiceProvider();
+
+      byte[] t = enc.GetBytes(passwd);
+      string u = Convert.ToBase64String(t);
+      byte[] v = enc.GetBytes(u);
+      
+      byte[] w = hasher.ComputeHash(v);
+	  
+      return enc.GetString(w);
+    }
+
+    internal bool CheckArchivePassword(string fileName) {
+      ZipFile z = new ZipFile(File.Open(fileName, FileMode.Open));
+
+      // look for entry in zip      
+      ZipEntry entry = z.GetEntry(KeyEntryName);
+      if (entry == null) {
+        // no file then not crypted
+        this.Password = "";
+        z.Close();
+        return true;
+      }
+
+      // read it
+      using (StreamReader r = new StreamReader(z.GetInputStream(entry))) {
+        this.PasswordHash = r.ReadToEnd();
+      }
+      
+      // check the pwd otherwise query user
+      if (this.PasswordHash == HashPassword(string.Empty)) {
+        this.Password = "";
+        z.Close(); // release the file handle
+        return true;
+      }
+      
+      {
+        PasswordPrompt pwd = new PasswordPrompt(this, fileName);
+        if (pwd.ShowDialog() == DialogResult.Cancel) {
+          z.Close(); // release the file handle
+          return false;
+        }
+        this.Password = pwd.Password;
+        z.Close(); // release the file handle
+        return true;
+      }
+    }
+
+    private string KeyEntryName {
+      get { return D_KEY; }
+    }
+
+    internal void PromptNewPassword() {
+      NewPasswordDialog pwd = new NewPasswordDialog(this);
+      if (pwd.ShowDialog() == DialogResult.OK) {
+        this.Password = pwd.Password;
+        this.IsPasswordProtected = true;
+      }
+    }
+  }
+}
