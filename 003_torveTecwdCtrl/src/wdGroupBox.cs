@@ -13,7 +13,7 @@ namespace torveTec.wdCtrl
 	/// </summary>
 	public class wdGroupBox : Panel
 	{
-		CornerType m_CornerType = CornerType.Round_AllCorners;
+		CornerType m_CornerType = CornerType.All;
 		SizeF m_textSize = SizeF.Empty;
 		HorizontalAlignment m_textAlignment;
 		Rectangle m_textRect;

@@ -303,7 +303,7 @@ namespace torveTec.wdCtrl
 			set {
 				if(value > this.ImageFiles.Count - 1)
 					value = 0;
-				this.wdImageViewerCtrl1.InitialImageIndex = value;
+				this.wdImageViewerCtrl1.CurrentIdx = value;
 			}
 		}
 		#endregion
@@ -411,8 +411,8 @@ namespace torveTec.wdCtrl
 			// Zoom steps are limited to the range above 0.25 and below 8.
 			this.btnZout.Enabled = this.wdImageViewerCtrl1.Zoom > 0.25;
 			this.btnZin.Enabled = this.wdImageViewerCtrl1.Zoom < 8;
-			this.btnPrevious.Enabled = this.wdImageViewerCtrl1.Zoom > 0 || this.wdImageViewerCtrl1.ImageFiles.Count > 1;
-			this.btnNext.Enabled = this.wdImageViewerCtrl1.Zoom < this.wdImageViewerCtrl1.ImageFiles.Count - 1 || this.wdImageViewerCtrl1.ImageFiles.Count > 1;
+			this.btnPrevious.Enabled = this.wdImageViewerCtrl1.CurrentIdx > 0 || this.wdImageViewerCtrl1.ImageFiles.Count > 1;
+			this.btnNext.Enabled = this.wdImageViewerCtrl1.CurrentIdx < this.wdImageViewerCtrl1.ImageFiles.Count - 1 || this.wdImageViewerCtrl1.ImageFiles.Count > 1;
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace torveTec.wdCtrl
 				m_imageFiles = value;
 			}
 		}
-		internal ArrayList pages
+		internal ArrayList InfoText
 		{
 			get
 			{
@@ -109,7 +109,7 @@ namespace torveTec.wdCtrl
 			}
 		}
 
-        internal float ZoomLevel
+        internal float Zoom
 		{
 			get
 			{
@@ -263,7 +263,7 @@ namespace torveTec.wdCtrl
 		/// Each step doubles or halves the zoom, then clamps it to 0.25 to 8, so repeated calls
 		/// stop at those limits.
 		/// </summary>
-		internal void Zoom(float direction)
+		internal void ZoomAdjust(float direction)
 		{
 			if (direction > 0)
 			{
@@ -285,7 +285,7 @@ namespace torveTec.wdCtrl
 		/// Navigation wraps: past the last file it goes to index 0, and before index 0 it goes to
 		/// the last.
 		/// </summary>
-		internal void cmdNext()
+		internal void MoveToNext()
 		{
 			if (CurrentIdx < ImageFiles.Count - 1)
 			{
@@ -298,7 +298,7 @@ namespace torveTec.wdCtrl
 			ShowCurrentImage();
 		}
 
-		internal void cmdPrevious()
+		internal void MoveToPrevious()
 		{
 			if (CurrentIdx > 0)
 			{
@@ -319,14 +319,14 @@ namespace torveTec.wdCtrl
 			return previewDoc;
 		}
 
-		internal void cmdFilePreview()
+		internal void PrintPreview()
 		{
 			PrintPreviewDialog dialog = new PrintPreviewDialog();
 			dialog.Document = this.SetPageInfo(pageDefaults);
 			dialog.ShowDialog(this);
 		}
 
-		internal void cmdFilePageSetup()
+		internal void PageSetup()
 		{
 			PageSetupDialog setupDialog = new PageSetupDialog();
 			Margins margins = pageDefaults.DefaultPageSettings.Margins;
@@ -351,7 +351,7 @@ namespace torveTec.wdCtrl
 			}
 		}
 
-		internal void cmdFilePrint()
+		internal void Print()
 		{
 			PrintDialog dialog = new PrintDialog();
 			dialog.Document = this.previewDoc;
@@ -387,7 +387,7 @@ namespace torveTec.wdCtrl
 			// The caption box is the image rectangle moved down by its own height plus 20, so it
 			// sits below the image and has the image's width and height.
 			rectImage.Offset(0, rectImage.Height + 20);
-			ev.Graphics.DrawString(pages[CurrentIdx].ToString(),this.Font, Brushes.Black, (RectangleF)rectImage);
+			ev.Graphics.DrawString(InfoText[CurrentIdx].ToString(),this.Font, Brushes.Black, (RectangleF)rectImage);
 		}
 		#endregion
 		

@@ -36,7 +36,9 @@ namespace torveTec.wdCtrl
 		None,
         Question,
         Info,
-        Sad
+        Sad,
+        Error,
+        Warning
 	}
 	
 	#endregion

@@ -257,6 +257,14 @@ namespace torveTec.wdCtrl
 				{
 					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.sad;
 				}
+				else if (m_img == wdMsgBoxImage.Error)
+				{
+					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.error;
+				}
+				else if (m_img == wdMsgBoxImage.Warning)
+				{
+					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.warning;
+				}
 				
 				// The icon is shown again here because an earlier None call may have hidden it on
 				// the shared instance.

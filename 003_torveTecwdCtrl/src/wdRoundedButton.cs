@@ -360,12 +360,6 @@ namespace torveTec.wdCtrl
 
             this.Region = new Region(PathTop);
 
-            // The background is filled with BackColor before the disabled colour is chosen, so the
-            // disabled colour chosen below is replaced by the text colour before it is used to
-            // fill anything.
-            Br.Color = this.BackColor;
-            pe.Graphics.FillRegion(Br, this.Region);
-
             if (!Enabled)
             {
                 if (DisabledBackColor == Color.Empty) 
@@ -381,6 +375,7 @@ namespace torveTec.wdCtrl
             {
                 Br.Color = this.BackColor;
             }
+            pe.Graphics.FillRegion(Br, this.Region);
 
             // Hover fill uses the bottom path so it covers the full client area inside the clipped
             // region.

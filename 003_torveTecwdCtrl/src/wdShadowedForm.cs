@@ -220,7 +220,7 @@ namespace torveTec.wdCtrl
 
 		private GraphicsPath CreateBackground() {
 			this._background = new GraphicsPath();
-			this._background = RoundedRect.CreatePath(this.BackgroundRect, RoundedRect.RoundStyle.SW);
+			this._background = RoundedRect.CreatePath(this.BackgroundRect, this._shadowDepth, 1, CornerType.BottomLeft);
 			return this._background;
 		}
 

@@ -15,15 +15,17 @@ namespace torveTec.wdListingCtrl
 		/// <summary>
 		/// 定义条目的状态
 		/// </summary>
-		SkipItem = 0x1,
+		Special = 0x1,
 		/// <summary>
 		/// 定义条目的状态
 		/// </summary>
-		Title = 0x2,
+		GroupHeader = 0x2,
 		/// <summary>
 		/// 定义条目的状态
 		/// </summary>
-		Total = 0x4
+		Summary = 0x4,
+		BOLD_TEXT = 0x8,
+		BOLD_YELLOW = 0x10
 	}
  
 	/// <summary>

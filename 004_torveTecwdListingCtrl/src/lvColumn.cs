@@ -138,7 +138,7 @@ namespace torveTec.wdListingCtrl
 		[Browsable(false)]
 		public wdListingCtrl Ctrl
 		{
-			// This assumes a wdListHeader parent inside a wdListingCtrl. Any access before the
+			// This assumes a wdHeader parent inside a wdListingCtrl. Any access before the
 			// column is placed there fails.
 			get{ return (wdListingCtrl) this.Parent.Parent; }
 		}		// Ctrl
@@ -158,13 +158,13 @@ namespace torveTec.wdListingCtrl
 		/// </summary>
 		private Color GradientEndColorHot
 		{
-			get{ return ((wdListHeader) this.Parent).GradientEndColor; }
+			get{ return ((wdHeader) this.Parent).GradientEndColor; }
 		}		// GradientEndColorHot
 
 
 		private Color GradientEndColor
 		{
-			get{ return ((wdListHeader) this.Parent).GradientEndColor; }
+			get{ return ((wdHeader) this.Parent).GradientEndColor; }
 		}		// GradientEndColor
 
 
@@ -174,31 +174,31 @@ namespace torveTec.wdListingCtrl
 		/// </summary>
 		private Color ForeColor
 		{
-			get{ return ((wdListHeader) this.Parent).ForeColor; }
+			get{ return ((wdHeader) this.Parent).ForeColor; }
 		}		// ForeColor
 
 
 		private Color HeaderTextHotColor
 		{
-			get{ return ((wdListHeader) this.Parent).HeaderTextHotColor; }
+			get{ return ((wdHeader) this.Parent).TextHiColor; }
 		}		// HeaderTextHotColor
 
 
 		private Color LineColor
 		{
-			get{ return ((wdListHeader) this.Parent).LineColor; }
+			get{ return ((wdHeader) this.Parent).StrokeColor; }
 		}		// LineColor
 
 
 		private Color LineHotColor
 		{
-			get{ return ((wdListHeader) this.Parent).LineHotColor; }
+			get{ return ((wdHeader) this.Parent).StrokeHiLightColor; }
 		}		// LineHotColor
 
 
 		private Color LineSortedColor
 		{
-			get{ return ((wdListHeader) this.Parent).LineSortedColor; }
+			get{ return ((wdHeader) this.Parent).SortColor; }
 		}		// LineSortedColor
 		#endregion
 
@@ -323,16 +323,16 @@ namespace torveTec.wdListingCtrl
 						) return;
 
 					// hide drag line
-					Ctrl.PrevRegion();
+					Ctrl.DrawDropLocation();
 
 					// Calculate new location
 					Point cLoc = this.PointToScreen( new Point( mevent.X, Ctrl.Header.Bottom ) );
 
 					// Update location and height of DragRect
-					Ctrl.Region = new Rectangle( cLoc.X, cLoc.Y, 4, Ctrl.ListControl.Height );
+					Ctrl.DropRect = new Rectangle( cLoc.X, cLoc.Y, 4, Ctrl.ListControl.Height );
 
 					// display drag line
-					Ctrl.PrevRegion();
+					Ctrl.DrawDropLocation();
 
 					// readjust the column being resized
 					if( Ctrl.Header.HeaderResizing != null )
@@ -372,7 +372,7 @@ namespace torveTec.wdListingCtrl
 
 
 				// Hide DragLine			
-				Ctrl.PrevRegion();
+				Ctrl.DrawDropLocation();
 			}
 			else
 			{
@@ -384,8 +384,8 @@ namespace torveTec.wdListingCtrl
 					// update header
 					Ctrl.Header.Invalidate(true);
 
-					// Call ctrl.columnclick()
-					Ctrl.ColumnClick( this.Index );
+					// raise ColumnHeaderClicked
+					Ctrl.OnColumnHeaderClicked( this.Index );
 				}
 			}
 
@@ -396,12 +396,12 @@ namespace torveTec.wdListingCtrl
 		{
 			// This runs on every release, including plain sort clicks. It clears the resize owner
 			// and empties the drag region, so no stale tracking survives into the next press.
-			Ctrl.PrevRegion();
+			Ctrl.DrawDropLocation();
 			this.Capture = tracking = false;
 			Ctrl.Header.HeaderResizing = null;
 
 			// Hide DragLine			
-			Ctrl.Region = Rectangle.Empty;
+			Ctrl.InitDropLocation();
 
 			Ctrl.Refresh();
 
@@ -434,7 +434,7 @@ namespace torveTec.wdListingCtrl
 				PaintColumnHeaderEventArgs lColPaintEvent = new PaintColumnHeaderEventArgs( e.Graphics, this.Index, this );
 
 				drawn =
-					Ctrl.RaisePaintColumnHeaderEvent ( lColPaintEvent );
+					Ctrl.OnPaintColumnHeader ( lColPaintEvent );
 			}
 			#endregion
 
@@ -573,7 +573,7 @@ namespace torveTec.wdListingCtrl
 				this.Update();
 
 				// Update DividerOffset / readjust DragRegions on header
-				Ctrl.AdjustDividerOffset( this.Index+1, lCursorLocationCtrl.X+this.Location.X );
+				Ctrl.OnColumnVisibleChanged( this.Index+1, lCursorLocationCtrl.X+this.Location.X );
 			}
 		}		// EnforceWidth()
 

@@ -118,16 +118,16 @@ namespace torveTec.wdListingCtrl
 		{
 			base.OnInsertComplete (index, value);
 			// add column
-			_ctrl.rstorage().Controls.Add((lvColumn)value);
-			_ctrl.invalidateLayout();
+			_ctrl.Header.Controls.Add((lvColumn)value);
+			_ctrl.UpdateLayout();
 		}
 
 		protected override void OnRemoveComplete(int index, Object value)
 		{
 			base.OnRemoveComplete (index, value);
 			// remove column
-			_ctrl.rstorage().Controls.Remove((lvColumn)value);
-			_ctrl.invalidateLayout();
+			_ctrl.Header.Controls.Remove((lvColumn)value);
+			_ctrl.UpdateLayout();
 		}
 
 		/// <summary>

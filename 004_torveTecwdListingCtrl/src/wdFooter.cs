@@ -32,7 +32,7 @@ namespace torveTec.wdListingCtrl
 		{
 			// In design mode Ctrl may not be set, so the default drawing is used there. Otherwise
 			// PaintFooter returning false means it drew nothing.
-			if(DesignMode || !Ctrl.PaintFooter(e)) {
+			if(DesignMode || !Ctrl.OnPaintFooter(e)) {
 				e.Graphics.Clear(SystemColors.Window);
 				e.Graphics.DrawLine(System.Drawing.Pens.WhiteSmoke, 
 				                    0, 0, Width, 0);

@@ -34,6 +34,8 @@ namespace torveTec.wdListingCtrl
 		internal bool _DrawItemSelection = true;
 		internal Color gridColor = Color.Gainsboro;
 		internal Color highlightColor = Color.LightSteelBlue;
+		internal Color selectionTextColor = SystemColors.HighlightText;
+		private bool columnsFillWidth;
 		internal Color gridColor2 = Color.White;
 		internal Color _RowColor1 = Color.White;
 		internal Color _RowColor2 = Color.White;
@@ -48,9 +50,9 @@ namespace torveTec.wdListingCtrl
 			{
 				Win32.SCROLLINFO si = new Win32.SCROLLINFO();
 				si.cbSize = Marshal.SizeOf(si);
-				si.fMask = (int)ScrollInfoMask.SIF_POS;
+				si.fMask = (int)Win32.SIF.SIF_POS;
 				// Only the position is requested; the other SCROLLINFO fields are not read.
-				Win32.GetScrollInfo(this.Handle, (int)ScrollBarType.SB_VERT, ref si); 
+				Win32.GetScrollInfo(this.Handle, (int)Win32.SB.SB_VERT, ref si); 
 				return si.nPos;
 			}
 			set
@@ -59,11 +61,11 @@ namespace torveTec.wdListingCtrl
 				si.cbSize = Marshal.SizeOf(si);
 				// Range, page and position are fetched first so the structure holds the bar's
 				// current values, and then only SIF_POS is applied.
-				si.fMask = (int)ScrollInfoMask.SIF_RANGE | (int)ScrollInfoMask.SIF_PAGE | (int)ScrollInfoMask.SIF_POS | (int)ScrollInfoMask.SIF_TRACKPOS;
-				Win32.GetScrollInfo(this.Handle, (int)ScrollBarType.SB_VERT, ref si);
+				si.fMask = (int)Win32.SIF.SIF_RANGE | (int)Win32.SIF.SIF_PAGE | (int)Win32.SIF.SIF_POS | (int)Win32.SIF.SIF_TRACKPOS;
+				Win32.GetScrollInfo(this.Handle, (int)Win32.SB.SB_VERT, ref si);
 				si.nPos = value;
-				si.fMask = (int)ScrollInfoMask.SIF_POS;
-				Win32.SetScrollInfo(this.Handle, (int)ScrollBarType.SB_VERT, ref si, true);
+				si.fMask = (int)Win32.SIF.SIF_POS;
+				Win32.SetScrollInfo(this.Handle, (int)Win32.SB.SB_VERT, ref si, true);
 				// The display rectangle origin is negative when scrolled down, so a scroll
 				// position of 90 places the content at y = -90.
 				this.SetDisplayRectLocation(this.DisplayRectangle.X, -value);
@@ -85,8 +87,8 @@ namespace torveTec.wdListingCtrl
 			// topRow is clamped so the last page is full. For example, with 50 rows and 10
 			// visible, asking for row 45 sets topRow to 40, and with fewer rows than fit it stays
 			// at 0.
-			if (Row > this.List.Count - VisibleRowCount)
-				topRow = Math.Max(0, this.List.Count - VisibleRowCount);
+			if (Row > this.List.Items.Count - VisibleRowCount)
+				topRow = Math.Max(0, this.List.Items.Count - VisibleRowCount);
 			else
 				topRow = Row;
 
@@ -205,6 +207,16 @@ namespace torveTec.wdListingCtrl
 		{
 			get {return highlightColor;}
 			set {highlightColor = value;}
+		}
+		internal Color SelectionTextColor
+		{
+			get {return selectionTextColor;}
+			set {selectionTextColor = value;}
+		}
+		internal bool ColumnsFillWidth
+		{
+			get {return columnsFillWidth;}
+			set {columnsFillWidth = value;}
 		}
 		internal Color RowColor1
 		{
@@ -332,7 +344,7 @@ namespace torveTec.wdListingCtrl
 				{
 					state |= DrawItemState.Focus;
 				}
-				List._DrawItem(e.Graphics, this.Font, rc, index, state, this.ForeColor, this.BackColor);
+				List.OnDrawItem(e.Graphics, this.Font, rc, index, state, this.ForeColor, this.BackColor);
 
 				//paint the focus rectangle
 				if (this.Focused && index == itemIndex && _DrawItemSelection)
@@ -392,11 +404,11 @@ namespace torveTec.wdListingCtrl
 		{
 			switch (m.Msg)
 			{
-				case Win32.WM_PAINT:
+				case (int)Win32.WM.WM_PAINT:
 					base.WndProc(ref m);
 					break;
 
-				case Win32.WM_VSCROLL:
+				case (int)Win32.WM.WM_VSCROLL:
 					IntPtr WParam = m.WParam;
 					uint wParam = (uint)WParam.ToInt32();
 					// The low word of wParam holds the scroll request code, and the thumb position
@@ -405,8 +417,8 @@ namespace torveTec.wdListingCtrl
 
 					Win32.SCROLLINFO si = new Win32.SCROLLINFO();
 					si.cbSize = Marshal.SizeOf(si);
-					si.fMask = (int)ScrollInfoMask.SIF_TRACKPOS;
-					Win32.GetScrollInfo(this.Handle, (int)ScrollBarType.SB_VERT, ref si);
+					si.fMask = (int)Win32.SIF.SIF_TRACKPOS;
+					Win32.GetScrollInfo(this.Handle, (int)Win32.SB.SB_VERT, ref si);
 
 					OnScroll(scrollCode, si.nTrackPos);
 					// base.WndProc is not called here, so all vertical scrolling goes through
@@ -422,7 +434,7 @@ namespace torveTec.wdListingCtrl
 					this.Invalidate(GetItemRect(itemIndex));
 					break;
 
-				case Win32.WM_SIZE:
+				case (int)Win32.WM.WM_SIZE:
 					// The high word of lParam is the new client height. When the window grows past
 					// the end of the content, the view is pulled back. For example, with 200 px of
 					// content, a new height of 100 and a position of 150, the position becomes
@@ -436,7 +448,7 @@ namespace torveTec.wdListingCtrl
 						// topRow is recomputed from the row count so the last row sits at the
 						// bottom of the new client area.
 						topRow = Math.Max(0, 
-							this.List.Count - iClientHeight / this.itemHeight);
+							this.List.Items.Count - iClientHeight / this.itemHeight);
 						this.Invalidate();
 					}
 					if (this.List != null)
@@ -458,7 +470,7 @@ namespace torveTec.wdListingCtrl
 		{
 			base.OnDoubleClick(e);
 			int Row = ListHitTest(this.PointToClient(Control.MousePosition));
-			this.List.OnRowDoubleClick(Row);
+			this.List.OnListDoubleClick(Row);
 		}
 
 		protected override void OnLostFocus(EventArgs e)
@@ -476,7 +488,7 @@ namespace torveTec.wdListingCtrl
 		{
 			this.Focus();
 
-			this.List.ColumnMouseDown(e.X, e.Y, e.Button);
+			this.List.OnListMouseDown(e.X, e.Y, e.Button);
 
 			//context menu event
 			if (e.Button == MouseButtons.Right)
@@ -511,7 +523,7 @@ namespace torveTec.wdListingCtrl
 			base.OnMouseUp(e);
 			dragRect = Rectangle.Empty;
 			drag = false;
-			this.List.ColumnMouseUp(e.X, e.Y, e.Button);
+			this.List.OnListMouseUp(e.X, e.Y, e.Button);
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)
@@ -525,6 +537,7 @@ namespace torveTec.wdListingCtrl
 					// Any open edit box is ended before the drag begins. DoDragDrop blocks until
 					// the drop ends, so drag is cleared straight after it returns.
 					this.List._EndEditBox();
+					this.List.OnListBeginDrag();
 					drag = true;
 					// The row index is the drag data, which is why OnDragEnter accepts only the
 					// "System.Int32" format.
@@ -534,7 +547,7 @@ namespace torveTec.wdListingCtrl
 			}
 			else
 			{
-				this.List.ColumnMouseMove(e.X, e.Y, Row);
+				this.List.OnListMouseMove(e.X, e.Y, Row);
 			}
 		}
 
@@ -551,7 +564,7 @@ namespace torveTec.wdListingCtrl
 				timer2.Start();
 
 			int Row = ListHitTest(p);
-			this.List.AutoScrollItemDrag(Row, drgevent);
+			this.List.OnListDragOver(Row, drgevent);
 		}
 
 		protected override void OnDragDrop(DragEventArgs drgevent)
@@ -559,7 +572,7 @@ namespace torveTec.wdListingCtrl
 			base.OnDragDrop (drgevent);
 
 			int Row = ListHitTest(this.PointToClient(new Point(drgevent.X, drgevent.Y)));
-			this.List.AutoScrollItemDrop(Row, drgevent);
+			this.List.OnListDragDrop(Row, drgevent);
 		}
 
 		protected override void OnDragEnter(DragEventArgs drgevent)
@@ -608,7 +621,7 @@ namespace torveTec.wdListingCtrl
 
 					// Home must not leave the focus on a skippable first row, so the focus moves
 					// down to the first selectable one.
-					if ((this.List.Items[topRow].Flags & ItemFlag.SkipItem) == ItemFlag.SkipItem)
+					if ((this.List.Items[topRow].Flags & ItemFlag.Special) == ItemFlag.Special)
 					{
 						itemIndex = topRow;
 						this.ItemDown();
@@ -618,7 +631,7 @@ namespace torveTec.wdListingCtrl
 					break;
 
 				case ScrollEventType.Last:
-					if (this.List.Count < this.VisibleRowCount)
+					if (this.List.Items.Count < this.VisibleRowCount)
 					{
 						topRow = pos = 0;
 					}
@@ -630,7 +643,7 @@ namespace torveTec.wdListingCtrl
 					}
 
 					//check for trailing skipitems, these must be skipped
-					if ((this.List.Items[itemCollection.Count - 1].Flags & ItemFlag.SkipItem) == ItemFlag.SkipItem)
+					if ((this.List.Items[itemCollection.Count - 1].Flags & ItemFlag.Special) == ItemFlag.Special)
 					{
 						itemIndex = itemCollection.Count - 1;
 						this.ItemUp();
@@ -661,7 +674,7 @@ namespace torveTec.wdListingCtrl
 						AutoScrollVPos = pos;
 					}
 
-					if ((this.List.Items[topRow].Flags & ItemFlag.SkipItem) == ItemFlag.SkipItem)
+					if ((this.List.Items[topRow].Flags & ItemFlag.Special) == ItemFlag.Special)
 					{
 						itemIndex = topRow;
 						if (topRow == 0)
@@ -683,7 +696,7 @@ namespace torveTec.wdListingCtrl
 					break;
 
 				case ScrollEventType.LargeIncrement:
-					if (itemIndex == this.List.Count - 1)
+					if (itemIndex == this.List.Items.Count - 1)
 						break;
 					// The first PageDown moves the focus to the bottom of the current page, and
 					// the next one scrolls that row to the top. For example, with topRow 0, 10
@@ -694,14 +707,14 @@ namespace torveTec.wdListingCtrl
 					else
 					{
 						topRow = Math.Min(itemIndex, itemCollection.Count - VisibleRowCount);
-						itemIndex = Math.Min(itemIndex + VisibleRowCount - 1, this.List.Count - 1);
+						itemIndex = Math.Min(itemIndex + VisibleRowCount - 1, this.List.Items.Count - 1);
 						pos = Math.Min(pos + VisibleRowHeight - ItemHeight, AutoScrollMinSize.Height);
 						AutoScrollVPos = pos;
 					}
 
-					if ((this.List.Items[itemIndex].Flags & ItemFlag.SkipItem) == ItemFlag.SkipItem)
+					if ((this.List.Items[itemIndex].Flags & ItemFlag.Special) == ItemFlag.Special)
 					{
-						if (itemIndex == this.List.Count - 1)
+						if (itemIndex == this.List.Items.Count - 1)
 						{
 							this.ItemUp();
 							return;
@@ -739,7 +752,7 @@ namespace torveTec.wdListingCtrl
 		{
 			if (topRow == 0 && e.Delta > 0)
 				return;
-			if (topRow == this.List.Count - this.VisibleRowCount || this.List.Count < this.VisibleRowCount)
+			if (topRow == this.List.Items.Count - this.VisibleRowCount || this.List.Items.Count < this.VisibleRowCount)
 			{
 				if (e.Delta < 0)
 					return;
@@ -753,10 +766,10 @@ namespace torveTec.wdListingCtrl
 			int delta = rows * itemHeight;
 			int pos = AutoScrollPosition.Y + delta;
 			topRow = Math.Max(0, topRow - delta / itemHeight);
-			if (this.List.Count < this.VisibleRowCount)
+			if (this.List.Items.Count < this.VisibleRowCount)
 				topRow = 0;
 			else
-				topRow = Math.Min(this.List.Count - this.VisibleRowCount, topRow);
+				topRow = Math.Min(this.List.Items.Count - this.VisibleRowCount, topRow);
 			AutoScrollVPos = -pos;
 		}
 
@@ -835,7 +848,7 @@ namespace torveTec.wdListingCtrl
 		{
 			//get index if not skip row
 			int itemIndex = ListHitTest(x, y);
-			if (itemIndex != -1 && (Items[itemIndex].Flags & ItemFlag.SkipItem) == ItemFlag.SkipItem)
+			if (itemIndex != -1 && (Items[itemIndex].Flags & ItemFlag.Special) == ItemFlag.Special)
 				return;
 
 			if ((int)List.SelectionMode == (int)ListSelectionMode.Single)
@@ -855,7 +868,7 @@ namespace torveTec.wdListingCtrl
 					{
 						this.SelectRow(itemIndex, false);
 					}
-					this.List.SetSelectedIndices();
+					this.List.OnSelectionChanged();
 					// A Ctrl-click toggles the row and returns early, so the Shift range anchor
 					// stays where it was.
 					return;
@@ -886,7 +899,7 @@ namespace torveTec.wdListingCtrl
 			Invalidate(this.GetItemRect(this.itemIndex));
 
 			DeselectStackedRows();
-			if (itemIndex != -1 && itemIndex < this.List.Count)
+			if (itemIndex != -1 && itemIndex < this.List.Items.Count)
 			{
 				this.SelectRow(itemIndex, true);
 			}
@@ -894,15 +907,15 @@ namespace torveTec.wdListingCtrl
 
 		internal void SelectRow(int itemIndex, bool select)
 		{
-			//dont select if skip flag is set
-			if ((Items[itemIndex].Flags & ItemFlag.SkipItem) != ItemFlag.SkipItem)
+			//dont select if skip flag is set, or if rows are display only
+			if ((Items[itemIndex].Flags & ItemFlag.Special) != ItemFlag.Special && List.SelectionMode != ListSelectionMode.None)
 				SelectStack.Add(itemIndex);
 
 			Invalidate(this.GetItemRect(itemIndex));
 			if (select)
 			{
-				this.List.SetSelectedIndices();
-				this.List.FireAfterRowSelect();
+				this.List.OnSelectionChanged();
+				this.List.OnAfterSelect();
 			}
 		}
 
@@ -912,7 +925,7 @@ namespace torveTec.wdListingCtrl
 			Invalidate(this.GetItemRect((int)SelectStack[index]));
 			SelectStack.RemoveAt(index);
 			if (select)
-				this.List.SetSelectedIndices();
+				this.List.OnSelectionChanged();
 		}
 
 		internal void DeselectStackedRows()
@@ -922,7 +935,7 @@ namespace torveTec.wdListingCtrl
 			{
 				DeselectRow(i, false);
 			}
-			this.List.SetSelectedIndices();
+			this.List.OnSelectionChanged();
 		}
 
 		private void SelectHitStartRange(int itemIndex)
@@ -933,13 +946,13 @@ namespace torveTec.wdListingCtrl
 			{
 				SelectRow(i, false);
 			}
-			this.List.SetSelectedIndices();
+			this.List.OnSelectionChanged();
 		}
 
 		internal void SelectAllRows()
 		{
 			SelectHitStart = 0;
-			int lastIndex = this.List.Count - 1;
+			int lastIndex = this.List.Items.Count - 1;
 			SelectHitStartRange(lastIndex);
 		}
 
@@ -1079,7 +1092,7 @@ namespace torveTec.wdListingCtrl
 					{
 						this.SelectRow(itemIndex, false);
 					}
-					this.List.SetSelectedIndices();
+					this.List.OnSelectionChanged();
 
 					e.Handled = true;
 					break;
@@ -1135,7 +1148,7 @@ namespace torveTec.wdListingCtrl
 
 		private void ItemDown()
 		{
-			if (itemIndex < this.List.Count - 1)
+			if (itemIndex < this.List.Items.Count - 1)
 			{
 				FindSkippedItemIndex(itemIndex);
 				if (this.List.SelectionMode == ListSelectionMode.Multiple)
@@ -1177,12 +1190,12 @@ namespace torveTec.wdListingCtrl
 			int i = cItemIndex;
 			// The post-increment leaves i equal to Count when every row below is a skip row. In
 			// that case the focus does not move.
-			while (i++ < this.List.Count - 1)
+			while (i++ < this.List.Items.Count - 1)
 			{
-				if ((Items[i].Flags & ItemFlag.SkipItem) != ItemFlag.SkipItem)
+				if ((Items[i].Flags & ItemFlag.Special) != ItemFlag.Special)
 					break;
 			}
-			if (i == this.List.Count)
+			if (i == this.List.Items.Count)
 			{
 				itemIndex = cItemIndex;
 				return;
@@ -1200,7 +1213,7 @@ namespace torveTec.wdListingCtrl
 			// The post-decrement leaves i at -1 when no selectable row is found above.
 			while (i-- > 0)
 			{
-				if ((Items[i].Flags & ItemFlag.SkipItem) != ItemFlag.SkipItem)
+				if ((Items[i].Flags & ItemFlag.Special) != ItemFlag.Special)
 					break;
 			}
 			if (i < 0)

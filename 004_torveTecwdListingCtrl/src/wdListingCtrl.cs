@@ -14,17 +14,6 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 
 
-public delegate void DrawItem(object sender, DrawItemEventArgs e);
-public delegate void ListMouseDownEventHandler(object sender, ListMouseDownEventArgs e);
-public delegate void ListMouseUpEventHandler(object sender, ListMouseDownEventArgs e);
-public delegate void ListDoubleClickEventHandler(object sender, ItemClickedEventArgs e);
-public delegate void ListMouseMoveEventHandler(object sender, ListMouseRowColumnEventArgs e);
-public delegate void SelectionChangedEventHandler(object sender, EventArgs e);
-public delegate void AfterSelectEventHandler(object sender, EventArgs e);
-public delegate void ListDragOverEventHandler(object sender, ListDragEventArgs e);
-public delegate void ColumnHeaderClickedEventHandler(object sender, ItemClickedEventArgs e);
-public delegate void ColumnHeaderPaintEventHandler(object sender, PaintColumnHeaderEventArgs e);
-public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedControlClickedEventArgs ece);
 
 	[Designer(typeof(wdListingCtrl.wdListingCtrlDesigner))]
 	public class wdListingCtrl : System.Windows.Forms.UserControl {
@@ -59,7 +48,7 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 
 		[Browsable(false)]
 		public ArrayList SelectedIndices {
-			get { return m_wdList.SelIndices; }
+			get { return m_wdList.SelectedIndices; }
 		}
 
 		[Browsable(false)]
@@ -176,14 +165,14 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 	
 		[Category("List"), DefaultValue(true), Description ("True for the control to draw the focus rectangle, fasle for OwnerDraw")]		
 		public bool DrawFocusRect  { 
-			get { return m_wdList.DrawFocusRect; }
-			set { m_wdList.DrawFocusRect = value; }
+			get { return m_wdList._DrawItemSelection; }
+			set { m_wdList._DrawItemSelection = value; }
 		}
 
 		[Category("List"), DefaultValue(false)]	
 		public bool GridLinesVertical {
-			get {return m_wdList.GridLinesVertical;} 
-			set { m_wdList.GridLinesVertical = value;}
+			get {return m_wdList.BorderSelect;} 
+			set { m_wdList.BorderSelect = value;}
 		}
 
 		[Category("List"), DefaultValue(false)]		
@@ -206,8 +195,8 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 		
 		[Category("List")]
 		public Color SelectionColor {
-			get {return m_wdList.SelectionColor;} 
-			set {m_wdList.SelectionColor = value;}
+			get {return m_wdList.HighlightColor;} 
+			set {m_wdList.HighlightColor = value;}
 		}
 		
 		[Category("List")]
@@ -252,8 +241,8 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 		
 		[Category("List"), DefaultValue(false)]
 		public bool AllowDragDrop {
-			get { return m_wdList.AllowDragDrop; }
-			set { m_wdList.AllowDragDrop = value; }
+			get { return m_wdList.AllowRowDragging; }
+			set { m_wdList.AllowRowDragging = value; }
 		}
 
 		[Browsable(false)]
@@ -294,7 +283,7 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.Selectable, true);
 			
 			m_columns = new lvColumnCollection(this);
-			m_wdList.AttachWDealListingControl(this);
+			m_wdList.List = this;
 			Footer.Ctrl = this;
 		}
 
@@ -372,8 +361,8 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 	#region 	Public Methods
 	
 		public void Reset() {
-			// Clearing happens while item updates are begun. No matching end call is made here.
-			m_wdList.BeginUpdateListItems();
+			// The list's scroll position and selection are reset before the items are cleared.
+			m_wdList.ResetItems();
 			ClearEmbeddedControls();
 			Items.Clear();
 			Footer.Refresh();
@@ -385,7 +374,7 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 		/// </summary>
 		/// <remarks>This method returns -1 if no item is found.</remarks>
 		public int IndexAt(int x, int y) {
-			return m_wdList.IndexAt(x, y);
+			return m_wdList.ListHitTest(x, y);
 		}
 		
 		/// <summary>
@@ -393,7 +382,7 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 		/// </summary>
 		/// <remarks>This method returns -1 if no item is found.</remarks>
 		public int IndexAt(Point pt) {
-			return m_wdList.IndexAt(pt.X, pt.Y);
+			return m_wdList.ListHitTest(pt.X, pt.Y);
 		}
 		
 
@@ -467,19 +456,27 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 		internal void EnsureColumnVisible() {
 		}
 
+		// Called by the list before it paints its rows; nothing needs preparing.
+		internal void _StartDrawTransaction() {
+		}
+
+		// Called by the list before a row drag begins; the listing has no edit box to close.
+		internal void _EndEditBox() {
+		}
+
 		/// <summary>
 		/// Selects all items.
 		/// </summary>
 		/// <remarks>This method is only available for ListSelectionMode's MultiSimple and MultiExtended.</remarks>
 		public void SelectAll() {
-			m_wdList.SelectAll();
+			m_wdList.SelectAllRows();
 		}
 		/// <summary>
 		/// Selects an item.
 		/// </summary>
 		/// <remarks>For MultiSimple and MultiExtended, this deselects all but defined item.</remarks>
 		public void SelectItem(int index) {
-			m_wdList.Select(index);
+			m_wdList.DoRowSelect(index);
 		}
 		/// <summary>
 		/// Causes the defined item to be redrawn.
@@ -491,7 +488,7 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 		/// Ensures the defined item is visible.
 		/// </summary>
 		public void EnsureItemVisible(int index, bool select) {
-			m_wdList.EnsureItemVisible(index, select);
+			m_wdList.ScrollToRow(index, select);
 		}
 
 		private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e) {
@@ -936,7 +933,7 @@ public delegate void EmbeddedControlClickedEventHandler(object sender, EmbeddedC
 					Point pt2 = ListControl.PointToClient(pt);
 					// A press on the embedded control is forwarded as a mouse move at the same
 					// list position, translated through screen coordinates.
-					ListControl.OnListMouseMove(pt2.X, pt2.Y);
+					OnListMouseMove(pt2.X, pt2.Y, ListControl.ListHitTest(pt2.X, pt2.Y));
 				}
 			}
 		}

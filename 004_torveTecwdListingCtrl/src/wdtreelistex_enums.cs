@@ -53,7 +53,11 @@ namespace torveTec.wdListingCtrl
 		/// <summary>
 		/// ListSelectionMode Multiple 表示 多选模式
 		/// </summary>
-		Multiple = 1
+		Multiple = 1,
+		/// <summary>
+		/// ListSelectionMode None: rows cannot be selected (display only)
+		/// </summary>
+		None = 2
 	}
 
 	/// <summary>
@@ -89,5 +93,8 @@ namespace torveTec.wdListingCtrl
 		/// wdDockStyle Bottom 表示向下停驻
 		/// </summary>
 		Bottom  = 0x20,
+		HCentre = 0x40,
+		Center  = 0x80,
+		Centre  = 0x100,
 	}
 }

@@ -173,7 +173,7 @@ namespace torveTec.wdPout
 				private int GlyphIdx = -1;
 				private bool m_BorderMode = false;
 				private Color m_BorderColor = SystemColors.GradientActiveCaption;
-				internal wdPoutTab Tab
+				internal wdPoutTab TopButton
 				{
 						get { return this.ptab; }
 				}
@@ -189,10 +189,10 @@ namespace torveTec.wdPout
 				[Description("Leave empty for the same text as the page title.")]
 				public string TabTitle
 				{
-						get { return this.Tab.Text; }
+						get { return this.TopButton.Text; }
 						// An empty string falls back to the current Title; a later change to Title
 						// does not update the tab text.
-						set { if (value == "") this.Tab.Text = this.Title; else this.Tab.Text = value; }
+						set { if (value == "") this.TopButton.Text = this.Title; else this.TopButton.Text = value; }
 				}
 				public ImageList Glyphs {
 						get { return this.m_Glyphs; }

@@ -1,20 +1,21 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace torveTec.wdListingCtrl
 {
 	/// <summary>
-	/// UserControl1 的摘要说明。
+	/// The column header strip: hosts the lvColumn buttons and paints the background behind them.
 	/// </summary>
-	internal class wdUserControl1 : System.Windows.Forms.UserControl
+	internal class wdHeader : System.Windows.Forms.UserControl
 	{
 		/// <summary> 
 		/// 必需的设计器变量。
 		/// </summary>
 		private System.ComponentModel.IContainer components;
 		/// <summary>
-		/// The column that hosts this control, exposed through rstoragecolumn.
+		/// The column being resized, exposed through HeaderResizing.
 		/// </summary>
 		private lvColumn _hostcolumn;
 
@@ -39,18 +40,20 @@ namespace torveTec.wdListingCtrl
 		{
 			this.components = new System.ComponentModel.Container();
 			// 
-			// wdUserControl1
+			// wdHeader
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		}
 		#endregion
 
-		public lvColumn rstoragecolumn 
+		public lvColumn HeaderResizing 
 		{
 			get { return _hostcolumn; }
 			set { _hostcolumn = value; }
 		}
 
-		public Color HighlightBgColor
+		public lvColumn ToggledColumn { get; set; }
+
+		public Color StrokeColor
 		{
 			get { return _highlightBgColor; }
 			set 
@@ -62,7 +65,7 @@ namespace torveTec.wdListingCtrl
 			}
 		}
 
-		public Color HighlightFgColor
+		public Color SortColor
 		{
 			get { return _highlightFgColor; }
 			set 
@@ -72,7 +75,7 @@ namespace torveTec.wdListingCtrl
 			}
 		}
 
-		public Color StorageColor
+		public Color GradientStartColor
 		{
 			get { return _storageColor; }
 			set 
@@ -82,7 +85,7 @@ namespace torveTec.wdListingCtrl
 			}
 		}
 
-		public Color BorderColor
+		public Color StrokeHiLightColor
 		{
 			get { return _borderColor; }
 			set 
@@ -92,7 +95,7 @@ namespace torveTec.wdListingCtrl
 			}
 		}
 
-		public Color StorageBgColor
+		public Color GradientEndColor
 		{
 			get { return _storageBgColor; }
 			set 
@@ -102,7 +105,7 @@ namespace torveTec.wdListingCtrl
 			}
 		}
 		
-		public Color StorageFgColor
+		public Color TextHiColor
 		{
 			get { return _storageFgColor; }
 			// Unlike the other colour setters, this one does not invalidate, so the new colour
@@ -120,7 +123,7 @@ namespace torveTec.wdListingCtrl
 		#endregion
 		
 
-		public wdUserControl1()
+		public wdHeader()
 		{
 			// 该调用是 Windows.Forms 窗体设计器所必需的。
 			InitializeComponent();
@@ -135,6 +138,14 @@ namespace torveTec.wdListingCtrl
 			// background erase and the flicker that comes with it.
 			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 			SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (Width > 0 && Height > 0)
+				using (LinearGradientBrush brush = new LinearGradientBrush(ClientRectangle, GradientStartColor, GradientEndColor, 90.0f))
+					e.Graphics.FillRectangle(brush, ClientRectangle);
 		}
 
 	};
