@@ -25,6 +25,10 @@ namespace torveTec.wdTabs
 			/// Forward slash shaped.
 			/// </summary>
 			SlopeLeft = 2,
+			/// <summary>
+			/// Tabs have rounded top corners.
+			/// </summary>
+			Rounded = 3,
 		}
 	/// <summary>
 	/// The main tab control.

@@ -653,6 +653,14 @@ namespace torveTec.wdTabs
 				RegionPath.AddLine( _tabX - _tabY, _tabY, _tabX, 0 );
 				TabPath.AddLine( _tabX - _tabY, _tabY, _tabX, 0 );
 			} 
+			else if( style == TabStyle.Rounded )
+			{
+				// The left edge rises straight from the strip line and turns into the top in an arc.
+				RegionPath.AddLine( 0, _tabY, _tabX, _tabY );
+				TabPath.AddLine( 0, _tabY, _tabX, _tabY );
+				RegionPath.AddArc( _tabX, 0, _slope, _slope, 180, 90 );
+				TabPath.AddArc( _tabX, 0, _slope, _slope, 180, 90 );
+			}
 			else if( style == TabStyle.Square && this.Name != "" )
 			{
 				RegionPath.AddLine( 0, _tabY, _tabX - _slope, _tabY );
@@ -675,6 +683,13 @@ namespace torveTec.wdTabs
 				TabPath.AddArc( _tabRectangle.Right - _slope - 1, 0, _slope, _slope, -90, 90 );
 				RegionPath.AddLine( _tabRectangle.Right, _tabY, _tabRectangle.Right, _tabY );
 				TabPath.AddLine( _tabRectangle.Right - 1, _tabY, _tabRectangle.Right - 1, _tabY );
+			}
+			else if( style == TabStyle.Rounded )
+			{
+				RegionPath.AddArc( _tabRectangle.Right - _slope, 0, _slope, _slope, -90, 90 );
+				TabPath.AddArc( _tabRectangle.Right - _slope - 1, 0, _slope, _slope, -90, 90 );
+				RegionPath.AddLine( _tabRectangle.Right, _slope / 2, _tabRectangle.Right, _tabY );
+				TabPath.AddLine( _tabRectangle.Right - 1, _slope / 2, _tabRectangle.Right - 1, _tabY );
 			}
 			else 
 			{
