@@ -127,7 +127,12 @@ namespace torveTec.Filtering
             
             if (wdMsgBox.ShowIt(text, caption,
                 wdMsgBoxButtons.OKCancel, wdMsgBoxImage.Question) == DialogResult.OK)
+            {
+                // Only the location relation deletes its items itself; a category's are deleted here.
+                foreach (DataRow item in View[lbData.SelectedIndex].Row.GetChildRows(table.ChildRelations[0]))
+                    item.Delete();
                 View[lbData.SelectedIndex].Delete();
+            }
         }
 
         void OnEditClick(object sender, EventArgs e)
@@ -170,6 +175,9 @@ namespace torveTec.Filtering
                 // changed.
                 View[lbData.SelectedIndex]["NAME"] = txbEdit.Text;
                 View[lbData.SelectedIndex].EndEdit();
+                // Mono's ListBox does not follow a renamed row to its new sorted place; without
+                // this its rows and the view's disagree, and Edit or Delete hit the wrong row.
+                ((CurrencyManager)BindingContext[View]).Refresh();
             }
         }
 

@@ -4,7 +4,7 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using torveTec.wdCLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using torveTec.wdCtrl;
 
 namespace torveTec.Filtering {
@@ -67,7 +67,7 @@ namespace torveTec.Filtering {
     }
 
     internal void SaveDataFile() {
-      ZipOutputStream z = new ZipOutputStream(File.Create(this.Owner.Config.DataFile));
+      ZipOutputStream z = new ZipOutputStream(File.Create(this.Owner.PIOSettings.DataFile));
       z.SetLevel(9); // maximum compression
 
       // put data (type dataset)
@@ -92,10 +92,10 @@ namespace torveTec.Filtering {
 
     internal bool OpenDataArchive() {
       try {
-        this.Archive = new ZipFile(File.Open(Owner.Config.DataFile, FileMode.Open));
+        this.Archive = new ZipFile(File.Open(Owner.PIOSettings.DataFile, FileMode.Open));
       } catch {
         string msg = String.Format("{0}\nis not a valid datafile or may be corrupt",
-                                    Path.GetFileName(Owner.Config.DataFile));
+                                    Path.GetFileName(Owner.PIOSettings.DataFile));
         wdMsgBox.ShowIt(msg, "Error", wdMsgBoxButtons.OK, wdMsgBoxImage.Error);
         return false;
       }
@@ -135,13 +135,20 @@ namespace torveTec.Filtering {
     }
 
     internal bool CheckArchivePassword(string fileName) {
-      ZipFile z = new ZipFile(File.Open(fileName, FileMode.Open));
+      ZipFile z;
+      try {
+        z = new ZipFile(File.Open(fileName, FileMode.Open));
+      } catch {
+        return true; // not a zip: LoadDataFile reports it as not a valid datafile
+      }
+      string current = this.PasswordHash;
 
       // look for entry in zip      
       ZipEntry entry = z.GetEntry(KeyEntryName);
       if (entry == null) {
         // no file then not crypted
         this.Password = "";
+        this.PasswordHash = "";
         z.Close();
         return true;
       }
@@ -151,8 +158,8 @@ namespace torveTec.Filtering {
         this.PasswordHash = r.ReadToEnd();
       }
       
-      // check the pwd otherwise query user
-      if (this.PasswordHash == HashPassword(string.Empty)) {
+      // check the pwd otherwise query user; a file saved without a password holds "" or the hash of ""
+      if (this.PasswordHash == "" || this.PasswordHash == HashPassword(string.Empty)) {
         this.Password = "";
         z.Close(); // release the file handle
         return true;
@@ -161,6 +168,7 @@ namespace torveTec.Filtering {
       {
         PasswordPrompt pwd = new PasswordPrompt(this, fileName);
         if (pwd.ShowDialog() == DialogResult.Cancel) {
+          this.PasswordHash = current; // the file that stays open keeps its own password
           z.Close(); // release the file handle
           return false;
         }
@@ -175,9 +183,10 @@ namespace torveTec.Filtering {
     }
 
     internal void PromptNewPassword() {
-      NewPasswordDialog pwd = new NewPasswordDialog(this);
+      PasswordSetForm pwd = new PasswordSetForm(this);
       if (pwd.ShowDialog() == DialogResult.OK) {
-        this.Password = pwd.Password;
+        this.Password = pwd.NewPassword;
+        this.PasswordHash = this.HashPassword(this.Password);
         this.IsPasswordProtected = true;
       }
     }

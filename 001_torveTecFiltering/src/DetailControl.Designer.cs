@@ -74,7 +74,7 @@ namespace torveTec.Filtering {
 
 		#region Data and Managers
 
-		internal void LoadManagers() {
+		internal void Startup() {
 			((MainForm)this.TopLevelControl).FileRequired += new EventHandler(On_MainForm_FileRequired);
 			this._itemCtrl.SubscribeToMainRefresh();
 			this.GetCategoryManager().RegisterHelp();
@@ -84,7 +84,7 @@ namespace torveTec.Filtering {
 			this.GetBeneficiaryManager().ShowHelp();
 		}
 
-		internal void LoadData(ref InventoryDataSet data) {
+		internal void SetDataSet(ref InventoryDataSet data) {
 			this._dataSet = data;
 			this._itemCtrl.BindDataSet(ref this._dataSet);
 			this.GetCategoryManager().SetTable(this._dataSet.CategoryTable);
@@ -94,7 +94,7 @@ namespace torveTec.Filtering {
 			this.GetBeneficiaryManager().BindDataSource(this._dataSet);
 		}
 
-		internal void ResetManagers() {
+		internal void SetStartPosition() {
 			this.GetCategoryManager().BindList();
 			this.GetLocationManager().BindList();
 			this.GetProviderManager().ResetFilter();
@@ -108,11 +108,11 @@ namespace torveTec.Filtering {
 			((MainForm)this.TopLevelControl).ActivateView(this);
 		}
 
-		internal void RefreshItemControl() {
+		internal void Preview() {
 			this._itemCtrl.ShowPrintPreview();
 		}
 
-		internal void ClearItemControl() {
+		internal void Print() {
 			this._itemCtrl.ShowPrintDialog();
 		}
 
@@ -161,10 +161,10 @@ namespace torveTec.Filtering {
 		#region Pout State and Layout
 
 		private void RestorePoutState() {
-			if (((MainForm)this.TopLevelControl).Workspace.DetailPoutState == null) {
+			if (((MainForm)this.TopLevelControl).PIOSettings.PoutMgr == null) {
 				return;
 			}
-			string state = ((MainForm)this.TopLevelControl).Workspace.DetailPoutState;
+			string state = ((MainForm)this.TopLevelControl).PIOSettings.PoutMgr;
 			int width;
 			string[] parts = state.Split(new char[] { ',' });
 			int.TryParse(parts[0], out width);
@@ -178,7 +178,7 @@ namespace torveTec.Filtering {
 		}
 
 		private void SavePoutState() {
-			((MainForm)this.TopLevelControl).Workspace.DetailPoutState = string.Format("{0},{1}", wdPoutRight1.Width, wdPoutRight1.Pinned);
+			((MainForm)this.TopLevelControl).PIOSettings.PoutMgr = string.Format("{0},{1}", wdPoutRight1.Width, wdPoutRight1.Pinned);
 		}
 
 		private void ArrangeControls() {

@@ -598,7 +598,7 @@ namespace torveTec.Filtering
             this.wdGroupBox1.BorderColor = System.Drawing.SystemColors.ActiveBorder;
             this.wdGroupBox1.Caption = "Group By";
             this.wdGroupBox1.Controls.Add(this.cbGroup);
-            this.wdGroupBox1.CornerType = torveTec.wdUtils.CornerType.NE_SW_CORNERS;
+            this.wdGroupBox1.CornerType = torveTec.wdUtils.CornerType.TopRight | torveTec.wdUtils.CornerType.BottomLeft;
             this.wdGroupBox1.Dock = System.Windows.Forms.DockStyle.Top;
             this.wdGroupBox1.ForeColor = System.Drawing.Color.DarkSlateBlue;
             this.wdGroupBox1.GradientAngle = 0F;
@@ -646,7 +646,7 @@ namespace torveTec.Filtering
             this._filterList.RowColor1 = System.Drawing.Color.White;
             this._filterList.RowColor2 = System.Drawing.Color.White;
             this._filterList.SelectionColor = System.Drawing.Color.LightSteelBlue;
-            this._filterList.SelectionMode = torveTec.wdListingCtrl.ListSelectionMode.One;
+            this._filterList.SelectionMode = torveTec.wdListingCtrl.ListSelectionMode.Single;
             this._filterList.SelectionTextColor = System.Drawing.Color.White;
             this._filterList.Size = new System.Drawing.Size(357, 135);
             this._filterList.SortColor = System.Drawing.Color.RosyBrown;

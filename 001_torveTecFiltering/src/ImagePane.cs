@@ -156,13 +156,13 @@ namespace torveTec.Filtering {
 
       #region internal calculated properties
       Color TopColor {
-         get { return _parent.LabelBackColor; }
+         get { return _parent.PanelColor; }
       }
       Color BottomColor {
-         get { return _parent.ImageBorderColor; }
+         get { return _parent.SelectedBorderColor; }
       }
       Color HighlightColor {
-         get { return _parent.HighlightColor; }
+         get { return _parent.SelectedColor; }
       }
 
       /// <summary>
@@ -484,7 +484,7 @@ namespace torveTec.Filtering {
             e.Graphics.DrawLine(Pens.Red, _rectInner.Right, _rectInner.Top, _rectInner.Left, _rectInner.Bottom);
          }
 
-         // When selected, the label is filled with the parent's ImageBorderColor and the caption
+         // When selected, the label is filled with the parent's SelectedBorderColor and the caption
          // uses HighlightColor.
          LabelBrush.Color = Selected ? BottomColor : Color.White;
          e.Graphics.FillPath(LabelBrush, GpLabel);

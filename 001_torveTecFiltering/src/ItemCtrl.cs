@@ -134,8 +134,8 @@ namespace torveTec.Filtering
 			tbCost.DataBindings.Add(new Binding("TEXT", mDS, "items.cost"));
 			tbValue.DataBindings.Add(new Binding("TEXT", mDS, "items.value"));
 
-			dtpPDate.DataBindings.Add(new Binding("Text", mDS, "items.PURCHASED"));
-			dtpVDate.DataBindings.Add(new Binding("Text", mDS, "items.valued"));
+			dtpPDate.DataBindings.Add(new Binding("Value", mDS, "items.PURCHASED"));
+			dtpVDate.DataBindings.Add(new Binding("Value", mDS, "items.valued"));
 
 			tbDescription.DataBindings.Add(new Binding("TEXT", mDS, "items.description"));
 			tbModel.DataBindings.Add(new Binding("TEXT", mDS, "items.model"));
@@ -417,32 +417,32 @@ namespace torveTec.Filtering
 		#region Category Manager
 		void OnCatMgr(object sender, System.EventArgs e)
 		{
-			((MainForm)TopLevelControl).Workspace.SettingsTabs.SetActivePage(1);
-			((MainForm)TopLevelControl).Workspace.CategoryManager.SelectIndex(cbCategory.SelectedIndex);
+			((MainForm)TopLevelControl).Detail.GetPout().SetActivePage(1);
+			((MainForm)TopLevelControl).Detail.GetCategoryManager().SelectIndex(cbCategory.SelectedIndex);
 		}
 		#endregion
 
 		#region Location Manager
 		void OnLocMgr(object sender, System.EventArgs e)
 		{
-			((MainForm)TopLevelControl).Workspace.SettingsTabs.SetActivePage(0);
-			((MainForm)TopLevelControl).Workspace.LocationManager.SelectIndex(cbLocation.SelectedIndex);
+			((MainForm)TopLevelControl).Detail.GetPout().SetActivePage(0);
+			((MainForm)TopLevelControl).Detail.GetLocationManager().SelectIndex(cbLocation.SelectedIndex);
 		}
 		#endregion
 
 		#region Policy Manager
 		void onPolicyMgr(object sender, EventArgs e)
 		{
-			((MainForm)TopLevelControl).Workspace.SettingsTabs.SetActivePage(3);
-			((MainForm)TopLevelControl).Workspace.PolicyManager.SelectPolicy((int)((DataRowView)mItemMgr.Current)["IPOLICY"]);
+			((MainForm)TopLevelControl).Detail.GetPout().SetActivePage(3);
+			((MainForm)TopLevelControl).Detail.GetPolicyManager().SelectPolicy((int)((DataRowView)mItemMgr.Current)["IPOLICY"]);
 		}
 		#endregion
 
 		#region Beneficiary Manager
 		void onBeneficiaryMgr(object sender, EventArgs e)
 		{
-			((MainForm)TopLevelControl).Workspace.SettingsTabs.SetActivePage(4);
-			((MainForm)TopLevelControl).Workspace.BeneficiaryManager.SelectBeneficiary((int)((DataRowView)mItemMgr.Current)["BENEFICIARY"]);
+			((MainForm)TopLevelControl).Detail.GetPout().SetActivePage(4);
+			((MainForm)TopLevelControl).Detail.GetBeneficiaryManager().SelectBeneficiary((int)((DataRowView)mItemMgr.Current)["BENEFICIARY"]);
 		}
 		#endregion
 
@@ -614,7 +614,7 @@ namespace torveTec.Filtering
 					lblIExpires.Text = ((DateTime)row["EXPIRES"]).ToShortDateString();
 
 					// The provider name comes from the insurer row whose ID matches PROVIDER_ID.
-					DataRow insurerRow = mDS.InsurerTable.FindByID((int)row["PROVIDER_ID"]);
+					DataRow insurerRow = mDS.ProviderTable.FindByID((int)row["PROVIDER_ID"]);
 
 					lblProvider.Text = insurerRow["NAME"].ToString();
 				}
@@ -661,7 +661,7 @@ namespace torveTec.Filtering
 		{
 			// Escape drops the pending edit of the current item and Return commits it; returning
 			// true stops further handling of the key.
-			if ((keyData & Keys.Escape) == Keys.Escape)
+			if ((keyData & Keys.KeyCode) == Keys.Escape)
 			{
 				mItemMgr.CancelCurrentEdit();
 				mMemoEdit = false;
@@ -669,8 +669,10 @@ namespace torveTec.Filtering
 				return true;
 			}
 
-			if ((keyData & Keys.Return) == Keys.Return)
+			if ((keyData & Keys.KeyCode) == Keys.Return)
 			{
+				// Mono's EndCurrentEdit does not first pull the focused box's text into the row.
+				ValidateChildren();
 				mItemMgr.EndCurrentEdit();
 				mMemoEdit = false;
 
@@ -781,11 +783,11 @@ namespace torveTec.Filtering
 				DrawCell(0, 2, 0, _lineHeight, "Model", format, e);
 				DrawCell(1, 2, 0, _lineHeight, item.MODEL, format, e);
 				DrawCell(2, 2, 0, _lineHeight, "Location", format, e);
-				DrawCell(3, 2, 200, _lineHeight, mainForm.Workspace.GetLocationName(item.LOCATION_ID), format, e);
+				DrawCell(3, 2, 200, _lineHeight, mainForm.Report.LocationName(item.LOCATION_ID), format, e);
 				DrawCell(0, 4, 0, _lineHeight, "Serial", format, e);
 				DrawCell(1, 4, 0, _lineHeight, item.SERIAL, format, e);
 				DrawCell(2, 4, 200, _lineHeight, "Category", format, e);
-				DrawCell(3, 4, 0, _lineHeight, mainForm.Workspace.GetCategoryName(item.CAT_ID), format, e);
+				DrawCell(3, 4, 0, _lineHeight, mainForm.Report.CategoryName(item.CAT_ID), format, e);
 
 				format.Alignment = StringAlignment.Near;
 				DrawCell(0, 6, 0, _lineHeight, "Purchased From", format, e);
@@ -824,12 +826,12 @@ namespace torveTec.Filtering
 				// A null policy or beneficiary leaves its value cell empty.
 				if (!item.IsIPOLICYNull())
 				{
-					DrawCell(1, 14, 0, _lineHeight, mainForm.Workspace.GetPolicyName(item.IPOLICY), format, e);
+					DrawCell(1, 14, 0, _lineHeight, mainForm.Report.PolicyName(item.IPOLICY), format, e);
 				}
 				DrawCell(2, 14, 0, _lineHeight, "Beneficiary", format, e);
 				if (!item.IsBENEFICIARYNull())
 				{
-					DrawCell(3, 14, 200, _lineHeight, mainForm.Workspace.GetBeneficiaryName(item.BENEFICIARY), format, e);
+					DrawCell(3, 14, 200, _lineHeight, mainForm.Report.GetBeneficiaryName(item.BENEFICIARY), format, e);
 				}
 
 				format.Alignment = StringAlignment.Near;
@@ -838,14 +840,14 @@ namespace torveTec.Filtering
 				DrawCell(1, 16, 0, _lineHeight * noteLines, item.NOTE, format, e);
 				DrawCell(3, 16, 0, _lineHeight, "Warranty", format, e);
 
-				warrantyLines = mainForm.Workspace.GetWarrantyCount(item.ID);
+				warrantyLines = mainForm.Report.CountWarrantyRows(item.ID);
 				if (warrantyLines > 0)
 				{
 					DrawWarranties(4, 16, 0, _lineHeight * warrantyLines, e, item);
 				}
 
 				detailLines = 17;
-				_imageCount = mainForm.Workspace.GetImageCount(item.ID);
+				_imageCount = mainForm.Report.CountByItem(item.ID);
 				// Images start below the details and the taller of the note and warranty blocks.
 				// With 3 warranties the note's 5 lines win: 20 * (17 + 5) = 440 pixels below the
 				// top margin.
@@ -937,7 +939,7 @@ namespace torveTec.Filtering
 
 		void RenderImage(Graphics g, int index, Rectangle r, InventoryDataSet.ImagesRow row)
 		{
-			string fileName = Path.Combine(((MainForm)TopLevelControl).DataDirectory, row.FILENAME);
+			string fileName = Path.Combine(((MainForm)TopLevelControl).ImageFolder, row.FILENAME);
 
 			if (File.Exists(fileName))
 			{

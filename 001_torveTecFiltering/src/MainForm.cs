@@ -185,15 +185,15 @@ namespace torveTec.Filtering
 			{
 				// Type 1 is the manufacturer's warranty policy created in ManufacturerWarranty;
 				// warranties are reported by GetWarrantyStatus instead.
-				if (policy.Type == 1)
+				if (policy.TYPE == 1)
 				{
 					continue;
 				}
-				if (policy.Expires < today)
+				if (policy.EXPIRES < today)
 				{
 					policyExpired = true;
 				}
-				else if (today >= policy.Expires.AddDays(-PIOSettings.ExpiryDaysWarning))
+				else if (today >= policy.EXPIRES.AddDays(-PIOSettings.ExpiryDaysWarning))
 				{
 					policyExpiring = true;
 				}
@@ -253,18 +253,18 @@ namespace torveTec.Filtering
 				// A warranty under any other policy takes that policy's expiry date. Only one
 				// under the manufacturer's warranty policy uses its own Expires field, and it is
 				// skipped when that field is null.
-				if (warranty.PolicyId != ActivePage)
+				if (warranty.POLICY_ID != ActivePage)
 				{
 					InventoryDataSet.PolicyRow policy = (InventoryDataSet.PolicyRow)warranty.GetParentRow("FK_POLICY_WARRANTY");
-					expires = policy.Expires;
+					expires = policy.EXPIRES;
 				}
 				else
 				{
-					if (warranty.IsExpiresNull())
+					if (warranty.IsEXPIRESNull())
 					{
 						continue;
 					}
-					expires = warranty.Expires;
+					expires = warranty.EXPIRES;
 				}
 				if (expires < today)
 				{
@@ -321,6 +321,11 @@ namespace torveTec.Filtering
 		}
 		override protected void OnShown(EventArgs e)
 		{
+			// A start that failed has already closed the window in OnLoad, but Mono still shows it.
+			if (IsDisposed)
+			{
+				return;
+			}
 			base.OnShown(e);
 			if(PIOSettings.FirstRunRecorded)
 			{
@@ -350,7 +355,7 @@ namespace torveTec.Filtering
 				return false;
 			}
 			_itemPanel.Startup();
-			_reportPanel.Startup();
+			_reportPanel.InitEvents();
 			this.Startup();
 			HelpSetup();
 			return true;
@@ -389,7 +394,10 @@ namespace torveTec.Filtering
 			}
 			_dataset = new InventoryDataSet();
 			_itemPanel.SetDataSet(ref _dataset);
-			_reportPanel.SetDataset(ref _dataset);
+			_reportPanel.SetDB(ref _dataset);
+			// The panels still list the old file's rows, so they stay hidden, through any message
+			// or dialog of the load, until Display shows the new file.
+			lowerPanel.Visible = false;
 		}
 		void Display(bool fileNameOK)
 		{
@@ -459,8 +467,9 @@ namespace torveTec.Filtering
 		#region UI EVENTS==================================================
 		void OnOpeningFileMenu(object sender, EventArgs e)
 		{
-			// Save is also enabled for a new or imported file that has not yet been saved.
-			menuItemSave.Enabled = (_dataset != null && _dataset.HasChanges()) || PIOSettings.StartWithNone;
+			// Save is also enabled for a new or imported file that has not yet been saved, and for a
+			// new password.
+			menuItemSave.Enabled = (_dataset != null && (_dataset.HasChanges() || Workspace.IsPasswordProtected)) || _new;
 		}
 		void OnFileNew(object sender, EventArgs e)
 		{
@@ -526,27 +535,27 @@ namespace torveTec.Filtering
 		}
 		void OnMenuLocation(object sender, EventArgs e)
 		{
-			_itemPanel.Tabs.SetActivePage(0);
+			_itemPanel.GetPout().SetActivePage(0);
 		}
 		void OnMenuCategory(object sender, EventArgs e)
 		{
-			_itemPanel.Tabs.SetActivePage(1);
+			_itemPanel.GetPout().SetActivePage(1);
 		}
 		void OnMenuProvider(object sender, EventArgs e)
 		{
-			_itemPanel.Tabs.SetActivePage(2);
+			_itemPanel.GetPout().SetActivePage(2);
 		}
 		void OnMenuPolicy(object sender, EventArgs e)
 		{
-			_itemPanel.Tabs.SetActivePage(3);
+			_itemPanel.GetPout().SetActivePage(3);
 		}
 		void OnMenuHeir(object sender, EventArgs e)
 		{
-			_itemPanel.Tabs.SetActivePage(4);
+			_itemPanel.GetPout().SetActivePage(4);
 		}
 		void OnOptions(object sender, EventArgs e)
 		{
-			OptionsDialog options = new OptionsDialog(this);
+			OptionsForm options = new OptionsForm(this);
 			options.ShowDialog();
 		}
 		void OnOpeningToolsMenu(object sender, EventArgs e)
@@ -593,10 +602,14 @@ namespace torveTec.Filtering
 		{
 			AboutForm about = new AboutForm();
 			about.SetVersion(string.Format("Version: {0}", Application.ProductVersion));
-			about.SetStats(string.Format(
-				"Items: {0} Images {1}, Locations: {2} Categories {3} \nProviders: {4} Policies {5} Heirs: {6}", 
-				_dataset.ItemTable.Count, _dataset.ImageTable.Count, _dataset.LocationTable.Count, _dataset.CategoryTable.Count,
-				_dataset.ProviderTable.Count, _dataset.PolicyTable.Count, _dataset.HeirTable.Count));
+			// With no data file open there is nothing to count.
+			if (_dataset != null)
+			{
+				about.SetStats(string.Format(
+					"Items: {0} Images {1}, Locations: {2} Categories {3} \nProviders: {4} Policies {5} Heirs: {6}", 
+					_dataset.ItemsTable.Count, _dataset.ImageTable.Count, _dataset.LocationTable.Count, _dataset.CategoryTable.Count,
+					_dataset.ProviderTable.Count, _dataset.PolicyTable.Count, _dataset.BeneficiaryTable.Count));
+			}
 			about.SetUser(string.Format("{0}{1}", _licence.IsEvaluation ? "" : "Registered to: ", _licence.Owner));
 			about.ShowDialog(this);
 		}
@@ -613,12 +626,12 @@ namespace torveTec.Filtering
                 SaveFileX();
             }
             PIOSettings.DataFile = "";
+			Workspace = new DataFileStore(this); // a new file starts without a password
 			StartFile();
 			NewDataset();
 			CoreSection();
 			ManufacturerWarranty();
 			_new = true;
-			PIOSettings.StartWithNone = true;
 			Display(true);
 		}
 		void OpenFile(string xmlFilePath)
@@ -658,16 +671,17 @@ namespace torveTec.Filtering
 			SaveFileX();
 			ImportTask import = new ImportTask(this);
 			IsLoading = true;
+			string previous = PIOSettings.DataFile;
+			bool saved = false;
 			StartFile();
 			if (import.Start())
 			{
 				CoreSection();
 				ManufacturerWarranty();
 				_new = true;
-				PIOSettings.StartWithNone = true;
 				// The imported data must be saved under a new name before the import is completed;
 				// if the user cancels, it is discarded.
-				bool saved = SaveFileX();
+				saved = SaveFileX();
 				if (saved)
 				{
 					import.Complete();
@@ -676,31 +690,37 @@ namespace torveTec.Filtering
 				{
 					_dataset.RejectChanges();
 					_new = false;
-					PIOSettings.StartWithNone = false;
 				}
 				Display(saved);
+			}
+			if (!saved && previous != "")
+			{
+				// A cancelled or failed import reopens the file that was open, so its empty
+				// replacement is never shown or saved over it.
+				OpenFile(previous);
 			}
 			IsLoading = false;
 			this.Cursor = Cursors.Default;
 		}
         bool SaveFileX()
 		{
-			// An expired evaluation saves nothing, including the config and the window position.
-			if (_licence.IsEvaluation && _licence.IsExpired)
+			// A start that failed before the licence was read, or an expired evaluation, saves
+			// nothing, including the config and the window position.
+			if (_licence == null || _licence.IsEvaluation && _licence.IsExpired)
 			{
 				return false;
 			}
 			Cursor = Cursors.WaitCursor;
 			this.Refresh();
 			// FileRequired is not raised during open or import, so subscribers are not disturbed
-			// while the dataset is being rebuilt.
-			if (!IsLoading)
+			// while the dataset is being rebuilt. With no data file open only the settings are saved.
+			if (!IsLoading && _dataset != null)
 			{
 				RaiseFileRequired();
 			}
-			// StartWithNone forces a write even with no pending changes, as for a new or imported
-			// file that has never been saved.
-			if (_dataset.HasChanges() || PIOSettings.StartWithNone)
+			// _new forces a write even with no pending changes, as for a new or imported file that
+			// has never been saved; so does a new password.
+			if (_dataset != null && (_dataset.HasChanges() || _new || Workspace.IsPasswordProtected))
 			{
 				if (_new)
 				{
@@ -719,7 +739,6 @@ namespace torveTec.Filtering
 						// Cancelling the dialog discards the unsaved new data, and the caller is
 						// told by the false return.
 						_dataset.RejectChanges();
-						PIOSettings.StartWithNone = false;
 						_new = false;
 						Cursor = Cursors.Default;
 						return false;
@@ -761,7 +780,7 @@ namespace torveTec.Filtering
 		}
 		internal void ShowRegistration()
 		{
-			RegistrationDialog registration = new RegistrationDialog(this);
+			RegistrationForm registration = new RegistrationForm(this);
 			registration.ShowDialog();
 		}
 		private void Startup()

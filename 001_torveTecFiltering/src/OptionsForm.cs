@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using torveTec.wdCLib;
 
 namespace torveTec.Filtering
 {
@@ -320,11 +319,11 @@ namespace torveTec.Filtering
 		private void OnBrowseClick(object sender, EventArgs ea)
 		{
 			FolderBrowserDialog dia=new FolderBrowserDialog();
-			dia.SelectedPath=mainForm.Settings.DataFolder;
+			dia.SelectedPath=mainForm.PIOSettings.PioFolder;
 			// The folder is stored as soon as the browser is confirmed, so Cancel on this dialog
 			// does not undo it.
 			if(dia.ShowDialog()==DialogResult.OK)
-				mainForm.Settings.DataFolder=tbFolder.Text=dia.SelectedPath;
+				mainForm.PIOSettings.PioFolder=tbFolder.Text=dia.SelectedPath;
 		}
 
 		/// <summary>
@@ -333,9 +332,9 @@ namespace torveTec.Filtering
 		/// </summary>
 		private void OnOKClick(object sender, EventArgs ea)
 		{
-			mainForm.Settings.LoadNothingAtStartup=rbNone.Checked;
-			mainForm.Settings.MoveImages=this.rbMove.Checked;
-			  mainForm.Settings.ExpiryWarningDays=(int)numericUpDownExpiry.Value;
+			mainForm.PIOSettings.StartWithNone=rbNone.Checked;
+			mainForm.PIOSettings.MoveImageFiles=this.rbMove.Checked;
+			  mainForm.PIOSettings.ExpiryDaysWarning=(int)numericUpDownExpiry.Value;
 		}
 
 		/// <summary>
@@ -348,13 +347,13 @@ namespace torveTec.Filtering
 			mainForm.HelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
 			mainForm.HelpProvider.SetHelpKeyword(this, "Options");
 
-			tbFolder.Text=mainForm.Settings.DataFolder;
-			rbNone.Checked=mainForm.Settings.LoadNothingAtStartup;
-			rbLast.Checked=!mainForm.Settings.LoadNothingAtStartup;
+			tbFolder.Text=mainForm.PIOSettings.PioFolder;
+			rbNone.Checked=mainForm.PIOSettings.StartWithNone;
+			rbLast.Checked=!mainForm.PIOSettings.StartWithNone;
 			// rbMove is checked by default. Checking rbCopy clears it, since both share panel1.
-			rbCopy.Checked=!mainForm.Settings.MoveImages;
+			rbCopy.Checked=!mainForm.PIOSettings.MoveImageFiles;
 			// A stored value above the control's Maximum of 31 makes this assignment throw.
-			numericUpDownExpiry.Value=mainForm.Settings.ExpiryWarningDays;
+			numericUpDownExpiry.Value=mainForm.PIOSettings.ExpiryDaysWarning;
 		}
 		#endregion
 	}

@@ -56,6 +56,7 @@ namespace torveTec.Filtering
 			// one.
 			textBoxRepeat.Validated += new EventHandler(OnNewValidated);
 			textBoxExisting.Validated += new EventHandler(OnExistingValidated);
+			btnOK.Click += new EventHandler(OnOkClick);
 		}
 
 		#endregion
@@ -85,6 +86,17 @@ namespace torveTec.Filtering
 				return;
 			}
 			errorProvider1.SetError(textBoxRepeat, "");
+		}
+
+		private void OnOkClick(object o, EventArgs e)
+		{
+			// OK closes only with the right existing password and two equal new entries.
+			OnExistingValidated(o, e);
+			OnNewValidated(o, e);
+			if(errorProvider1.GetError(textBoxExisting) == "" && errorProvider1.GetError(textBoxRepeat) == "")
+			{
+				DialogResult = DialogResult.OK;
+			}
 		}
 		#endregion
 
@@ -179,7 +191,6 @@ namespace torveTec.Filtering
 			// btnOK
 			// 
 			this.btnOK.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(52, 145);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(75, 23);

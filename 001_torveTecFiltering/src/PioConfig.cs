@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Globalization;
 using Microsoft.Win32;
 using torveTec.wdCtrl;
-using torveTec.wdCLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using System.Xml;
 
 namespace torveTec.Filtering {
@@ -152,7 +152,7 @@ namespace torveTec.Filtering {
 
     internal bool InitializeConfig() {
       if (!File.Exists(configPath)) {
-        if (mainForm.Licence.IsTrial) { // trial version: test for reinstall
+        if (mainForm.Licence.IsEvaluation) { // trial version: test for reinstall
           if (RegistryKeyExists()) {
             mainForm.ShowErrorMessage(REINSTALLED_EVALUATION, true);
             return false;
@@ -174,7 +174,7 @@ namespace torveTec.Filtering {
         return false;
       }
 
-      if (mainForm.Licence.IsTrial) {
+      if (mainForm.Licence.IsEvaluation) {
         if (!VerifyConfig()) {
           mainForm.ShowErrorMessage(CONFIG_FAIL, true);
           return false;

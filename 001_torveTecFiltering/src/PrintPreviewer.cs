@@ -411,7 +411,7 @@ namespace torveTec.Filtering
 			this.btnLast.FlatAppearance.MouseDownBackColor = System.Drawing.SystemColors.Control;
 			this.btnLast.FlatAppearance.MouseOverBackColor = System.Drawing.SystemColors.ControlLight;
 			this.btnLast.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-			this.btnLast.Image = torveTec.Filtering.Properties.ImageResources.pi();
+			this.btnLast.Image = ((System.Drawing.Image)(resources.GetObject("btnLast.Image")));
 			this.btnLast.Location = new System.Drawing.Point(101, 2);
 			this.btnLast.Name = "btnLast";
 			this.btnLast.Size = new System.Drawing.Size(32, 32);

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using torveTec.wdCtrl;
 using torveTec.wdUtils;
-using torveTec.wdCLib;
 
 namespace torveTec.Filtering
 {
@@ -392,6 +391,8 @@ namespace torveTec.Filtering
 		private void OnSaveClick(object sender, EventArgs ea)
 		{
 			isAdding=false;
+			// Mono's EndCurrentEdit does not first pull the focused box's text into the row.
+			ValidateChildren();
 			bindingManager.EndCurrentEdit();
 			UpdateButtons();
 		}
@@ -437,8 +438,8 @@ namespace torveTec.Filtering
 		{
 			dataSet=parentR;
 			// Keeps the default provider out of this list, so it cannot be edited or deleted here.
-			// With DefaultProviderId 1 the filter is "ID <> 1".
-			string s=string.Format("ID <> {0}",(TopLevelControl as MainForm).DefaultProviderId);
+			// With ActiveTab 1 the filter is "ID <> 1".
+			string s=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActiveTab);
 			ProviderView=new DataView(dataSet.ProviderTable,s,"NAME",DataViewRowState.CurrentRows);
 
 			// Clearing first is needed because binding the same property twice throws when
@@ -462,7 +463,7 @@ namespace torveTec.Filtering
 
 		internal void ResetFilter()
 		{
-			ProviderView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).DefaultProviderId);
+			ProviderView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActiveTab);
 			bindingManager.Position=0;
 			this.UpdateButtons();
 		}

@@ -137,7 +137,7 @@ namespace torveTec.Filtering {
          btnOK.Click += new EventHandler(btnOK_Click);
          btnReg.Click += new EventHandler(btnReg_Click);
          // Read once at construction, so the count does not change while the dialog stays open.
-         lblRemaining.Text = String.Format("{0} days remaining", mainForm.Licence.RemainingDays());
+         lblRemaining.Text = String.Format("{0} days remaining", mainForm.PIOSettings.DaysLeft);
       }
 
       #endregion

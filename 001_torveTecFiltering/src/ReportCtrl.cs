@@ -107,7 +107,7 @@ namespace torveTec.Filtering
             
             ItemListing.DrawItem += new torveTec.wdListingCtrl.DrawItem(wdListingCtrlReport_DrawItem);
             ItemListing.ColumnHeaderClicked += new torveTec.wdListingCtrl.ColumnHeaderClickedEventHandler(wdListingCtrlReport_ColumnHeaderClicked);
-            ItemListing.Footer.Paint += new PaintEventHandler(Footer_Paint);
+            ItemListing.PaintFooter += new PaintEventHandler(Footer_Paint);
             ItemListing.ListDoubleClick += new ListDoubleClickEventHandler(wdListingCtrlReport_ListDoubleClick);
             ItemListing.ListMouseMove +=new ListMouseMoveEventHandler(wdListingCtrlReport_ListMouseMove);
 
@@ -812,7 +812,7 @@ namespace torveTec.Filtering
         /// </summary>
         internal void InitEvents()
         {
-            ((MainForm)TopLevelControl).FileRequired(new EventHandler(MainForm_FileRequired));
+            ((MainForm)TopLevelControl).FileRequired += new EventHandler(MainForm_FileRequired);
             ((MainForm)TopLevelControl).Shown += new EventHandler(TopLevelControl_Shown);
             filterCtrl1.LoadFilter(this);
         }
@@ -826,13 +826,13 @@ namespace torveTec.Filtering
         {
             _DB = db;
 
-            dv = new DataView(_DB.Recordset, "", "DESCRIPTION", DataViewRowState.CurrentRows);
+            dv = new DataView(_DB.ItemsTable, "", "DESCRIPTION", DataViewRowState.CurrentRows);
             dvBeneficiary = new DataView(_DB.BeneficiaryTable, "", "ID", DataViewRowState.CurrentRows);
             dvImages = new DataView(_DB.ImageTable, "", "ID", DataViewRowState.CurrentRows);
             dvWarranty = new DataView(_DB.WarrantyTable, "", "ID", DataViewRowState.CurrentRows);
             // attach to the data set change events
-            _DB.Recordset.RowChanged += new DataRowChangeEventHandler(Recordset_RowChanged);
-            _DB.Recordset.RowDeleted += new DataRowChangeEventHandler(Recordset_RowDeleted);
+            _DB.ItemsTable.RowChanged += new DataRowChangeEventHandler(Recordset_RowChanged);
+            _DB.ItemsTable.RowDeleted += new DataRowChangeEventHandler(Recordset_RowDeleted);
 
             // Keeps the header highlight in step with the DESCRIPTION sort above.
             ItemListing.SortColumn = 0;   // sort by description
@@ -875,7 +875,7 @@ namespace torveTec.Filtering
             // Header and summary rows carry a negative ID and have no item to edit.
             if (iD < 0)
                 return;
-            ((MainForm)TopLevelControl).Inventory.EditItem(iD);
+            ((MainForm)TopLevelControl).Detail.SetActiveItem(iD);
         }
         
         private void TopLevelControl_Shown(object sender, EventArgs e)
@@ -943,9 +943,9 @@ namespace torveTec.Filtering
         private void LoadPinState()
         {
             MainForm mainForm = (MainForm)TopLevelControl;
-            if (mainForm.Workspace.FilterPanelState == null)
+            if (mainForm.PIOSettings.PoutFilter == null)
                 return;
-            string state = mainForm.Workspace.FilterPanelState;
+            string state = mainForm.PIOSettings.PoutFilter;
             int height;
             // Stored as "height,pinned" by SaveSettings. A value without a comma would fail on
             // parts[1].
@@ -965,8 +965,8 @@ namespace torveTec.Filtering
         {
             MainForm mainForm = (MainForm)TopLevelControl;
             // The bool is written as "True" or "False", which LoadPinState compares in lower case.
-            mainForm.Workspace.FilterPanelState = string.Format("{0},{1}", wdPoutBottom1.Height, wdPoutBottom1.Pinned);
-            mainForm.Workspace.ReportColumns = GetColumnVisibility();
+            mainForm.PIOSettings.PoutFilter = string.Format("{0},{1}", wdPoutBottom1.Height, wdPoutBottom1.Pinned);
+            mainForm.PIOSettings.RptColumnState = GetColumnVisibility();
         }
 
         /// <summary>
@@ -978,7 +978,7 @@ namespace torveTec.Filtering
             StringBuilder sb = new StringBuilder();
             for (int c = 0; c < ItemListing.Columns.Count; c++)
             {
-                if (((CheckBox)filterCtrl1.ColumnList.GetEmbeddedControl(c, 3)).Checked)
+                if (((CheckBox)filterCtrl1.FilterList.GetEmbeddedControl(c, 3)).Checked)
                     sb.Append("1,");
                 else
                     sb.Append("0,");
@@ -989,9 +989,10 @@ namespace torveTec.Filtering
         private void LoadColumnVisibility()
         {
             MainForm mainForm = (MainForm)TopLevelControl;
-            if (mainForm.Workspace.ReportColumns == null)
+            // The config holds "" until the columns are first saved.
+            if (string.IsNullOrEmpty(mainForm.PIOSettings.RptColumnState))
                 return;
-            string columns = mainForm.Workspace.ReportColumns;
+            string columns = mainForm.PIOSettings.RptColumnState;
             string[] parts = columns.Split(new char[] { ',' });
             // Bounded by both counts, so a saved string from a different column count neither
             // throws nor hides extra columns.
@@ -1129,7 +1130,7 @@ namespace torveTec.Filtering
             TextBrush.Color = ((e.State & DrawItemState.Selected) != DrawItemState.Selected) ? ItemListing.ForeColor : ItemListing.SelectionTextColor;
             e.Graphics.FillRectangle(RowBrush, e.Bounds);
             
-            InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(lst.GetColumn());
+            InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(lst.GetColumn());
             count = item.QTY;
             cost = item.COST;
             value = item.VALUE;
@@ -1297,21 +1298,21 @@ namespace torveTec.Filtering
         {
             MainForm mainForm = (MainForm)TopLevelControl;
             // A WarningLimit of -1 turns off all policy status coloring.
-            if (mainForm.Workspace.WarningLimit == -1)
+            if (mainForm.PIOSettings.ExpiryDaysWarning == -1)
                 return 0;
             InventoryDataSet.PolicyRow pol = _DB.PolicyTable.FindByID(ID);
 
-            // Only EXPIRYType 0 has a dated expiry here. Other types always report 0.
-            if (pol.EXPIRYType == 0)
+            // Only TYPE 0 has a dated expiry here. Other types always report 0.
+            if (pol.TYPE == 0)
             {
                 DateTime today = DateTime.Today;
-                if (pol.EXPIRY < today)
+                if (pol.EXPIRES < today)
                     return -1;
                 else
                 {
                     // Due once today is within WarningLimit days of expiry. For example, with
                     // expiry on the 30th and a 14-day limit, it is due from the 16th.
-                    if (today >= pol.EXPIRY.AddDays(-mainForm.Workspace.WarningLimit))
+                    if (today >= pol.EXPIRES.AddDays(-mainForm.PIOSettings.ExpiryDaysWarning))
                         return 1;
                 }
             }
@@ -1354,25 +1355,25 @@ namespace torveTec.Filtering
                 InventoryDataSet.WarrantyRow item = (InventoryDataSet.WarrantyRow)row.Row;
                 DateTime dtx;
                 // A warranty tied to a policy takes that policy's expiry. A standalone warranty
-                // uses its own date, unless it is excluded.
-                if (item.POLICY != mainForm.NoPolicyId)
+                // uses its own date, unless it has none.
+                if (item.POLICY_ID != mainForm.ActivePage)
                 {
                     InventoryDataSet.PolicyRow pol = (InventoryDataSet.PolicyRow)item.GetParentRow("FK_POLICY_WARRANTY");
-                    dtx = pol.EXPIRY;
+                    dtx = pol.EXPIRES;
                 }
                 else
                 {
-                    if (item.ISEXCLUDED)
+                    if (item.IsEXPIRESNull())
                         continue;
                     else
-                        dtx = item.EXPIRY;
+                        dtx = item.EXPIRES;
                 }
 
                 // A date in the past marks the warranty expired. A date within WarningLimit days
                 // marks it due.
                 if (dtx < today)
                     expired = true;
-                else if (today >= dtx.AddDays(-mainForm.Workspace.WarningLimit))
+                else if (today >= dtx.AddDays(-mainForm.PIOSettings.ExpiryDaysWarning))
                     warranty = true;
             }
             if (expired)
@@ -1396,7 +1397,7 @@ namespace torveTec.Filtering
             if ((li.Flags & ItemFlag.Special) == ItemFlag.Special)
                 return;
             
-            InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(li.GetColumn());
+            InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(li.GetColumn());
             string str;
             SizeF sz;
             int width = e.Column.Width;
@@ -1480,7 +1481,7 @@ namespace torveTec.Filtering
                 ((MainForm)TopLevelControl).IsLoading = true;
                 foreach (int id in al)
                 {
-                    InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(id);
+                    InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
                         decimal newValue = item.VALUE * vv;
@@ -1507,10 +1508,10 @@ namespace torveTec.Filtering
                 ((MainForm)TopLevelControl).IsLoading = true;             
                 foreach (int id in al)
                 {
-                    InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(id);
+                    InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
-                        item.BENEFICIARY = cdf.SelectedId;
+                        item["RECEIPT_LOCATION"] = cdf.ReceiptLocation;
                     }
                 }
                 ((MainForm)TopLevelControl).IsLoading = false;
@@ -1530,7 +1531,7 @@ namespace torveTec.Filtering
                 ((MainForm)TopLevelControl).IsLoading = true;
                 foreach (int id in al)
                 {
-                    InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(id);
+                    InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
                         item.BENEFICIARY = beneficiary;
@@ -1553,7 +1554,7 @@ namespace torveTec.Filtering
                 ((MainForm)TopLevelControl).IsLoading = true;
                 foreach (int id in al)
                 {
-                    InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(id);
+                    InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
                         item.CONDITION = (short)cond;
@@ -1576,7 +1577,7 @@ namespace torveTec.Filtering
                 ((MainForm)TopLevelControl).IsLoading = true;
                 foreach (int id in al)
                 {
-                    InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(id);
+                    InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
                         item.IPOLICY = pol;
@@ -1797,7 +1798,7 @@ namespace torveTec.Filtering
             dv.RowFilter = "";
             // Distinct values are collected from every item, ignoring BaseFilter. Groups left
             // empty by the filter are then dropped below.
-            foreach (InventoryDataSet.ItemsRow item in _DB.Recordset)
+            foreach (InventoryDataSet.ItemsRow item in _DB.ItemsTable)
             {
                 int benefactor = item.IsBENEFICIARYNull() ? -1 : item.BENEFICIARY;
                 if (!al.Contains(benefactor))
@@ -1830,7 +1831,7 @@ namespace torveTec.Filtering
             string label;
             ArrayList al = new ArrayList();
             dv.RowFilter = "";
-            foreach (InventoryDataSet.ItemsRow item in _DB.Recordset)
+            foreach (InventoryDataSet.ItemsRow item in _DB.ItemsTable)
             {
                 // A null policy is treated as -1 so that it groups with explicit "no policy"
                 // items.
@@ -1905,7 +1906,7 @@ namespace torveTec.Filtering
                 GridItem li = (GridItem)ItemListing.Items[c];
                 if (li is GroupTotalItem)
                     break;
-                InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(li.GetColumn());
+                InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(li.GetColumn());
                 if (item != null)
                 {
                     wdDataPair dp = new wdDataPair(item.DESCRIPTION, (double)((decimal)item.QTY * item.VALUE));
@@ -2080,7 +2081,7 @@ namespace torveTec.Filtering
             string strNote;
             // The footer line sits just below the bottom margin.
             Rectangle rc = new Rectangle(mb.Left, e.MarginBounds.Bottom, e.MarginBounds.Width, ItemListing.ItemHeight);
-            strNote = System.IO.Path.GetFileName(((MainForm)TopLevelControl).Workspace.FileName);
+            strNote = System.IO.Path.GetFileName(((MainForm)TopLevelControl).PIOSettings.DataFile);
             ItemStringFormat.Alignment = StringAlignment.Near;
             e.Graphics.DrawString(strNote, Font, Brushes.Black, rc, ItemStringFormat);
             strNote = string.Format("{0}/{1}", curPage, PageCount);
@@ -2191,7 +2192,7 @@ namespace torveTec.Filtering
                 ((MainForm)TopLevelControl).IsLoading = true;
                 foreach (int id in al)
                 {
-                    InventoryDataSet.ItemsRow item = _DB.Recordset.FindByID(id);
+                    InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
                         item.VTYPE = (short)vv;

@@ -51,7 +51,7 @@ namespace torveTec.Filtering
         private int lvidWarranty
         {
             //fetch the non-changeable, ManufWarranty ID
-            get { return ((MainForm) this.TopLevelControl).CurrentPolicyId; }
+            get { return ((MainForm) this.TopLevelControl).ActivePage; }
         }
         private bool IsManufWarranty
         {
@@ -84,8 +84,8 @@ namespace torveTec.Filtering
             m_Rec = dsRecord;
             // Subscribes on every call; binding twice would rebuild the list twice per column
             // change.
-            m_Rec.CategoryTable.ColumnChanged += new  DataColumnChangeEventHandler(this.OnWarrantyColumnChanged);
-            m_dvWarranty = new DataView(m_Rec.CategoryTable, "", "", DataViewRowState.CurrentRows);
+            m_Rec.WarrantyTable.ColumnChanged += new  DataColumnChangeEventHandler(this.OnWarrantyColumnChanged);
+            m_dvWarranty = new DataView(m_Rec.WarrantyTable, "", "", DataViewRowState.CurrentRows);
         }
 
         internal void LoadItems (int ItemId)
@@ -130,9 +130,9 @@ namespace torveTec.Filtering
 		    DateTime        dtToday;
             ListItem        tmpItem;
 
-            InventoryDataSet.PolicyRow krWarranty = m_Rec.CategoryTable.a(nWarrId);
+            InventoryDataSet.PolicyRow krWarranty = m_Rec.PolicyTable.FindByID(nWarrId);
  		
-            dtExpires  = krWarranty.A();
+            dtExpires  = krWarranty.EXPIRES;
   		
             string[] x = {
                                     krWarranty["NAME"].ToString(), 
@@ -149,7 +149,7 @@ namespace torveTec.Filtering
             // as well.
             if (dtExpires < dtToday)
                 tmpItem.Flags = ItemFlag.BOLD_TEXT;
-            else if (dtToday >= dtExpires.AddDays(-((MainForm)TopLevelControl).Workspace.A()))
+            else if (dtToday >= dtExpires.AddDays(-((MainForm)TopLevelControl).PIOSettings.ExpiryDaysWarning))
                 tmpItem.Flags = ItemFlag.BOLD_YELLOW;
 
             listCtrl1.Items.Add(tmpItem);
@@ -167,12 +167,11 @@ namespace torveTec.Filtering
             // Records that this item already carries the manufacturer warranty; the Add dialog
             // receives the flag.
             m_bManufWarranty = true;
-            strColumn = string.Format("POLICY_ID = {0}", lvidWarranty);
-            drManuf = m_Rec.CategoryTable.Select(strColumn);
+            strColumn = string.Format("ITEM_ID = {0} AND POLICY_ID = {1}", m_nItemId, lvidWarranty);
+            drManuf = m_Rec.WarrantyTable.Select(strColumn);
 
-            // Assumes at least one row carries the manufacturer policy id; an empty Select result
-            // throws. The filter is on POLICY_ID only, so with several items holding it, the first
-            // row in table order supplies the term and date.
+            // Assumes this item has a row with the manufacturer policy id; an empty Select result
+            // throws.
             dtExpires  = (System.DateTime) drManuf[0]["EXPIRES"];
   		
 
@@ -187,7 +186,7 @@ namespace torveTec.Filtering
 
             if (dtExpires < dtToday)
                 tmpItem.Flags = ItemFlag.BOLD_TEXT;
-            else if (dtToday >= dtExpires.AddDays(-((MainForm)TopLevelControl).Workspace.A()))
+            else if (dtToday >= dtExpires.AddDays(-((MainForm)TopLevelControl).PIOSettings.ExpiryDaysWarning))
                 tmpItem.Flags = ItemFlag.BOLD_YELLOW;
 
             listCtrl1.Items.Add(tmpItem);
@@ -205,7 +204,7 @@ namespace torveTec.Filtering
 		    {
                 int nWarrId = kw.PolicyId;
 
-                drWarranty = m_Rec.CategoryTable.NewRow();
+                drWarranty = m_Rec.WarrantyTable.NewRow();
                 drWarranty["ITEM_ID"] = this.m_nItemId; 
 		        drWarranty["POLICY_ID"] = nWarrId;
 
@@ -222,7 +221,7 @@ namespace torveTec.Filtering
                 // The row must be complete before Rows.Add so the ColumnChanged handler does not
                 // rebuild the list from a half-filled row.
                 drWarranty.EndEdit();
-                m_Rec.CategoryTable.Rows.Add(drWarranty);
+                m_Rec.WarrantyTable.Rows.Add(drWarranty);
 
                 // The new item is appended directly rather than by reloading, so it lands at the
                 // end of the list; the view's row filter keeps it in the same position.
@@ -256,8 +255,8 @@ namespace torveTec.Filtering
             }
             else
             {
-                ((MainForm)this.TopLevelControl).Workspace.A().SetActivePage(3);
-                ((MainForm)this.TopLevelControl).Workspace.A().A(this.SelectedWarrantyID);
+                ((MainForm)this.TopLevelControl).Detail.GetPout().SetActivePage(3);
+                ((MainForm)this.TopLevelControl).Detail.GetPolicyManager().SelectPolicy(this.SelectedWarrantyID);
             }
         }
         /// <summary>
@@ -273,7 +272,7 @@ namespace torveTec.Filtering
             
             if ( wdMsgBox.ShowIt("Are you sure you want to delete this warranty item?", 
                                 "Delete Warranty",
-                                wdMsgBoxButtons.OKCANCEL, wdMsgBoxImage.QUESTION) == DialogResult.OK)
+                                wdMsgBoxButtons.OKCancel, wdMsgBoxImage.Question) == DialogResult.OK)
             {
 
 
@@ -397,7 +396,7 @@ namespace torveTec.Filtering
             this.groupBox1.Controls.Add(this.btnEdit);
             this.groupBox1.Controls.Add(this.btnRemove);
             this.groupBox1.Controls.Add(this.btnAdd);
-            this.groupBox1.CornerType = torveTec.wdUtils.CornerType.ALL;
+            this.groupBox1.CornerType = torveTec.wdUtils.CornerType.All;
             this.groupBox1.ForeColor = System.Drawing.Color.DarkSlateBlue;
             this.groupBox1.GradientAngle = 0F;
             this.groupBox1.GradientColor1 = System.Drawing.Color.Empty;
@@ -429,7 +428,7 @@ namespace torveTec.Filtering
             this.listCtrl1.RowColor1 = System.Drawing.Color.White;
             this.listCtrl1.RowColor2 = System.Drawing.Color.White;
             this.listCtrl1.SelectionColor = System.Drawing.Color.LightSteelBlue;
-            this.listCtrl1.SelectionMode = torveTec.wdListingCtrl.ListSelectionMode.SELECT_SINGLE;
+            this.listCtrl1.SelectionMode = torveTec.wdListingCtrl.ListSelectionMode.Single;
             this.listCtrl1.SelectionTextColor = System.Drawing.Color.White;
             this.listCtrl1.ShowFooter = false;
             this.listCtrl1.Size = new System.Drawing.Size(286, 90);

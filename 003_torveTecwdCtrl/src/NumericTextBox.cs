@@ -81,6 +81,7 @@ namespace torveTec.wdCtrl
 			}
 			else
 				this.Error = false;
+			base.OnValidating(e);
 		}
 
 		protected override void OnValidated(EventArgs e) {

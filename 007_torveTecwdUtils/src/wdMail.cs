@@ -109,7 +109,7 @@ namespace torveTec.wdUtils
             IntPtr unmanagedFiles1;
             unmanagedFiles1 = Marshal.AllocCoTaskMem(Marshal.SizeOf(file1));
             // The string fields are marshalled into fresh unmanaged copies here.
-            Marshal.StructureToPtr(file1, unmanagedFiles1, true);
+            Marshal.StructureToPtr(file1, unmanagedFiles1, false);
             MapiMailMessage.fileCount = 1;
             MapiMailMessage.files = unmanagedFiles1;
 
@@ -124,14 +124,14 @@ namespace torveTec.wdUtils
 
             IntPtr recipient;
             recipient = Marshal.AllocCoTaskMem(Marshal.SizeOf(messageRecipient));
-            Marshal.StructureToPtr(messageRecipient, recipient, true);
+            Marshal.StructureToPtr(messageRecipient, recipient, false);
 
             MapiMailMessage.recipCount = 1;
             MapiMailMessage.recips = recipient;
             IntPtr message = Marshal.AllocCoTaskMem(Marshal.SizeOf(MapiMailMessage));
             // Done last, after files and recips hold their final pointers, because the copy
             // captures the field values at this moment.
-            Marshal.StructureToPtr(MapiMailMessage, message, true);
+            Marshal.StructureToPtr(MapiMailMessage, message, false);
 
             int mapiResult = 0;
             try

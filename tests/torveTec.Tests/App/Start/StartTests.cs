@@ -1,0 +1,216 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.Win32;
+using torveTec.Filtering;
+using Xunit;
+
+namespace torveTec.Tests.App
+{
+    public class StartTests
+    {
+        [Fact]
+        public void FirstStartRecordsTheTrialAndWelcomeSetsTheDataFolder()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                string folder = Path.Combine(app.Dir, "data");
+                app.Answer = f =>
+                {
+                    if (f is WelcomeDialog) StartedApp.All(f).OfType<TextBox>().Single().Text = folder;
+                    StartedApp.Ok(f);
+                };
+                app.Start();
+                Assert.True(app.Saw("ReminderForm", "21 days remaining"));
+                Assert.True(app.Saw("WelcomeDialog"));
+                Assert.NotNull(Registry.CurrentUser.OpenSubKey(StartedApp.TrialKey));
+                MenuStrip menus = app.Main.Controls.OfType<MenuStrip>().Single();
+                Assert.True(menus.Visible);
+                Assert.Equal(new[] { "File", "&Tools", "&Help" }, menus.Items.Cast<ToolStripItem>().Select(i => i.Text));
+
+                app.Restart();
+                Assert.False(app.Saw("wdMsgBox"));
+                Assert.False(app.Saw("WelcomeDialog"));
+                Assert.Equal(folder, app.Main.PIOSettings.PioFolder);
+            }
+        }
+
+        [Fact]
+        public void WithoutItsLicenceFileTheProgramSaysSoAndCloses()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                app.Start(Path.Combine(app.Dir, "PIO.Licence"));
+                Assert.True(app.Saw("wdMsgBox", "Licence missing"));
+                Assert.True(app.Main.IsDisposed);
+                Assert.Empty(Directory.GetFiles(app.Dir, "*", SearchOption.AllDirectories));
+            }
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(256)]
+        public void ARegistrationWithAWrongKeyStaysAnEvaluation(int keyLength)
+        {
+            string key = Convert.ToBase64String(new byte[keyLength]);
+            using (StartedApp app = new StartedApp())
+            {
+                string licence = Path.Combine(app.Dir, "PIO.Licence");
+                File.WriteAllText(licence, "<PIO_Licence><name>Ann Example</name><key>" + key + "</key></PIO_Licence>");
+                app.Start(licence);
+                Assert.True(app.Main.Licence.IsEvaluation);
+                Assert.True(app.Saw("ReminderForm"));
+            }
+        }
+
+        [Fact]
+        public void OptionsComeBackAfterARestartAndCancelChangesNothing()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                app.Start();
+                app.Answer = f =>
+                {
+                    if (f is OptionsForm)
+                    {
+                        StartedApp.Find<RadioButton>(f, "rbLast").Checked = true;
+                        StartedApp.Find<RadioButton>(f, "rbCopy").Checked = true;
+                        StartedApp.Find<NumericUpDown>(f, "numericUpDownExpiry").Value = 30;
+                    }
+                    StartedApp.Ok(f);
+                };
+                app.Menu("OnOptions");
+                app.Restart();
+                PioConfig settings = app.Main.PIOSettings;
+                Assert.Equal(new object[] { false, false, 30 }, new object[] { settings.StartWithNone, settings.MoveImageFiles, settings.ExpiryDaysWarning });
+
+                app.Answer = f =>
+                {
+                    StartedApp.Find<RadioButton>(f, "rbNone").Checked = true;
+                    StartedApp.Find<NumericUpDown>(f, "numericUpDownExpiry").Value = 5;
+                    StartedApp.Find<Button>(f, "btnCancel").PerformClick();
+                };
+                app.Menu("OnOptions");
+                Assert.Equal(new object[] { false, false, 30 }, new object[] { settings.StartWithNone, settings.MoveImageFiles, settings.ExpiryDaysWarning });
+            }
+        }
+
+        [Fact]
+        public void TipsShowAndStayAwayAtStartOnceTheBoxIsCleared()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                app.Start();
+                Assert.True(app.Saw("wdTips"));
+                app.Answer = f =>
+                {
+                    StartedApp.All(f).OfType<CheckBox>().Single().Checked = false;
+                    f.Close();
+                };
+                app.Seen.Clear();
+                app.Menu("OnMenuTips");
+                Assert.True(app.Saw("wdTips"));
+
+                app.Answer = StartedApp.Ok;
+                app.Restart();
+                Assert.False(app.Saw("wdTips"));
+            }
+        }
+
+        [Fact]
+        public void TheRegistrationRequestIsWrittenAndShown()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                app.Start();
+                bool[] enabled = new bool[2];
+                string path = null, view = null, outbox = Path.Combine(app.Dir, "outbox.txt");
+                Environment.SetEnvironmentVariable("MAPI32_OUTBOX", outbox);
+                app.Answer = f =>
+                {
+                    TextBox name = StartedApp.Find<TextBox>(f, "tbName"), email = StartedApp.Find<TextBox>(f, "tbEmail");
+                    Button generate = StartedApp.Find<Button>(f, "btnGenerate");
+                    Action<string, string> enter = (n, m) =>
+                    {
+                        name.Text = n;
+                        email.Text = m;
+                        Ui.Call(f, "OnValidateName", name, EventArgs.Empty);
+                        Ui.Call(f, "OnValidateEmail", email, EventArgs.Empty);
+                    };
+                    enter("", "ann@example.com");
+                    enabled[0] = generate.Enabled;
+                    enter("Ann Example", "ann@example");
+                    enabled[1] = generate.Enabled;
+                    enter("Ann Example", "ann.start.test@example.com");
+                    generate.PerformClick();
+                    path = StartedApp.Find<Label>(f, "lblMsg").Text;
+                    StartedApp.Find<Button>(f, "btnView").PerformClick();
+                    view = StartedApp.Find<Control>(f, "textBoxDummy1").Text;
+                    Ui.Call(StartedApp.Find<LinkLabel>(f, "lblLink"), "OnClick", EventArgs.Empty);
+                    f.Close();
+                };
+                app.Menu("OnMenuRegister");
+                try
+                {
+                    Assert.Equal(new[] { false, false }, enabled);
+                    XmlDocument request = new XmlDocument();
+                    request.Load(path);
+                    Assert.Equal(new[] { "name", "email", "requestDate", "version", "wru", "wid" },
+                        request.DocumentElement.ChildNodes.Cast<XmlNode>().Select(n => n.Name));
+                    Assert.Equal("Ann Example", request.DocumentElement["name"].InnerText);
+                    Assert.Equal(40, request.DocumentElement["wid"].InnerText.Length);
+                    Assert.Contains("<email>ann.start.test@example.com</email>", view);
+                    string[] mail = File.ReadAllLines(outbox);
+                    Assert.StartsWith("To: ", mail[0]);
+                    Assert.StartsWith("Subject: ", mail[1]);
+                    Assert.Equal("Attachment: " + path, mail[2]);
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
+            }
+        }
+
+        [Fact]
+        public void AboutOpensWithAndWithoutAFile()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                app.Start();
+                string about = null;
+                app.Answer = f =>
+                {
+                    about = StartedApp.Texts(f);
+                    StartedApp.Ok(f);
+                };
+                app.Menu("OnMenuAbout");
+                Assert.Contains("Version: ", about);
+                Assert.Contains("|Evaluation copy|", about);
+                Assert.DoesNotContain("Items:", about);
+
+                app.Main.Data = new InventoryDataSet();
+                app.Main.Data.CategoryTable.Rows.Add(0, "Unassigned");
+                app.Menu("OnMenuAbout");
+                app.Main.Data = null;
+                Assert.Contains("Items: 0 Images 0, Locations: 0 Categories 1", about);
+            }
+        }
+
+        [Fact]
+        public void SavePrintAndExitWithNoFileOpenDoNotThrow()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                app.Start();
+                app.Menu("OnFileSave");
+                app.Answer = f => f.Close();
+                app.Menu("OnMenuSummary");
+                app.Menu("OnExit");
+                Assert.True(app.Main.IsDisposed);
+            }
+        }
+    }
+}
