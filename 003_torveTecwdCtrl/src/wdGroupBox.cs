@@ -130,7 +130,9 @@ namespace torveTec.wdCtrl
 				if (m_textSize == SizeF.Empty)
 				{
 					// cache text size
-					using (Graphics g = this.CreateGraphics())
+					// On a bitmap: under Mono CreateGraphics here kept a box shown later from appearing
+					using (Bitmap b = new Bitmap(1, 1))
+					using (Graphics g = Graphics.FromImage(b))
 					{
 						m_textSize = g.MeasureString(Caption, this.Font);
 					}

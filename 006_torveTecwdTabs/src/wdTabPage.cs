@@ -720,18 +720,14 @@ namespace torveTec.wdTabs
 			// Paint the background of the tab page.
 			e.Graphics.FillRegion(BackBrush, CreateRegion());
 
-			// Paint the tab with a linear gradient brush.
-			e.Graphics.FillRectangle( GradientBrush, _highLiteRect);
-			// Stroke the outline of the tab
-			if(StrokeTab)
-				e.Graphics.DrawPath(StrokePen, TabPath);
-
-			// Use the highlight text colour while the mouse is over the tab
-			ForeBrush.Color = _isMouseOver ? HiColor : TextColor;
-			// A disabled page always draws its title gray, whatever the hover state.
-			if( !this.Enabled )
-				ForeBrush.Color = Color.Gray;
-			e.Graphics.DrawString(Title, this.Font, ForeBrush, _textRect, DrawFormat);
+			// Mono clips a page neither to its Region nor lets the pages behind show through, so
+			// the front page paints the background round its tab and their tabs outside its own
+			// shape (on Windows all clipped away).
+			e.Graphics.FillRectangle( BackBrush, _highLiteRect );
+			PaintTab( e.Graphics, null );
+			foreach( wdTabPage page in ((wdTabCtrl)Parent).Pages )
+				if( page != this )
+					page.PaintTab( e.Graphics, this.Region );
 
 			// The strip line stops where the tab's base begins. For SlopeLeft that base starts
 			// tabY pixels left of tabX.
@@ -751,10 +747,6 @@ namespace torveTec.wdTabs
 			e.Graphics.DrawLine( StrokePen, this.Width - 2, this.Height  - 2, 0, this.Height - 2);					// Bottom
 			e.Graphics.DrawLine( StrokePen, 0, this.Height -2, 0, _tabY);											// Left
 
-			// If there is an image - draw it
-			if(  _imageList != null)
-				e.Graphics.DrawImage( _imageList.Images[ImageIndex], _iconRect );
-			
 			if(Focused)
 			{
 				// The focus rectangle is drawn 3 pixels inside the text area, not around the whole
@@ -763,6 +755,35 @@ namespace torveTec.wdTabs
 				focusRect.Inflate(-3, -3);
 				ControlPaint.DrawFocusRectangle(e.Graphics, focusRect);
 			}
+		}
+
+		/// <summary>
+		/// Paints the tab itself, clipped to this page's shape and outside <paramref name="exclude"/>.
+		/// </summary>
+		internal void PaintTab(Graphics g, Region exclude)
+		{
+			GraphicsState state = g.Save();
+			g.IntersectClip(this.Region);
+			if( exclude != null )
+				g.ExcludeClip(exclude);
+
+			// Paint the tab with a linear gradient brush.
+			g.FillRectangle( GradientBrush, _highLiteRect);
+			// Stroke the outline of the tab
+			if(StrokeTab)
+				g.DrawPath(StrokePen, TabPath);
+
+			// Use the highlight text colour while the mouse is over the tab
+			ForeBrush.Color = _isMouseOver ? HiColor : TextColor;
+			// A disabled page always draws its title gray, whatever the hover state.
+			if( !this.Enabled )
+				ForeBrush.Color = Color.Gray;
+			g.DrawString(Title, this.Font, ForeBrush, _textRect, DrawFormat);
+
+			// If there is an image - draw it
+			if(  _imageList != null)
+				g.DrawImage( _imageList.Images[ImageIndex], _iconRect );
+			g.Restore(state);
 		}
 
 		/// <summary>
@@ -787,7 +808,15 @@ namespace torveTec.wdTabs
 		protected override void OnClick(EventArgs e)
 		{
 			base.OnClick (e);
-			((wdTabCtrl)Parent).SelectTab(this);
+			wdTabPage page = this;
+			// Mono does not clip the page's window to its Region, so the front page also gets the
+			// clicks on the tabs of the pages behind it.
+			MouseEventArgs m = e as MouseEventArgs;
+			if( m != null && !Region.IsVisible(m.Location) )
+				foreach( wdTabPage p in ((wdTabCtrl)Parent).Pages )
+					if( p._tabRectangle.Contains(m.Location) )
+						page = p;
+			((wdTabCtrl)Parent).SelectTab(page);
 		}
 
 		/// <summary>

@@ -65,6 +65,18 @@ namespace torveTec.Tests.wdCtrl
         }
 
         [Fact]
+        public void GroupBoxShownAfterItsFormOpenedAppears()
+        {
+            var box = new wdGroupBox { Size = new Size(200, 100), Caption = "Later", BorderColor = Color.Red, BackColor = Color.White, Visible = false };
+            box.Controls.Add(new Label { Dock = DockStyle.Fill });
+            using (Host(box, Color.White))
+            {
+                box.Visible = true;
+                Assert.True(Near(Color.Red, Modal.Pixel(box, 1, 50)));
+            }
+        }
+
+        [Fact]
         public void PlaquePanelPaintsItsCurvedShapeInPanelColor()
         {
             var plaque = new wdPlaquePanel { Size = new Size(150, 54), Caption = "Expired", PanelColor = Color.Green };

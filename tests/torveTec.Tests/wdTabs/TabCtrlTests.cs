@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using torveTec.wdTabs;
 using Xunit;
@@ -12,7 +14,7 @@ namespace torveTec.Tests.wdTabs
         {
             using (var form = new Form())
             {
-                var tabs = new wdTabCtrl { Dock = DockStyle.Fill };
+                var tabs = new wdTabCtrl { Dock = DockStyle.Fill, Tabstyle = TabStyle.Rounded };
                 var first = new wdTabPage { Title = "Detail" };
                 var second = new wdTabPage { Title = "Images" };
                 var firstChild = new Label();
@@ -37,6 +39,11 @@ namespace torveTec.Tests.wdTabs
                 Assert.Equal(0, tabs.SelectedPageIndex);
                 Assert.True(firstChild.Visible);
                 Assert.False(secondChild.Visible);
+
+                // Mono hands a click on the second tab to the front page, whose window covers it.
+                var tab = (Rectangle)typeof(wdTabPage).GetField("_tabRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(second);
+                Ui.Call(first, "OnClick", new MouseEventArgs(MouseButtons.Left, 1, tab.X + tab.Width / 2, tab.Height / 2, 0));
+                Assert.Equal(1, tabs.SelectedPageIndex);
             }
         }
     }
