@@ -216,6 +216,8 @@ namespace torveTec.Filtering
 			if (browse.ShowDialog(this) != DialogResult.OK)
 				return;
 
+			// A new item is committed first: its images need its row in the table.
+			((MainForm)TopLevelControl).RaiseFileRequired();
 			foreach (string file in browse.FileNames)
 			{
 				DataRow drImage = m_Rec.ImageTable.NewRow();

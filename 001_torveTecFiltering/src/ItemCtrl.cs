@@ -168,6 +168,10 @@ namespace torveTec.Filtering
 
 
 			WireEventHanders();
+			// Mono's combo refills whenever its list changes (loading, AcceptChanges, a new row) and
+			// drops its selection, or takes a lone entry: each reads the item's value again.
+			foreach (ComboBox box in new ComboBox[] { cbCategory, cbLocation, cbBeneficiary, cbPolicy })
+				((DataView)box.DataSource).ListChanged += delegate { box.DataBindings[0].ReadValue(); };
 			// Fetched after all bindings exist, so this is the same manager every "items.*"
 			// binding above shares; moving its Position moves every bound control together.
 			mItemMgr = (CurrencyManager)BindingContext[mDS, "items"];
@@ -646,9 +650,12 @@ namespace torveTec.Filtering
 			if (mItemMgr.Position == -1)
 				return;
 
-			if (mMemoEdit)
+			// A new item is committed even before a value of it was left; Mono's EndCurrentEdit
+			// does not first pull the focused box's text into the row.
+			if (mMemoEdit || ((DataRowView)mItemMgr.Current).IsNew)
 			{
 				// If the memo has changed, we need to update the row data
+				ValidateChildren();
 				mItemMgr.EndCurrentEdit();
 				mMemoEdit = false;
 			}

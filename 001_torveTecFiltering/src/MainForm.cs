@@ -468,7 +468,8 @@ namespace torveTec.Filtering
 		void OnOpeningFileMenu(object sender, EventArgs e)
 		{
 			// Save is also enabled for a new or imported file that has not yet been saved, and for a
-			// new password.
+			// new password. Pending edits are committed first, so they count as changes.
+			if (_dataset != null) RaiseFileRequired();
 			menuItemSave.Enabled = (_dataset != null && (_dataset.HasChanges() || Workspace.IsPasswordProtected)) || _new;
 		}
 		void OnFileNew(object sender, EventArgs e)

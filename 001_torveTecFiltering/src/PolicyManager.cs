@@ -248,10 +248,14 @@ namespace torveTec.Filtering
 		/// </summary>
 		internal void ApplyRowFilters()
 		{
+			// Mono's CurrencyManager keeps a position past the end when a filter hides rows,
+			// so the first row is made current before the filter.
+			bindingManager.Position=0;
 			PolicyView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActivePage);
 			dataSet.PolicyTable.Columns["PROVIDER_ID"].DefaultValue=(TopLevelControl as MainForm).ActiveTab;
+			// With no provider to choose, Save writes the #System# one rather than none.
+			cbProvider.DataBindings[0].DataSourceNullValue=(TopLevelControl as MainForm).ActiveTab;
 			((DataView)cbProvider.DataSource).RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActiveTab);
-			bindingManager.Position=0;
 			this.UpdateButtons();
 		}
 

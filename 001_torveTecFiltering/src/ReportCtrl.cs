@@ -999,6 +999,8 @@ namespace torveTec.Filtering
             for (int c = 0; c < ItemListing.Columns.Count && c < parts.Length; c++)
             {
                 ItemListing.Columns[c].Visible = parts[c] == "1";
+                // The Show box too: Apply and SaveSettings take the columns from it.
+                ((CheckBox)filterCtrl1.FilterList.GetEmbeddedControl(c, 3)).Checked = parts[c] == "1";
             }
         }
 

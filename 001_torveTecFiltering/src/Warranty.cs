@@ -204,6 +204,8 @@ namespace torveTec.Filtering
 		    {
                 int nWarrId = kw.PolicyId;
 
+                // A new item is committed first: its warranties need its row in the table.
+                ((MainForm)this.TopLevelControl).RaiseFileRequired();
                 drWarranty = m_Rec.WarrantyTable.NewRow();
                 drWarranty["ITEM_ID"] = this.m_nItemId; 
 		        drWarranty["POLICY_ID"] = nWarrId;

@@ -261,5 +261,45 @@ namespace torveTec.Tests.App
                 Assert.Equal(new[] { -1, -1 }, new[] { row.IPOLICY, row.BENEFICIARY });
             });
         }
+
+        [Fact]
+        public void AFileWithAPolicyReopensAndItsItemsKeepTheirComboValuesAndATypedNewItemIsSaved()
+        {
+            OnNewFile(main =>
+            {
+                string path = System.IO.Path.Combine(Folder(), "home.pio");
+                ItemCtrl items = Field<ItemCtrl>(main.Detail, "_itemCtrl");
+                Press(items, "btnNew");
+                Type(items, "tbDescription", "Kettle");
+                Field<ComboBox>(items, "cbLocation").SelectedValue = 2;
+                Field<ComboBox>(items, "cbCategory").SelectedValue = 1;
+                Key(items, Keys.Return);
+                FileDialogs(path);
+                Ui.Call(main, "OnFileSave", null, EventArgs.Empty);
+                // typed into a new item and not left: Save is offered and keeps it
+                Press(items, "btnNew");
+                Type(items, "tbDescription", "Pan");
+                Ui.Call(main, "OnOpeningFileMenu", null, EventArgs.Empty);
+                Assert.True(Field<ToolStripMenuItem>(main, "menuItemSave").Enabled);
+                // a policy made with no provider to choose, and a heir
+                PolicyManager policies = main.Detail.GetPolicyManager();
+                main.Detail.GetPout().SetActivePage(3);
+                Field<Button>(policies, "btnNew").PerformClick();
+                Field<TextBox>(policies, "tbName").Text = "Home";
+                Field<Button>(policies, "btnOK").PerformClick();
+                main.Data.BeneficiaryTable.Rows.Add(null, "Ann", "", "Lee");
+                Ui.Call(main, "OnFileSave", null, EventArgs.Empty);
+
+                FileDialogs(path);
+                Ui.Call(main, "OnFileOpen", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Kettle", "Pan" }, Items(main));
+                Assert.Equal(new[] { "Living Room", "Furniture" }, new[] { "cbLocation", "cbCategory" }.Select(c => items.Controls.Find(c, true)[0].Text));
+                // an edit keeps the kettle's location and category, uninsured and unassigned
+                Type(items, "tbModel", "K1");
+                Key(items, Keys.Return);
+                InventoryDataSet.ItemsRow kettle = main.Data.ItemsTable.Rows.Cast<InventoryDataSet.ItemsRow>().Single(r => r.DESCRIPTION == "Kettle");
+                Assert.Equal(new[] { 2, 1, -1, -1 }, new[] { kettle.LOCATION_ID, kettle.CAT_ID, kettle.IPOLICY, kettle.BENEFICIARY });
+            });
+        }
     }
 }

@@ -24,6 +24,7 @@ namespace torveTec.Tests.App
             using (MainForm main = NewFileWithItem(dir))
             {
             InventoryDataSet ds = main.Data;
+            NewItem(main, "Toaster"); // the warranties go to a new item not yet committed
             DataRow policy = ds.PolicyTable.NewRow();
             policy["NAME"] = "Extended";
             policy["TYPE"] = 1;
@@ -51,6 +52,7 @@ namespace torveTec.Tests.App
             Ui.Call(ctrl, "btnAdd_Click", null, EventArgs.Empty);
 
             Assert.False(manufacturerOffered);
+            Assert.Equal(new[] { "Toaster", "Toaster" }, ds.WarrantyTable.Select().Select(r => ds.ItemsTable.FindByID((int)r["ITEM_ID"]).DESCRIPTION));
             Assert.Equal(new[] { "1 year", "" }, ds.WarrantyTable.Select("", "ID").Select(r => r["TERM"].ToString()));
             Assert.Equal(new[] { ItemFlag.BOLD_TEXT, ItemFlag.BOLD_YELLOW }, list.Items.Cast<ListItem>().Select(i => i.Flags).ToArray());
 
@@ -114,6 +116,7 @@ namespace torveTec.Tests.App
             {
             string folder = main.ImageFolder;
             ImageControl ctrl = Modal.Find<ImageControl>(main, "_imageCtrl");
+            NewItem(main, "Lamp"); // the images go to a new item not yet committed
 
             main.PIOSettings.MoveImageFiles = false;
             PickFile(Path.Combine(src, "front.png"));
@@ -126,6 +129,7 @@ namespace torveTec.Tests.App
             Assert.True(!File.Exists(Path.Combine(src, "back.png")) && File.Exists(Path.Combine(folder, "back.png")));
             ImagePane[] panes = ctrl.pp.Controls.Cast<ImagePane>().ToArray();
             Assert.Equal(new[] { "front", "back" }, panes.Select(p => p.Caption));
+            Assert.Equal(new[] { "Lamp", "Lamp" }, main.Data.ImageTable.Select().Select(r => main.Data.ItemsTable.FindByID((int)r["ITEM_ID"]).DESCRIPTION));
             using (Bitmap shot = new Bitmap(panes[0].Width, panes[0].Height))
             {
                 panes[0].DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
@@ -168,6 +172,14 @@ namespace torveTec.Tests.App
             FileDialogs(Path.Combine(dir, "home.pio"));
             Ui.Call(main, "OnFileSave", null, EventArgs.Empty);
             return main;
+        }
+
+        /// <summary>New Item and a description typed, not yet left.</summary>
+        static void NewItem(MainForm main, string description)
+        {
+            ItemCtrl items = Modal.Find<ItemCtrl>(main, "_itemCtrl");
+            Modal.Find<Button>(items, "btnNew").PerformClick();
+            Modal.Find<TextBox>(items, "tbDescription").Text = description;
         }
 
         /// <summary>Picks the file in the next file dialog, as the user would. Mono's dialog hangs
