@@ -102,7 +102,7 @@ namespace torveTec.Filtering
                     // columns breaks both places together.
                     cb.Items.AddRange(i < 5 || (i > 8 && i < 11) || (i > 11 && i < 17) ? this._textOpsEx : this._numberOps);
                 }
-                _filterList.AddEmbeddedControl(cb, i, 1);
+                _filterList.AddEmbeddedControl(cb, i, 1, wdDockStyle.Fill, true, false);
 
                 // ADD SECOND COLUMN CONTROL
 
@@ -111,7 +111,7 @@ namespace torveTec.Filtering
                 {
                     DateTimePicker dtp = new DateTimePicker();
                     dtp.Format = DateTimePickerFormat.Short;
-                    _filterList.AddEmbeddedControl(dtp, i, 2);
+                    _filterList.AddEmbeddedControl(dtp, i, 2, wdDockStyle.Fill, true, false);
                 }
                 else if (i == this.Report.ItemListing.Columns.ByField("VTYPE")
                     || i == this.Report.ItemListing.Columns.ByField("CONDITION"))
@@ -132,12 +132,12 @@ namespace torveTec.Filtering
                             cb.Items.Add(s);
                         }
                     }
-                    _filterList.AddEmbeddedControl(cb, i, 2);
+                    _filterList.AddEmbeddedControl(cb, i, 2, wdDockStyle.Fill, true, false);
                 }
                 else
                 {
                     TextBox tb = new TextBox();
-                    _filterList.AddEmbeddedControl(tb, i, 2);
+                    _filterList.AddEmbeddedControl(tb, i, 2, wdDockStyle.Fill, true, false);
                 }
 
                 // ADD CHECKBOX CONTROL
@@ -178,12 +178,12 @@ namespace torveTec.Filtering
             ComboBox cb = new ComboBox();
             cb.DropDownStyle = ComboBoxStyle.DropDownList;
             cb.Items.AddRange(_boolOps);
-            _filterList.AddEmbeddedControl(cb, baseRow, 1);
+            _filterList.AddEmbeddedControl(cb, baseRow, 1, wdDockStyle.Fill, true, false);
 
             cb = new ComboBox();
             cb.DropDownStyle = ComboBoxStyle.DropDownList;
             cb.Items.AddRange(_boolValues);
-            _filterList.AddEmbeddedControl(cb, baseRow, 2);
+            _filterList.AddEmbeddedControl(cb, baseRow, 2, wdDockStyle.Fill, true, false);
 
             CheckBox chk = new CheckBox();
             chk.Width = ((Control)_filterList.Columns[3]).Width;
@@ -200,10 +200,10 @@ namespace torveTec.Filtering
             ComboBox cb = new ComboBox();
             cb.DropDownStyle = ComboBoxStyle.DropDownList;
             cb.Items.AddRange(_numberOps);
-            _filterList.AddEmbeddedControl(cb, baseRow, 1);
+            _filterList.AddEmbeddedControl(cb, baseRow, 1, wdDockStyle.Fill, true, false);
 
             TextBox tb = new TextBox();
-            _filterList.AddEmbeddedControl(tb, baseRow, 2);
+            _filterList.AddEmbeddedControl(tb, baseRow, 2, wdDockStyle.Fill, true, false);
 
             CheckBox chk = new CheckBox();
             chk.Width = ((Control)_filterList.Columns[3]).Width;

@@ -406,6 +406,7 @@ namespace torveTec.Filtering
 			_imageCtrl.BindData(ref mDS);
 
 			mItemMgr.PositionChanged += new EventHandler(mItemMgr_PositionChanged);
+			mDS.ItemsTable.RowChanged += new DataRowChangeEventHandler(mDS_items_RowChanged);
 		}
 
 		internal void RefreshItemView()
@@ -452,6 +453,18 @@ namespace torveTec.Filtering
 
 
 		#region Event Handlers
+		/// <summary>
+		/// Mono's CurrencyManager does not push a change of the current row made while the panel
+		/// is disabled (the report's actions) into the bound boxes, which would later write their
+		/// old text back.
+		/// </summary>
+		private void mDS_items_RowChanged(object sender, DataRowChangeEventArgs e)
+		{
+			if (!Enabled && e.Action == DataRowAction.Change && mItemMgr.Position != -1 && e.Row == ((DataRowView)mItemMgr.Current).Row)
+				foreach (Binding binding in mItemMgr.Bindings)
+					binding.ReadValue();
+		}
+
 		private void mItemMgr_PositionChanged(object sender, EventArgs e)
 		{
 			// Position is -1 when the list is empty; there is no current row to read.
@@ -729,9 +742,12 @@ namespace torveTec.Filtering
 				// The detail header takes 21 lines of 20 pixels.
 				int detailTop = margins.Top + _lineHeight * 21;		// header height
 
-				int numColumns = Math.Max(1, _imageCount / (margins.Left + margins.Right / _imageBoxSize.Width));		// images are squares
+				// Rows of images, as many to a row as DrawImages fits across the margins, each
+				// with its two-line caption.
+				int perRow = (_printDocument.DefaultPageSettings.Bounds.Width - margins.Left - margins.Right) / _imageBoxSize.Width;
+				int numColumns = (_imageCount + perRow - 1) / perRow;
 
-				int imageBoxHeight = numColumns * _imageBoxSize.Height;
+				int imageBoxHeight = numColumns * (_imageBoxSize.Height + _lineHeight * 2);
 
 				int totalHeight = _printDocument.DefaultPageSettings.Bounds.Height - margins.Top - margins.Bottom;
 
@@ -745,6 +761,8 @@ namespace torveTec.Filtering
 		internal void ShowPrintPreview()
 		{
 			PrintPreviewer previewer = ((MainForm)TopLevelControl).Previewer;
+			// PageCount is read before the first page is printed, which counts the images.
+			_imageCount = ((MainForm)TopLevelControl).Report.CountByItem(((InventoryDataSet.ItemsRow)((DataRowView)mItemMgr.Current).Row).ID);
 			previewer.ShowPreview(_printDocument, _countSource);
 		}
 

@@ -255,7 +255,10 @@ namespace torveTec.Filtering
 			printDlg.Document = this.PreviewDocument;
 			DialogResult result = printDlg.ShowDialog(this);
 			if (result == DialogResult.OK)
+			{
+				this.PreviewDocument.PrintController = new StandardPrintController();
 				this.PreviewDocument.Print();
+			}
 		}
 
 		private void updateButtons()
@@ -272,7 +275,15 @@ namespace torveTec.Filtering
 		{
 			PreviewDocument = document;
 			this.Source = source;
+			// A new document starts at its first page, not where the last preview was left.
+			this.printPreviewControl.StartPage = this.CurrentPage = 0;
+			// Mono's PrintDialog leaves a status-dialog controller on the document, which its
+			// PrintPreviewControl keeps (printing the preview to the printer), and the control
+			// leaves its preview controller, which would take every later Print: the document
+			// gets a printing controller before and after the preview.
+			document.PrintController = new StandardPrintController();
 			ShowDialog();
+			document.PrintController = new StandardPrintController();
 		}
 
 		protected override void Dispose( bool disposing )

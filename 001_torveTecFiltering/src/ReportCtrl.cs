@@ -784,6 +784,9 @@ namespace torveTec.Filtering
         {
             get
             {
+                // The chart tab prints the chart alone, on one page (PrintChart).
+                if (wdTabCtrl1.SelectedPageIndex != 0)
+                    return 1;
                 return ItemListing.Items.Count / RowsPerPage + 1;
             }
         }
@@ -894,6 +897,17 @@ namespace torveTec.Filtering
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad (e);
+        }
+
+        /// <summary>
+        /// A file is listed while the lower panel is hidden, where every column reads as not
+        /// visible and the headers are not laid out; they are laid out again once it shows.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && dv != null)
+                RefreshItems();
         }
 
         /// <summary>

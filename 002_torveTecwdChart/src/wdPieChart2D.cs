@@ -497,6 +497,8 @@ namespace torveTec.wdChart {
 
 			PlanLayout();
 			Refresh ();
+			// Mono's Refresh repaints only direct children, not the legend's rows.
+			Legend.Refresh();
 		}
 		#endregion
         

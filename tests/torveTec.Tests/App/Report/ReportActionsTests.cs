@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using torveTec.Filtering;
+using Xunit;
+using static torveTec.Tests.App.DataRun;
+
+namespace torveTec.Tests.App
+{
+    public class ReportActionsTests
+    {
+        static InventoryDataSet.ItemsRow[] Rows(MainForm form)
+        {
+            return form.Data.ItemsTable.Rows.Cast<InventoryDataSet.ItemsRow>().ToArray();
+        }
+
+        /// <summary>Answers the next print dialog (Mono shows it in a DialogForm) with OK.</summary>
+        static void AnswerPrint()
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f.Visible && f.GetType().Name == "DialogForm") { timer.Dispose(); Find<Button>(f, "OK").PerformClick(); return; }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void EachActionWritesItsColumnOfTheListedItemsOnly()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                form.NewFile();
+                AddItem(form, "Chair");
+                AddItem(form, "Table");
+                AddItem(form, "Lamp"); // the item panel's current item, listed
+                InventoryDataSet.ItemsRow[] rows = Rows(form);
+                rows[0]["LOCATION_ID"] = 2;
+                foreach (InventoryDataSet.ItemsRow row in rows) row.VALUE = 20;
+                int policy = (int)form.Data.PolicyTable.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddYears(1), 0m, 0, form.ActiveTab)["ID"];
+                int heir = (int)form.Data.BeneficiaryTable.Rows.Add(null, "Ann", "", "Lee")["ID"];
+                Ui.Call(form, "OnShowReport", null, EventArgs.Empty);
+                form.Report.BaseFilter = "LOCATION_ID = 0";
+                form.Report.ResetAndRefresh();
+
+                When<PriceChangeDialog>(d => { Field<NumericUpDown>(d, "nudPercent").Value = 10; Field<Button>(d, "btnOK").PerformClick(); });
+                Ui.Call(form, "OnMenuAdjustValuation", null, EventArgs.Empty);
+                When<BeneficiaryDialog>(d => Field<Button>(d, "btnOK").PerformClick());
+                Ui.Call(form, "OnMenuSetBeneficiary", null, EventArgs.Empty);
+                When<SetInsuranceForm>(d => Field<Button>(d, "btnOK").PerformClick());
+                Ui.Call(form, "OnMenuSetInsurance", null, EventArgs.Empty);
+                When<SetConditionForm>(d => { Field<ComboBox>(d, "cbChoice").SelectedIndex = 2; Field<Button>(d, "btnOK").PerformClick(); });
+                Ui.Call(form, "OnMenuSetCondition", null, EventArgs.Empty);
+                When<CategoryDialog>(d => { Field<TextBox>(d, "tbLocation").Text = "Safe"; Field<Button>(d, "btnOK").PerformClick(); });
+                Ui.Call(form, "OnMenuSetReceiptLocation", null, EventArgs.Empty);
+                When<WarrantyDialog>(d => { Field<ComboBox>(d, "cbChoice").SelectedIndex = 1; Field<Button>(d, "btnOK").PerformClick(); });
+                Ui.Call(form, "OnMenuSetValuationType", null, EventArgs.Empty);
+
+                form.RaiseFileRequired(); // as Save does: the item panel commits its boxes
+                Func<InventoryDataSet.ItemsRow, object> columns = r => new { r.VALUE, r.BENEFICIARY, r.IPOLICY, r.CONDITION, r.RECEIPT_LOCATION, r.VTYPE };
+                var changed = new { VALUE = 22m, BENEFICIARY = heir, IPOLICY = policy, CONDITION = (short)2, RECEIPT_LOCATION = "Safe", VTYPE = (short)1 };
+                var untouched = new { VALUE = 20m, BENEFICIARY = -1, IPOLICY = -1, CONDITION = (short)0, RECEIPT_LOCATION = "", VTYPE = (short)0 };
+                Assert.Equal(new object[] { untouched, changed, changed }, rows.Select(columns));
+            }
+        }
+
+        [Fact]
+        public void PrintManagerPagesTheReportAndTheItemSheetEachFromItsFirstPage()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                form.NewFile();
+                AddItem(form, "Chair");
+                form.IsLoading = true;
+                for (int i = 0; i < 80; i++)
+                    form.Data.ItemsTable.Rows.Add(null, "Item" + i);
+                for (int i = 0; i < 10; i++)
+                    form.Data.ImageTable.Rows.Add(null, Rows(form)[0].ID, "photo" + i + ".jpg", "");
+                form.IsLoading = false;
+                Ui.Call(form, "OnShowReport", null, EventArgs.Empty);
+                form.Report.ResetAndRefresh();
+
+                var pages = new List<string>();
+                Action<PrintPreviewer> page = p =>
+                {
+                    var next = Field<Button>(p, "btnNext");
+                    pages.Add(p.CurrentPage + " " + next.Enabled);
+                    while (next.Enabled) next.PerformClick();
+                    pages.Add(p.CurrentPage == p.PageCount - 1 ? "last" : "?");
+                    Field<Button>(p, "btnClose").PerformClick();
+                };
+                When(page);
+                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                Ui.Call(form, "OnShowDetail", null, EventArgs.Empty);
+                When(page);
+                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                Assert.Equal(new[] { "0 True", "last", "0 True", "last" }, pages);
+            }
+        }
+
+        [Fact]
+        public void PrintReachesThePrinterBeforeAndAfterAPreviewAndThePreviewStaysAPreview()
+        {
+            Assert.True(PrinterSettings.InstalledPrinters.Count > 0, "Print needs a printer (e.g. CUPS with a cups-pdf queue)");
+            using (MainForm form = Start(Folder()))
+            {
+                form.NewFile();
+                AddItem(form, "Chair");
+                Ui.Call(form, "OnShowReport", null, EventArgs.Empty);
+                var printed = new List<bool>();
+                Field<PrintDocument>(form.Report, "printDocument").PrintPage += (s, e) => printed.Add(((PrintDocument)s).PrintController.IsPreview);
+
+                When<PrintPreviewer>(p => Field<Button>(p, "btnClose").PerformClick());
+                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                AnswerPrint();
+                Ui.Call(form, "OnMenuSummary", null, EventArgs.Empty);
+                When<PrintPreviewer>(p => { AnswerPrint(); Field<Button>(p, "btnPrint").PerformClick(); Field<Button>(p, "btnClose").PerformClick(); });
+                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                Assert.Equal(new[] { true, false, true, false }, printed);
+            }
+        }
+    }
+}
