@@ -900,17 +900,6 @@ namespace torveTec.Filtering
         }
 
         /// <summary>
-        /// A file is listed while the lower panel is hidden, where every column reads as not
-        /// visible and the headers are not laid out; they are laid out again once it shows.
-        /// </summary>
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            base.OnVisibleChanged(e);
-            if (Visible && dv != null)
-                RefreshItems();
-        }
-
-        /// <summary>
         /// called when the control is resized
         /// </summary>
         /// <param name="e">standard event arguments</param>

@@ -291,6 +291,16 @@ using System.Runtime.CompilerServices;
 			base.OnLoad (e);
 		}
 
+		/// <summary>
+		/// Columns read as hidden while the control is, so a header laid out then is laid out
+		/// again once the control shows.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e) {
+			base.OnVisibleChanged(e);
+			if (Visible)
+				UpdateLayout();
+		}
+
 		//-- Border
 		protected override void OnPaint(PaintEventArgs e) {
 			base.OnPaint (e);
