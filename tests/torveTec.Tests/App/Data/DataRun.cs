@@ -111,7 +111,8 @@ namespace torveTec.Tests.App
             return () => text;
         }
 
-        static IDisposable When(Func<Form, bool> match, Func<Form, bool> act)
+        /// <summary>Acts on each shown form that matches until the act returns true.</summary>
+        public static IDisposable When(Func<Form, bool> match, Func<Form, bool> act)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>

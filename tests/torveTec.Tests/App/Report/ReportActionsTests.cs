@@ -19,13 +19,7 @@ namespace torveTec.Tests.App
         /// <summary>Answers the next print dialog (Mono shows it in a DialogForm) with OK.</summary>
         static void AnswerPrint()
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Visible && f.GetType().Name == "DialogForm") { timer.Dispose(); Find<Button>(f, "OK").PerformClick(); return; }
-            };
-            timer.Start();
+            When(f => f.GetType().Name == "DialogForm", f => { Find<Button>(f, "OK").PerformClick(); return true; });
         }
 
         [Fact]
