@@ -266,6 +266,9 @@ namespace torveTec.Filtering {
     }
 
     private void WriteConfigFile(XmlDocument doc) {
+      // A rewrite keeps the file's date, which VerifyConfig compares with FirstRunDate: Mono has no
+      // creation time and reads the earlier of the file's change and last write times.
+      DateTime created = File.Exists(configPath) ? File.GetCreationTime(configPath) : DateTime.Now;
       ZipOutputStream z = new ZipOutputStream(File.Create(configPath));
       z.SetLevel(9); // maximum compression
       ZipEntry entry = new ZipEntry(CONFIG_FILE);
@@ -274,6 +277,7 @@ namespace torveTec.Filtering {
       // jump though hoops to do this so that close works
       z.Finish();
       z.Close(); 
+      File.SetLastWriteTime(configPath, created);
     }
 
     private bool RegistryKeyExists() {

@@ -29,7 +29,9 @@ namespace torveTec.Tests.App
             if (!File.Exists(catLoc))
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PIOCatLoc.txt"), catLoc);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "cfg"));
+            Action putBackTrialKey = StartedApp.KeepTrialKey(); // the config's save writes the window position into it
             var form = new MainForm();
+            form.Disposed += delegate { putBackTrialKey(); };
             typeof(MainForm).GetField("_licenceFileName", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(form, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PIO.Licence"));
             if (!File.Exists(Path.Combine(dir, "cfg", "torveTec", "PIO2", "PIO.cfg")))

@@ -37,6 +37,55 @@ namespace torveTec.Tests.App
             }
         }
 
+        /// <summary>Starts again as if the evaluation had begun days ago: the config's first run and its file date move back.</summary>
+        static void RestartBegunDaysAgo(StartedApp app, int days)
+        {
+            app.Main.Close();
+            app.Main.PIOSettings.FirstRunDate = DateTime.Now.AddDays(-days).ToString("s");
+            app.Main.PIOSettings.WriteConfigDocument();
+            File.SetLastWriteTime(Path.Combine(app.Dir, "torveTec", "PIO2", "PIO.cfg"), DateTime.Now.AddDays(-days));
+            app.Start();
+        }
+
+        [Fact]
+        public void TheEvaluationKeepsItsDaysWhenTheConfigIsRewrittenAndOnceExpiredSavesNoData()
+        {
+            using (StartedApp app = new StartedApp())
+            {
+                string path = Path.Combine(app.Dir, "home.pio");
+                app.Start();
+                RestartBegunDaysAgo(app, 3);
+                app.Restart(); // Exit rewrites the config
+                Assert.False(app.Saw("wdMsgBox"));
+                Assert.True(app.Saw("ReminderForm", "18 days remaining"));
+
+                app.Main.NewFile();
+                DataRun.AddItem(app.Main, "Chair");
+                app.Answer = f => { if (f.GetType().Name != "DialogForm") StartedApp.Ok(f); };
+                DataRun.FileDialogs(path);
+                app.Menu("OnFileSave");
+                app.Answer = StartedApp.Ok;
+                app.Main.PIOSettings.StartWithNone = false;
+                RestartBegunDaysAgo(app, 22);
+                byte[] saved = File.ReadAllBytes(path);
+                Assert.True(app.Saw("ReminderForm", "-1 days remaining"));
+                Assert.Equal(new[] { "Chair" }, DataRun.Items(app.Main));
+                DataRun.AddItem(app.Main, "Table");
+                app.Menu("OnFileSave");
+                app.Menu("OnFileNew");
+                DataRun.AddItem(app.Main, "Lamp");
+                app.Menu("OnExit");
+                Assert.Equal(saved, File.ReadAllBytes(path));
+                Assert.Equal(new[] { path }, Directory.GetFiles(app.Dir, "*.pio", SearchOption.AllDirectories));
+                Assert.False(app.Saw("DialogForm"));
+
+                app.Main.PIOSettings.FirstRunDate = DateTime.Now.AddDays(-21).ToString("s"); // not the file's date
+                app.Main.PIOSettings.WriteConfigDocument();
+                app.Start();
+                Assert.True(app.Saw("wdMsgBox", "Config verification failed."));
+            }
+        }
+
         [Fact]
         public void WithoutItsLicenceFileTheProgramSaysSoAndCloses()
         {

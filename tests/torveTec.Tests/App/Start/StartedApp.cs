@@ -23,6 +23,7 @@ namespace torveTec.Tests.App
         internal Action<Form> Answer = Ok;
         internal MainForm Main;
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+        readonly Action putBackTrialKey = KeepTrialKey();
 
         internal StartedApp()
         {
@@ -82,6 +83,24 @@ namespace torveTec.Tests.App
             return dialog.Text + "|" + (msg == null ? "" : msg.GetValue(dialog)) + "|" + string.Join("|", All(dialog).Select(c => c.Text));
         }
 
+        /// <summary>
+        /// Reads the trial key and its values as the tests found them; the action returned puts them back,
+        /// so a real install's reinstall marker and window position outlive the tests.
+        /// </summary>
+        internal static Action KeepTrialKey()
+        {
+            Dictionary<string, object> found = null;
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(TrialKey))
+                if (key != null) found = key.GetValueNames().ToDictionary(n => n, n => key.GetValue(n));
+            return () =>
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(TrialKey, false);
+                if (found == null) return;
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TrialKey))
+                    foreach (KeyValuePair<string, object> value in found) key.SetValue(value.Key, value.Value);
+            };
+        }
+
         /// <summary>Presses the dialog's OK button, or closes a dialog that has none.</summary>
         internal static void Ok(Form dialog)
         {
@@ -93,7 +112,7 @@ namespace torveTec.Tests.App
         {
             timer.Stop();
             if (Main != null && !Main.IsDisposed) Main.Close();
-            Registry.CurrentUser.DeleteSubKeyTree(TrialKey, false);
+            putBackTrialKey();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
             Directory.Delete(Dir, true);
         }
