@@ -951,6 +951,7 @@ namespace torveTec.wdListingCtrl
 
 		internal void SelectAllRows()
 		{
+			DeselectStackedRows();
 			SelectHitStart = 0;
 			int lastIndex = this.List.Items.Count - 1;
 			SelectHitStartRange(lastIndex);

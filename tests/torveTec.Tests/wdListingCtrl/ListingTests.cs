@@ -148,6 +148,19 @@ namespace torveTec.Tests.wdListingCtrl
         }
 
         [Fact]
+        public void SelectAllListsEachRowOnce()
+        {
+            using (var form = new Form())
+            {
+                var list = Show(form, ListSelectionMode.Multiple);
+                ClickRow(list, 1);
+                list.SelectAll();
+
+                Assert.Equal(new object[] { 0, 1, 2, 3, 4 }, list.SelectedIndices.ToArray());
+            }
+        }
+
+        [Fact]
         public void DoubleClickRaisesListDoubleClickWithTheRow()
         {
             using (var form = new Form())
