@@ -94,6 +94,7 @@ namespace torveTec.wdCtrl
 			if(num != 0 && this.twin != null)
 				this.twin.Text = "0.00";
 			this.Text = string.Format("{0:0.00####}", num);
+			base.OnValidated(e);
 		}
 	}
 }

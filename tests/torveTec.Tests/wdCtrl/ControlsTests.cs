@@ -117,6 +117,24 @@ namespace torveTec.Tests.wdCtrl
         }
 
         [Fact]
+        public void NumericTextBoxRaisesValidatedAfterFormatting()
+        {
+            var box = new NumericTextBox();
+            string validated = null;
+            box.Validated += (s, e) => validated = box.Text;
+            using (var form = Host(box, SystemColors.Control))
+            {
+                var next = new TextBox { Location = new Point(20, 60) };
+                form.Controls.Add(next);
+                box.Focus();
+                box.Text = "7";
+                next.Focus();
+                Application.DoEvents();
+                Assert.Equal("7.00", validated);
+            }
+        }
+
+        [Fact]
         public void ShadowedFormShowsTheScreenUnderItsShadowAndClosesOnEscape()
         {
             using (var under = new Form { BackColor = Color.Yellow, StartPosition = FormStartPosition.Manual, Location = new Point(0, 0), Size = new Size(450, 400) })
