@@ -92,6 +92,8 @@ namespace torveTec.wdListingCtrl
 			}
 			// Reload
 			ReloadTreeData (node, true);
+			if (nodeIndex > 0)
+				OnItemMovedUp (new ItemOrderEventArgs (node, nodeIndex - 1, nodeIndex));
 		}
 
 		public void MoveItemDown ()
@@ -112,6 +114,8 @@ namespace torveTec.wdListingCtrl
 			}
 			// Reload
 			ReloadTreeData (node, true);
+			if (nodeIndex < node.ParentNode.SubItems.Count-1)
+				OnItemMovedDown (new ItemOrderEventArgs (node, nodeIndex+1, nodeIndex));
 		}
 
 		public wdTreeNode PromoteItem ()
@@ -131,6 +135,7 @@ namespace torveTec.wdListingCtrl
 				return null;
 
 			int index = nextNode.SubItems.IndexOf (node.ParentNode);
+			int previousIndex = node.ParentNode.SubItems.IndexOf (node);
 			node.ParentNode.SubItems.Remove (node);
 			// The bound is read after the Remove. node.ParentNode is still the old parent, so this
 			// compares against the grandparent's list. The new position is right after the old
@@ -145,6 +150,7 @@ namespace torveTec.wdListingCtrl
 			}
 			// Reload
 			ReloadTreeData (node, true);
+			OnItemPromoted (new ItemOrderEventArgs (node, nextNode.SubItems.IndexOf (node), previousIndex));
 			return node;
 		}
 
@@ -178,6 +184,8 @@ namespace torveTec.wdListingCtrl
 
 			// Reload
 			ReloadTreeData (node1, true);
+			if (node2 != null)
+				OnItemDemoted (new ItemOrderEventArgs (node1, node2.SubItems.IndexOf (node1), nodeIndex));
 
 			return node1;
 		}

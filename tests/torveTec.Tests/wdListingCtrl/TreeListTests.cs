@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -121,6 +123,35 @@ namespace torveTec.Tests.wdListingCtrl
                 tree.DeleteSelectedNode();
                 Assert.Equal("A,C", Rows(tree));
                 Assert.Equal(2, tree.TreeData.SubItems.Count);
+            }
+        }
+
+        [Fact]
+        public void MovesDemotionAndPromotionRaiseTheirEventsWithTheNodeAndItsIndices()
+        {
+            using (var form = new Form())
+            {
+                var tree = Show(form);
+                foreach (string text in new[] { "A", "B", "C" })
+                    tree.AddNode(text, null, false);
+                var raised = new List<string>();
+                Func<string, ItemOrderEventArgs, string> note = (what, e) => what + " " + e.Node.Text + " " + e.PreviousIndex + ">" + e.NewIndex;
+                tree.ItemMovedUp += (s, e) => raised.Add(note("up", e));
+                tree.ItemMovedDown += (s, e) => raised.Add(note("down", e));
+                tree.ItemDemoted += (s, e) => raised.Add(note("demoted", e));
+                tree.ItemPromoted += (s, e) => raised.Add(note("promoted", e));
+
+                tree.SelectItem(0);
+                tree.MoveItemUp();  // already first: nothing moves
+                tree.SelectItem(2);
+                tree.MoveItemUp();
+                tree.MoveItemDown();
+                tree.SelectItem(1);
+                tree.DemoteItem();
+                tree.ExpandToItem("B");
+                tree.PromoteItem();
+
+                Assert.Equal(new[] { "up C 2>1", "down C 1>2", "demoted B 1>0", "promoted B 0>1" }, raised);
             }
         }
     }
