@@ -2,7 +2,9 @@
  * Stand-in for Windows' Simple MAPI library (mapi32.dll), which has no counterpart here.
  * It is not a mail client: MAPISendMail appends the message it is given (recipients, subject,
  * body and attachment paths) to an outbox file and reports success. The outbox is the file
- * named by $MAPI32_OUTBOX, or else $HOME/mapi32-outbox.txt.
+ * named by $MAPI32_OUTBOX, or else $HOME/mapi32-outbox.txt. An attachment path is recorded with
+ * its backslashes turned into '/', as MONO_IOMAP maps the program's own file calls, so a path
+ * built the Windows way names the file the program wrote.
  * Built by mapi32.targets (imported by the program's csproj) into libmapi32.so beside the
  * program, where Mono finds it for [DllImport("mapi32.dll")].
  */
@@ -35,8 +37,12 @@ uint32_t MAPISendMail(void *session, void *uiParam, MapiMessage *msg, uint32_t f
     for (uint32_t i = 0; i < msg->recipCount; i++)
         fprintf(out, "To: %s\n", S(msg->recips[i].address));
     fprintf(out, "Subject: %s\n", S(msg->subject));
-    for (uint32_t i = 0; i < msg->fileCount; i++)
-        fprintf(out, "Attachment: %s\n", S(msg->files[i].path));
+    for (uint32_t i = 0; i < msg->fileCount; i++) {
+        fputs("Attachment: ", out);
+        for (const char *c = S(msg->files[i].path); *c; c++)
+            fputc(*c == '\\' ? '/' : *c, out);
+        fputc('\n', out);
+    }
     fprintf(out, "\n%s\n.\n", S(msg->noteText));
     fclose(out);
     return 0; /* SUCCESS_SUCCESS */

@@ -165,7 +165,7 @@ namespace torveTec.Tests.App
                     string[] mail = File.ReadAllLines(outbox);
                     Assert.StartsWith("To: ", mail[0]);
                     Assert.StartsWith("Subject: ", mail[1]);
-                    Assert.Equal("Attachment: " + path, mail[2]);
+                    Assert.Equal("Attachment: " + path.Replace('\\', '/'), mail[2]);
                 }
                 finally
                 {
