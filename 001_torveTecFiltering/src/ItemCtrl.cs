@@ -205,6 +205,8 @@ namespace torveTec.Filtering
 			mDS.ItemsTable.ColumnChanged += new DataColumnChangeEventHandler(mDS_items_ColumnChanged);
 			mDS.PolicyTable.ColumnChanged += new DataColumnChangeEventHandler(mDS_policies_ColumnChanged);
 			mDS.WarrantyTable.ColumnChanged += new DataColumnChangeEventHandler(mDS_warranties_ColumnChanged);
+			mDS.PolicyTable.RowChanged += new DataRowChangeEventHandler(mDS_expiry_RowAdded);
+			mDS.WarrantyTable.RowChanged += new DataRowChangeEventHandler(mDS_expiry_RowAdded);
 
 			// Unfiltered view over all policies; its RowFilter is narrowed to one ID to feed the
 			// detail labels.
@@ -579,6 +581,18 @@ namespace torveTec.Filtering
 				{
 					((MainForm)TopLevelControl).UpdateStatusPanel();
 				}
+			}
+		}
+
+		/// <summary>
+		/// A new policy or warranty gets its EXPIRES before it is in its table, where the status
+		/// panel looks, so the panel is updated again once the row is added.
+		/// </summary>
+		private void mDS_expiry_RowAdded(object sender, DataRowChangeEventArgs e)
+		{
+			if (e.Action == DataRowAction.Add && !((MainForm)TopLevelControl).IsLoading)
+			{
+				((MainForm)TopLevelControl).UpdateStatusPanel();
 			}
 		}
 		#endregion
