@@ -416,6 +416,18 @@ namespace torveTec.wdListingCtrl
 		}		// OnMouseLeave()
 
 
+		/// <summary>
+		/// A new width moves the columns after this one, so the header follows it while shown;
+		/// a hidden control lays its columns out again when it shows.
+		/// </summary>
+		protected override void OnSizeChanged( EventArgs e )
+		{
+			base.OnSizeChanged( e );
+			if( Parent != null && Visible )
+				Ctrl.OnColumnVisibleChanged( this.Index+1, this.Right );
+		}		// OnSizeChanged()
+
+
 		#region Visual/Paint
 		protected override void OnPaint( PaintEventArgs e )
 		{
