@@ -720,7 +720,9 @@ namespace torveTec.Filtering
             // FilterCtrl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            // Scaled with its host: Mono leaves unscaled the size the report gives this control, so
+            // children scaled on their own would take the difference out of the filter list's width.
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.panel1);
             this.Controls.Add(this._filterList);
             this.Name = "FilterCtrl";
