@@ -697,6 +697,13 @@ namespace torveTec.Filtering
 			// true stops further handling of the key.
 			if ((keyData & Keys.KeyCode) == Keys.Escape)
 			{
+				// Under Mono the Escape of an open drop-down list comes here; it closes the list only.
+				foreach (ComboBox box in new ComboBox[] { cbCategory, cbLocation, cbCondition, cbVType, cbBeneficiary, cbPolicy })
+					if (box.DroppedDown)
+					{
+						box.DroppedDown = false;
+						return true;
+					}
 				mItemMgr.CancelCurrentEdit();
 				mMemoEdit = false;
 
