@@ -86,8 +86,12 @@ namespace torveTec.Filtering
             lbData.DisplayMember = "NAME";
             lbData.ValueMember = "ID";
             // Starting with no selection keeps Edit and Delete disabled until the user picks a
-            // row.
+            // row. Mono's ListBox raises no SelectedIndexChanged for -1, nor when a change of the
+            // list (a file's AcceptChanges, a rename's Refresh) drops its selection: the buttons
+            // follow the selection after each change as well.
             lbData.SelectedIndex = -1;
+            ((CurrencyManager)BindingContext[View]).ItemChanged += delegate { OnSelectedIndexChanged(lbData, EventArgs.Empty); };
+            OnSelectedIndexChanged(lbData, EventArgs.Empty);
         }
 
 
