@@ -1011,6 +1011,9 @@ namespace torveTec.Filtering
 			menuItemFile.Size = new Size(35, 20);
 			menuItemFile.Text = "File";
 			menuItemFile.DropDownOpening += new EventHandler(OnOpeningFileMenu);
+			// Save's state shows only while the menu is open: closed, Save is enabled again, since a
+			// disabled item ignores Ctrl+S, and SaveFileX writes no data file when nothing is pending.
+			menuItemFile.DropDownClosed += delegate { menuItemSave.Enabled = true; };
 			// menuItemNew
 			menuItemNew.Name = "newToolStripMenuItem";
 			menuItemNew.ShortcutKeyDisplayString = "";

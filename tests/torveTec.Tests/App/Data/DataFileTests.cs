@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using torveTec.Filtering;
 using torveTec.wdCtrl;
+using torveTec.Tests.wdListingCtrl;
 using Xunit;
 using static torveTec.Tests.App.DataRun;
 
@@ -164,6 +165,32 @@ namespace torveTec.Tests.App
                 form.PIOSettings.ExpiryDaysWarning = -1;
                 form.UpdateStatusPanel();
                 Assert.False(plaque.Visible);
+            }
+        }
+
+        [Fact]
+        public void CtrlSSavesAnEditMadeAfterTheFileMenuShowedNothingToSave()
+        {
+            string dir = Folder(), path = Path.Combine(dir, "keys.pio");
+            using (MainForm form = Start(dir))
+            {
+                form.NewFile();
+                AddItem(form, "Desk");
+                SaveAs(form, path);
+                var strip = Field<MenuStrip>(form, "menuStrip");
+                Rectangle file = Field<ToolStripMenuItem>(form, "menuItemFile").Bounds;
+                XInput.Click(strip, file.X + 5, file.Y + 5); // the File menu opens with Save disabled
+                Assert.False(Field<ToolStripMenuItem>(form, "menuItemSave").Enabled);
+                XInput.Click(strip, file.X + 5, file.Y + 5); // and closes
+                AddItem(form, "Stool");
+                Control box = form.Controls.Find("tbDescription", true)[0];
+                var keyDown = System.Windows.Forms.Message.Create(box.Handle, 0x100, (IntPtr)(int)Keys.S, IntPtr.Zero);
+                Ui.Call(box, "ProcessCmdKey", keyDown, Keys.Control | Keys.S); // Ctrl+S as the message loop hands it on
+            }
+            using (MainForm form = Start(dir))
+            {
+                Open(form, path);
+                Assert.Equal(new[] { "Desk", "Stool" }, Items(form));
             }
         }
 
