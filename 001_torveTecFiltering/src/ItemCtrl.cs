@@ -738,21 +738,18 @@ namespace torveTec.Filtering
 		{
 			get
 			{
-				Margins margins = _printDocument.DefaultPageSettings.Margins;
-				// The detail header takes 21 lines of 20 pixels.
-				int detailTop = margins.Top + _lineHeight * 21;		// header height
+				// The pages PrintPrintPage draws: on the first the images start below the 17 detail
+				// lines and the taller of the 5 note lines and the warranty lines, on later pages at
+				// the top margin, and DrawImages fits whole rows of images above MarginBounds.Height.
+				Rectangle bounds = PrintPreviewer.MarginBounds(_printDocument.DefaultPageSettings);
+				int warrantyLines = ((MainForm)TopLevelControl).Report.CountWarrantyRows(((InventoryDataSet.ItemsRow)((DataRowView)mItemMgr.Current).Row).ID);
+				int perRow = bounds.Width / _imageBoxSize.Width;
+				int rowHeight = _imageBoxSize.Height + _lineHeight * 2;
+				int first = Math.Max(0, bounds.Height - bounds.Top - _lineHeight * (17 + Math.Max(warrantyLines, 5))) / rowHeight * perRow;
+				int later = (bounds.Height - bounds.Top) / rowHeight * perRow;
 
-				// Rows of images, as many to a row as DrawImages fits across the margins, each
-				// with its two-line caption.
-				int perRow = (_printDocument.DefaultPageSettings.Bounds.Width - margins.Left - margins.Right) / _imageBoxSize.Width;
-				int numColumns = (_imageCount + perRow - 1) / perRow;
-
-				int imageBoxHeight = numColumns * (_imageBoxSize.Height + _lineHeight * 2);
-
-				int totalHeight = _printDocument.DefaultPageSettings.Bounds.Height - margins.Top - margins.Bottom;
-
-				m_NoOfPages = 1 + (imageBoxHeight + detailTop) / totalHeight;
-
+				// Margins that leave no room for a row of images count one page.
+				m_NoOfPages = _imageCount <= first || later <= 0 ? 1 : 2 + (_imageCount - first - 1) / later;
 				return m_NoOfPages;
 			}
 		}

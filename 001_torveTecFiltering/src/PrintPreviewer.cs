@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
@@ -226,17 +225,9 @@ namespace torveTec.Filtering
 			// Saves the current margins so they can be restored if the dialog is cancelled.
 			Margins m = this.Document.DefaultPageSettings.Margins;
 			setup.Document = this.Document;
-            // Margins are held in hundredths of an inch. In a metric region they are scaled by
-            // 2.54 before the dialog shows them. For example, 100 becomes 254, which is 25.4 mm in
-            // tenths of a millimetre.
-            if(RegionInfo.CurrentRegion.IsMetric)
-			{
-				setup.PageSettings.Margins = new Margins(
-					(int)(this.Document.DefaultPageSettings.Margins.Left * 25.4 / 10d),
-					(int)(this.Document.DefaultPageSettings.Margins.Right * 25.4 / 10d),
-					(int)(this.Document.DefaultPageSettings.Margins.Top * 25.4 / 10d),
-					(int)(this.Document.DefaultPageSettings.Margins.Bottom * 25.4 / 10d));
-			}
+			// Margins are held in hundredths of an inch; in a metric region the dialog converts them
+			// to and from millimetres itself (Mono's dialog always does, .NET's with EnableMetric).
+			setup.EnableMetric = true;
 			if(setup.ShowDialog(this) != DialogResult.OK)
 			{
    				this.Document.DefaultPageSettings.Margins = m;
@@ -266,6 +257,18 @@ namespace torveTec.Filtering
 			btnFirst.Enabled = btnPrev.Enabled = (this.CurrentPage > 0);
 			// With a PageCount of 1, Next and Last stay disabled.
 			btnNext.Enabled = btnLast.Enabled = (this.CurrentPage < this.PageCount-1);
+		}
+
+		/// <summary>
+		/// The MarginBounds a page of these settings is printed with: the paper, turned for
+		/// landscape, less the margins. PageSettings.Bounds is the whole paper in .NET but already
+		/// less the margins in Mono.
+		/// </summary>
+		internal static Rectangle MarginBounds(PageSettings page)
+		{
+			Margins m = page.Margins;
+			Size paper = page.Landscape ? new Size(page.PaperSize.Height, page.PaperSize.Width) : new Size(page.PaperSize.Width, page.PaperSize.Height);
+			return new Rectangle(m.Left, m.Top, paper.Width - m.Left - m.Right, paper.Height - m.Top - m.Bottom);
 		}
 
 		/// <summary>

@@ -771,8 +771,7 @@ namespace torveTec.Filtering
             get
             {
                 int itemHeight = ItemListing.ItemHeight;
-                PageSettings ps = printDocument.DefaultPageSettings;
-                return (ps.Bounds.Height - ps.Margins.Top - ps.Margins.Bottom - itemHeight) / itemHeight;
+                return (PrintPreviewer.MarginBounds(printDocument.DefaultPageSettings).Height - itemHeight) / itemHeight;
             }
         }
 

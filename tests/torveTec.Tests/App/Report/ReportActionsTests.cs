@@ -96,6 +96,70 @@ namespace torveTec.Tests.App
         }
 
         [Fact]
+        public void PageSetupShowsTheDocumentsMarginsAndItsMarginsLeaveTheItemSheetOnOnePage()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                form.NewFile();
+                AddItem(form, "Chair");
+                var shown = new List<string>();
+                bool next = true;
+                // Page Setup (in a DialogForm under Mono): the margins it shows are noted, new ones typed or none, then OK.
+                Action<string> answerSetup = typed => When(f => f.GetType().Name == "DialogForm", f =>
+                {
+                    TextBox[] margins = StartedApp.All(f).OfType<GroupBox>().Single(g => g.Text.StartsWith("Margins")).Controls.OfType<TextBox>().ToArray();
+                    shown.Add(string.Join(" ", margins.Select(b => b.Text)));
+                    foreach (TextBox box in margins) box.Text = typed ?? box.Text;
+                    Find<Button>(f, "OK").PerformClick();
+                    return true;
+                });
+                When<PrintPreviewer>(p =>
+                {
+                    foreach (string typed in new[] { null, null, "60" })
+                    {
+                        answerSetup(typed);
+                        Field<Button>(p, "btnPageSetup").PerformClick();
+                    }
+                    next = Field<Button>(p, "btnNext").Enabled;
+                    Field<Button>(p, "btnClose").PerformClick();
+                });
+                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                Assert.Equal(new[] { "25 25 25 25", "25 25 25 25", "25 25 25 25" }, shown);
+                Assert.False(next);
+            }
+        }
+
+        [Fact]
+        public void TheItemSheetsPageCountIsThePagesItPrints()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                form.NewFile();
+                AddItem(form, "Chair");
+                form.IsLoading = true;
+                for (int i = 0; i < 8; i++)
+                    form.Data.ImageTable.Rows.Add(null, Rows(form)[0].ID, "photo" + i + ".jpg", "");
+                form.IsLoading = false;
+                PrintDocument sheet = Field<PrintDocument>(form.Controls.Find("_itemCtrl", true)[0], "_printDocument");
+                int printed = 0, counted = 0;
+                bool next = true;
+                sheet.BeginPrint += (s, e) => printed = 0;
+                sheet.PrintPage += (s, e) => printed++;
+                When<PrintPreviewer>(p =>
+                {
+                    p.Refresh(); // the preview is drawn
+                    counted = p.PageCount;
+                    next = Field<Button>(p, "btnNext").Enabled;
+                    Field<Button>(p, "btnClose").PerformClick();
+                });
+                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                Assert.Equal(1, printed);
+                Assert.Equal(printed, counted);
+                Assert.False(next);
+            }
+        }
+
+        [Fact]
         public void PrintReachesThePrinterBeforeAndAfterAPreviewAndThePreviewStaysAPreview()
         {
             Assert.True(PrinterSettings.InstalledPrinters.Count > 0, "Print needs a printer (e.g. CUPS with a cups-pdf queue)");
