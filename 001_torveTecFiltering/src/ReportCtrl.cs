@@ -1169,14 +1169,12 @@ namespace torveTec.Filtering
             }
             if (ItemListing.Columns[6].Visible)
             {
-                // The Cost and Value cells show line totals, quantity times unit amount. For
-                // example, 3 at 12.50 shows 37.50.
-                valueStr = string.Format("{0:N}", (decimal)count * cost);
+                valueStr = LineTotal(item, cost);
                 e.Graphics.DrawString(valueStr, Font, TextBrush, ItemListing.GetColumnRectangle(6, e.Bounds), ItemStringFormat);
             }
             if (ItemListing.Columns[7].Visible)
             {
-                valueStr = string.Format("{0:N}", (decimal)count * value);
+                valueStr = LineTotal(item, value);
                 e.Graphics.DrawString(valueStr, Font, TextBrush, ItemListing.GetColumnRectangle(7, e.Bounds), ItemStringFormat);
             }
             ItemStringFormat.Alignment = StringAlignment.Far;
@@ -1388,6 +1386,15 @@ namespace torveTec.Filtering
             return 0;
         }
 
+        /// <summary>
+        /// The text of an item's Cost or Value cell: the line total, quantity times unit amount.
+        /// For example, 3 at 12.50 shows 37.50.
+        /// </summary>
+        static string LineTotal(InventoryDataSet.ItemsRow item, decimal amount)
+        {
+            return string.Format("{0:N}", (decimal)item.QTY * amount);
+        }
+
         private void wdListingCtrlReport_ListMouseMove(object sender, ListMouseRowColumnEventArgs e)
         {
             if (e.Column == null || e.Index == -1)
@@ -1429,6 +1436,10 @@ namespace torveTec.Filtering
                     break;
                 case "VTYPE":
                     str = Enum.GetName(typeof(ValuationKind), item.VTYPE);
+                    break;
+                case "COST":
+                case "VALUE":
+                    str = LineTotal(item, (decimal)item[field]);
                     break;
                 default:
                     // Values are formatted the same way DrawItem__ formats them, so the measured

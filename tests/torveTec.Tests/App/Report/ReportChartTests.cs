@@ -114,5 +114,26 @@ namespace torveTec.Tests.App
                 Assert.Equal("Television with a long name", form.Detail.Controls.Find("tbDescription", true)[0].Text);
             }
         }
+
+        [Fact]
+        public void ACutOffCostOrValueCellShowsTheLineTotalItDraws()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                ReportCtrl report = Fill(form);
+                InventoryDataSet.ItemsRow tv = DataRowFor(form, "Television");
+                tv["QTY"] = 20;
+                tv["COST"] = 5000000m;
+                tv.VALUE = 4000000m;
+                wdList body = report.ItemListing.ListControl;
+                int row = report.ItemListing.ItemHeight * 8 + 2; // Living Room's only item, under its header
+                Control tip = Field<Control>(Field<ToolTip>(report, "toolTip"), "tooltip_window");
+
+                Ui.Call(body, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, report.ItemListing.Columns[6].Left + 5, row, 0));
+                Assert.Equal("100,000,000.00", tip.Text);
+                Ui.Call(body, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, report.ItemListing.Columns[7].Left + 5, row, 0));
+                Assert.Equal("80,000,000.00", tip.Text);
+            }
+        }
     }
 }
