@@ -256,16 +256,7 @@ namespace torveTec.Filtering
 			public ImagesRow(DataRowBuilder builder) : base(builder)
 			{
 			}
-			public string FILENAME
-			{
-				get { return Get("FILENAME", ""); }
-				set { this["FILENAME"] = value; }
-			}
-			public string INFO
-			{
-				get { return Get("INFO", ""); }
-				set { this["INFO"] = value; }
-			}
+			public string FILENAME { get { return Get("FILENAME", ""); } }
 		}
 	}
 }
