@@ -764,14 +764,14 @@ namespace torveTec.Filtering
         /// <summary>
         /// Whole rows that fit on the page after margins, less one row for the column header. For
         /// example, a 1100 page with 100 margins top and bottom and 20-pixel rows gives
-        /// (1100-200-20)/20 = 44.
+        /// (1100-200-20)/20 = 44. Margins that leave no room for a row still print one a page.
         /// </summary>
         internal int RowsPerPage
         {
             get
             {
                 int itemHeight = ItemListing.ItemHeight;
-                return (PrintPreviewer.MarginBounds(printDocument.DefaultPageSettings).Height - itemHeight) / itemHeight;
+                return Math.Max(1, (PrintPreviewer.MarginBounds(printDocument.DefaultPageSettings).Height - itemHeight) / itemHeight);
             }
         }
 
@@ -2134,8 +2134,7 @@ namespace torveTec.Filtering
             e.Graphics.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
             DrawTitle(e);
             top += PrintColumns(e, e.MarginBounds.Top);
-            // Rows per page, less one row used by the column headers.
-            int rows = (e.MarginBounds.Height - ItemListing.ItemHeight) / ItemListing.ItemHeight;
+            int rows = RowsPerPage;
             while (row < rows && rowPrintingIndex < ItemListing.Items.Count)
             {
                 y = top + row * height;

@@ -130,6 +130,29 @@ namespace torveTec.Tests.App
         }
 
         [Fact]
+        public void MarginsThatLeaveNoRoomForARowPrintTheReportARowAPage()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                form.NewFile();
+                AddItem(form, "Chair");
+                Ui.Call(form, "OnShowReport", null, EventArgs.Empty);
+                form.Report.ResetAndRefresh();
+                PrintDocument report = Field<PrintDocument>(form.Report, "printDocument");
+                ((PrintDocument)Ui.Call(form.Previewer, "get_Document")).DefaultPageSettings.Margins = new Margins(98, 98, 570, 570); // 145 mm top and bottom, which Page Setup takes
+                int printed = 0;
+                report.PrintPage += (s, e) => printed++;
+                When<PrintPreviewer>(p =>
+                {
+                    p.Refresh(); // the preview is drawn
+                    Field<Button>(p, "btnClose").PerformClick();
+                });
+                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                Assert.Equal(form.Report.ItemListing.Items.Count, printed);
+            }
+        }
+
+        [Fact]
         public void TheItemSheetsPageCountIsThePagesItPrints()
         {
             using (MainForm form = Start(Folder()))
