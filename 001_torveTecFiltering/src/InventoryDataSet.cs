@@ -256,7 +256,10 @@ namespace torveTec.Filtering
 			public ImagesRow(DataRowBuilder builder) : base(builder)
 			{
 			}
-			public string FILENAME { get { return Get("FILENAME", ""); } }
+			public string FILENAME
+			{
+				get { return Get("FILENAME", ""); }
+			}
 		}
 	}
 }
