@@ -904,8 +904,9 @@ namespace torveTec.Filtering
 
 			format.Dispose();
 
-			// Pages continue until every image counted for the item has been drawn.
-			if (_imagesRendered < _imageCount)
+			// Pages continue until every image counted for the item has been drawn, on the pages
+			// PageCount counts: margins that leave no room for a row of images end them.
+			if (_imagesRendered < _imageCount && _currentPage < PageCount - 1)
 			{
 				_currentPage++;
 				e.HasMorePages = true;

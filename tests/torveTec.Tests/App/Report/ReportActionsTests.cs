@@ -164,21 +164,27 @@ namespace torveTec.Tests.App
                     form.Data.ImageTable.Rows.Add(null, Rows(form)[0].ID, "photo" + i + ".jpg", "");
                 form.IsLoading = false;
                 PrintDocument sheet = Field<PrintDocument>(form.Controls.Find("_itemCtrl", true)[0], "_printDocument");
+                PrintDocument setup = (PrintDocument)Ui.Call(form.Previewer, "get_Document");
                 int printed = 0, counted = 0;
                 bool next = true;
                 sheet.BeginPrint += (s, e) => printed = 0;
-                sheet.PrintPage += (s, e) => printed++;
-                When<PrintPreviewer>(p =>
+                sheet.PrintPage += (s, e) => { if (++printed == 5) e.HasMorePages = false; }; // a runaway preview is stopped
+                // The margins as given, then 145 mm top and bottom, which leave no room for images.
+                foreach (Margins margins in new[] { setup.DefaultPageSettings.Margins, new Margins(98, 98, 570, 570) })
                 {
-                    p.Refresh(); // the preview is drawn
-                    counted = p.PageCount;
-                    next = Field<Button>(p, "btnNext").Enabled;
-                    Field<Button>(p, "btnClose").PerformClick();
-                });
-                Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
-                Assert.Equal(1, printed);
-                Assert.Equal(printed, counted);
-                Assert.False(next);
+                    setup.DefaultPageSettings.Margins = margins;
+                    When<PrintPreviewer>(p =>
+                    {
+                        p.Refresh(); // the preview is drawn
+                        counted = p.PageCount;
+                        next = Field<Button>(p, "btnNext").Enabled;
+                        Field<Button>(p, "btnClose").PerformClick();
+                    });
+                    Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
+                    Assert.Equal(1, printed);
+                    Assert.Equal(printed, counted);
+                    Assert.False(next);
+                }
             }
         }
 
