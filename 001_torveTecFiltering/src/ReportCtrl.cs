@@ -776,8 +776,8 @@ namespace torveTec.Filtering
         }
 
         /// <summary>
-        /// Adds one page so a partial last page is counted. Example: 90 rows at 44 per page gives
-        /// 90/44+1 = 3.
+        /// The pages PrintReport prints, a partial last page counted and an empty report one page.
+        /// Example: 90 rows at 44 per page give 3, 88 rows 2.
         /// </summary>
         internal int PageCount
         {
@@ -786,7 +786,7 @@ namespace torveTec.Filtering
                 // The chart tab prints the chart alone, on one page (PrintChart).
                 if (wdTabCtrl1.SelectedPageIndex != 0)
                     return 1;
-                return ItemListing.Items.Count / RowsPerPage + 1;
+                return Math.Max(1, (ItemListing.Items.Count + RowsPerPage - 1) / RowsPerPage);
             }
         }
         

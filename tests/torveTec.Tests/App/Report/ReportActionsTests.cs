@@ -130,7 +130,7 @@ namespace torveTec.Tests.App
         }
 
         [Fact]
-        public void MarginsThatLeaveNoRoomForARowPrintTheReportARowAPage()
+        public void MarginsThatLeaveNoRoomForARowPrintTheReportARowAPageAndCountThosePages()
         {
             using (MainForm form = Start(Folder()))
             {
@@ -140,15 +140,17 @@ namespace torveTec.Tests.App
                 form.Report.ResetAndRefresh();
                 PrintDocument report = Field<PrintDocument>(form.Report, "printDocument");
                 ((PrintDocument)Ui.Call(form.Previewer, "get_Document")).DefaultPageSettings.Margins = new Margins(98, 98, 570, 570); // 145 mm top and bottom, which Page Setup takes
-                int printed = 0;
+                int printed = 0, counted = 0;
                 report.PrintPage += (s, e) => printed++;
                 When<PrintPreviewer>(p =>
                 {
                     p.Refresh(); // the preview is drawn
+                    counted = p.PageCount;
                     Field<Button>(p, "btnClose").PerformClick();
                 });
                 Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
                 Assert.Equal(form.Report.ItemListing.Items.Count, printed);
+                Assert.Equal(printed, counted); // the rows fill the pages exactly
             }
         }
 
