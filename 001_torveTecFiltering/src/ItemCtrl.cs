@@ -761,13 +761,13 @@ namespace torveTec.Filtering
 			{
 				// The pages PrintPrintPage draws: on the first the images start below the 17 detail
 				// lines and the taller of the 5 note lines and the warranty lines, on later pages at
-				// the top margin, and DrawImages fits whole rows of images above MarginBounds.Height.
+				// the top margin, and DrawImages fits whole rows of images above MarginBounds.Bottom.
 				Rectangle bounds = PrintPreviewer.MarginBounds(_printDocument.DefaultPageSettings);
 				int warrantyLines = ((MainForm)TopLevelControl).Report.CountWarrantyRows(((InventoryDataSet.ItemsRow)((DataRowView)mItemMgr.Current).Row).ID);
 				int perRow = bounds.Width / _imageBoxSize.Width;
 				int rowHeight = _imageBoxSize.Height + _lineHeight * 2;
-				int first = Math.Max(0, bounds.Height - bounds.Top - _lineHeight * (17 + Math.Max(warrantyLines, 5))) / rowHeight * perRow;
-				int later = (bounds.Height - bounds.Top) / rowHeight * perRow;
+				int first = Math.Max(0, bounds.Height - _lineHeight * (17 + Math.Max(warrantyLines, 5))) / rowHeight * perRow;
+				int later = bounds.Height / rowHeight * perRow;
 
 				// Margins that leave no room for a row of images count one page.
 				m_NoOfPages = _imageCount <= first || later <= 0 ? 1 : 2 + (_imageCount - first - 1) / later;
@@ -942,7 +942,7 @@ namespace torveTec.Filtering
 		{
 			// Each image cell is 150 pixels plus 40 for the two-line caption, 190 in all; a
 			// 650-pixel margin width holds 4 cells per row.
-			int maxHeight = e.MarginBounds.Height - imageBoxTop;
+			int maxHeight = e.MarginBounds.Bottom - imageBoxTop;
 			int maxWidth = e.MarginBounds.Width / _imageBoxSize.Width;
 			int imageBoxHeight = _imageBoxSize.Height + _lineHeight * 2;	// room for the legend below each image.
 			int maxIntervals = maxHeight / imageBoxHeight;

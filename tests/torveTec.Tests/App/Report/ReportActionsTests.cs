@@ -171,8 +171,8 @@ namespace torveTec.Tests.App
                 bool next = true;
                 sheet.BeginPrint += (s, e) => printed = 0;
                 sheet.PrintPage += (s, e) => { if (++printed == 5) e.HasMorePages = false; }; // a runaway preview is stopped
-                // The margins as given, then 145 mm top and bottom, which leave no room for images.
-                foreach (Margins margins in new[] { setup.DefaultPageSettings.Margins, new Margins(98, 98, 570, 570) })
+                // The margins as given, 100 mm top and bottom, where the images start on page 2, then 145 mm, which leave no room for them.
+                foreach (var (margins, images) in new[] { (setup.DefaultPageSettings.Margins, 8), (new Margins(98, 98, 394, 394), 8), (new Margins(98, 98, 570, 570), 0) })
                 {
                     setup.DefaultPageSettings.Margins = margins;
                     When<PrintPreviewer>(p =>
@@ -183,9 +183,9 @@ namespace torveTec.Tests.App
                         Field<Button>(p, "btnClose").PerformClick();
                     });
                     Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
-                    Assert.Equal(1, printed);
+                    Assert.Equal(images, Field<int>(form.Controls.Find("_itemCtrl", true)[0], "_imagesRendered"));
                     Assert.Equal(printed, counted);
-                    Assert.False(next);
+                    Assert.Equal(printed > 1, next);
                 }
             }
         }
