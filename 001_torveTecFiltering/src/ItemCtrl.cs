@@ -205,8 +205,10 @@ namespace torveTec.Filtering
 			mDS.ItemsTable.ColumnChanged += new DataColumnChangeEventHandler(mDS_items_ColumnChanged);
 			mDS.PolicyTable.ColumnChanged += new DataColumnChangeEventHandler(mDS_policies_ColumnChanged);
 			mDS.WarrantyTable.ColumnChanged += new DataColumnChangeEventHandler(mDS_warranties_ColumnChanged);
-			mDS.PolicyTable.RowChanged += new DataRowChangeEventHandler(mDS_expiry_RowAdded);
-			mDS.WarrantyTable.RowChanged += new DataRowChangeEventHandler(mDS_expiry_RowAdded);
+			mDS.PolicyTable.RowChanged += new DataRowChangeEventHandler(mDS_expiry_RowAddedOrDeleted);
+			mDS.WarrantyTable.RowChanged += new DataRowChangeEventHandler(mDS_expiry_RowAddedOrDeleted);
+			mDS.PolicyTable.RowDeleted += new DataRowChangeEventHandler(mDS_expiry_RowAddedOrDeleted);
+			mDS.WarrantyTable.RowDeleted += new DataRowChangeEventHandler(mDS_expiry_RowAddedOrDeleted);
 
 			// Unfiltered view over all policies; its RowFilter is narrowed to one ID to feed the
 			// detail labels.
@@ -586,11 +588,11 @@ namespace torveTec.Filtering
 
 		/// <summary>
 		/// A new policy or warranty gets its EXPIRES before it is in its table, where the status
-		/// panel looks, so the panel is updated again once the row is added.
+		/// panel looks, so the panel is updated again once the row is added, and once one is deleted.
 		/// </summary>
-		private void mDS_expiry_RowAdded(object sender, DataRowChangeEventArgs e)
+		private void mDS_expiry_RowAddedOrDeleted(object sender, DataRowChangeEventArgs e)
 		{
-			if (e.Action == DataRowAction.Add && !((MainForm)TopLevelControl).IsLoading)
+			if ((e.Action == DataRowAction.Add || e.Action == DataRowAction.Delete) && !((MainForm)TopLevelControl).IsLoading)
 			{
 				((MainForm)TopLevelControl).UpdateStatusPanel();
 			}

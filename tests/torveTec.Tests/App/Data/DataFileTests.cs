@@ -169,6 +169,33 @@ namespace torveTec.Tests.App
         }
 
         [Fact]
+        public void APolicyDeletedFromASavedFileLeavesThePlaqueToThePoliciesThatAreLeft()
+        {
+            string dir = Folder();
+            using (MainForm form = Start(dir))
+            {
+                form.NewFile();
+                var plaque = Field<wdPlaquePanel>(form, "plaqueExpiry");
+                var policies = form.Data.PolicyTable;
+                int home = (int)policies.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddDays(5), 0m, 0, form.ActiveTab)["ID"];
+                policies.Rows.Add(null, "Car", "2", "", "", DateTime.Today.AddYears(1), 0m, 0, form.ActiveTab);
+                SaveAs(form, Path.Combine(dir, "policies.pio")); // the deleted row stays in its table until the next save
+                Assert.True(plaque.Visible);
+                PolicyManager manager = form.Detail.GetPolicyManager();
+                form.Detail.GetPout().SetActivePage(3);
+                manager.SelectPolicy(home);
+                Func<string> asked = Message();
+                Field<Button>(manager, "btnDelete").PerformClick();
+                Assert.NotNull(asked());
+                Assert.False(plaque.Visible);
+                policies.Rows.Add(null, "Boat", "3", "", "", DateTime.Today.AddDays(1), 0m, 0, form.ActiveTab);
+                Assert.Equal("Expires Soon", plaque.Caption);
+                Assert.True(plaque.Visible);
+                Field<Timer>(form.Detail.GetPout(), "_timer").Stop(); // the open pout's timer outlives the form
+            }
+        }
+
+        [Fact]
         public void CtrlSSavesAnEditMadeAfterTheFileMenuShowedNothingToSave()
         {
             string dir = Folder(), path = Path.Combine(dir, "keys.pio");
