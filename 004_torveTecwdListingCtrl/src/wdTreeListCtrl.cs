@@ -177,9 +177,10 @@ namespace torveTec.wdListingCtrl
 				//
 				node2 = node1.ParentNode.SubItems [nodeIndex - 1];
 				//
-				// Add node1 to node2
+				// Add node1 to node2, which is expanded so node1 stays in view
 				//
 				node2.SubItems.Add (node1);
+				node2.Expanded = true;
 			}
 
 			// Reload

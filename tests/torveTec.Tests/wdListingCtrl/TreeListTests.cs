@@ -111,7 +111,6 @@ namespace torveTec.Tests.wdListingCtrl
                 tree.SelectItem(1);
                 wdTreeNode b = tree.DemoteItem();
                 Assert.Equal("A", b.ParentNode.Text);
-                ClickGlyph(tree, 0);
                 Assert.Equal("A,B,C", Rows(tree));
                 tree.SelectItem(1);
                 Assert.Equal("A/B", tree.GetSelectedNodePath("/"));
@@ -123,6 +122,28 @@ namespace torveTec.Tests.wdListingCtrl
                 tree.DeleteSelectedNode();
                 Assert.Equal("A,C", Rows(tree));
                 Assert.Equal(2, tree.TreeData.SubItems.Count);
+            }
+        }
+
+        [Fact]
+        public void AnExpandedNodeDemotedUnderACollapsedSiblingStaysShownAndSelected()
+        {
+            using (var form = new Form())
+            {
+                var tree = Show(form);
+                tree.AddNode("A", null, false);
+                wdTreeNode b = tree.AddNode("B");
+                tree.AddNode("B1");
+                ClickGlyph(tree, 1);
+                tree.SelectItem(1);
+                tree.DemoteItem();
+                Assert.Equal("A,B,B1", Rows(tree));
+                Assert.Same(b, tree.GetSelectedNode());
+
+                ClickGlyph(tree, 0);
+                Assert.Equal("A", Rows(tree));
+                ClickGlyph(tree, 0);
+                Assert.Equal("A,B", Rows(tree));
             }
         }
 
