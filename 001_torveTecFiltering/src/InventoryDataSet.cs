@@ -96,9 +96,12 @@ namespace torveTec.Filtering
 			{
 				return (TRow)Rows.Find(id);
 			}
+			/// <summary>The rows that are there: a row deleted from a saved file stays in Rows until the next save.</summary>
 			public IEnumerator GetEnumerator()
 			{
-				return Rows.GetEnumerator();
+				foreach (DataRow row in Rows)
+					if (row.RowState != DataRowState.Deleted)
+						yield return row;
 			}
 			protected override Type GetRowType()
 			{

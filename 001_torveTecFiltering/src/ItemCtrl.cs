@@ -481,8 +481,6 @@ namespace torveTec.Filtering
 
 			HandleNavigation();
 			RefreshImages();
-			// The flag is cleared once another item is shown.
-			mMemoEdit = false;
 		}
 
 		private void onPolicyChanged(object sender, System.EventArgs e)
@@ -558,10 +556,6 @@ namespace torveTec.Filtering
 					}
 				}
 			}
-
-			// Set for every column change, during loading too; the pending edit is committed later
-			// by onMemoEditLost.
-			mMemoEdit = true;
 		}
 
 		private void mDS_policies_ColumnChanged(object sender, DataColumnChangeEventArgs e)
@@ -663,10 +657,6 @@ namespace torveTec.Filtering
 		#endregion
 
 		#region UnSaved Contents Handler
-
-		// Flag to set when the memo edit is edited.
-		bool mMemoEdit = false;
-
 		/// <summary>
 		/// Commits the current item's pending edit when its contents have been changed
 		/// but not yet written to the dataset.
@@ -679,15 +669,30 @@ namespace torveTec.Filtering
 			if (mItemMgr.Position == -1)
 				return;
 
-			// A new item is committed even before a value of it was left; Mono's EndCurrentEdit
-			// does not first pull the focused box's text into the row.
-			if (mMemoEdit || ((DataRowView)mItemMgr.Current).IsNew)
-			{
-				// If the memo has changed, we need to update the row data
-				ValidateChildren();
-				mItemMgr.EndCurrentEdit();
-				mMemoEdit = false;
-			}
+			// A combo pick or typed text reaches the row only when its box is left, and Mono's
+			// EndCurrentEdit does not pull it in, so every enabled box is read into the row; a
+			// greyed policy or beneficiary combo is not, as its item has none. That sets every
+			// column: a saved row left holding what it held is put back as unchanged.
+			DataRow row = ((DataRowView)mItemMgr.Current).Row;
+			object[] held = row.RowState == DataRowState.Unchanged ? row.ItemArray : null;
+			ValidateChildren(ValidationConstraints.Enabled);
+			mItemMgr.EndCurrentEdit();
+			if (held != null && row.RowState == DataRowState.Modified && Alike(held, row.ItemArray))
+				row.RejectChanges();
+		}
+
+		/// <summary>Whether two rows hold the same values; DBNull and -1 both stand for "none".</summary>
+		static bool Alike(object[] held, object[] read)
+		{
+			for (int i = 0; i < held.Length; i++)
+				if (!held[i].Equals(read[i]) && !(IsNone(held[i]) && IsNone(read[i])))
+					return false;
+			return true;
+		}
+
+		static bool IsNone(object value)
+		{
+			return value == DBNull.Value || value.Equals(-1);
 		}
 		#endregion
 
@@ -707,7 +712,6 @@ namespace torveTec.Filtering
 						return true;
 					}
 				mItemMgr.CancelCurrentEdit();
-				mMemoEdit = false;
 
 				return true;
 			}
@@ -715,9 +719,8 @@ namespace torveTec.Filtering
 			if ((keyData & Keys.KeyCode) == Keys.Return)
 			{
 				// Mono's EndCurrentEdit does not first pull the focused box's text into the row.
-				ValidateChildren();
+				ValidateChildren(ValidationConstraints.Enabled);
 				mItemMgr.EndCurrentEdit();
-				mMemoEdit = false;
 
 				return true;
 			}
@@ -734,6 +737,9 @@ namespace torveTec.Filtering
 			_imageCtrl.DeleteImages();
 
 			mItemMgr.RemoveAt(mItemMgr.Position);
+			// The position often stays the same, so PositionChanged does not bring the tabs to
+			// the item now current.
+			mItemMgr_PositionChanged(this, EventArgs.Empty);
 		}
 		#endregion
 

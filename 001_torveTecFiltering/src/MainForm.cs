@@ -183,11 +183,6 @@ namespace torveTec.Filtering
 			bool warrantyExpiring = false;
 			foreach (InventoryDataSet.PolicyRow policy in _dataset.PolicyTable)
 			{
-				// A row deleted from a saved file stays in its table until the next save.
-				if (policy.RowState == DataRowState.Deleted)
-				{
-					continue;
-				}
 				// Type 1 is the manufacturer's warranty policy created in ManufacturerWarranty;
 				// warranties are reported by GetWarrantyStatus instead.
 				if (policy.TYPE == 1)
@@ -254,10 +249,6 @@ namespace torveTec.Filtering
 			bool expiring = false;
 			foreach (InventoryDataSet.WarrantyRow warranty in _dataset.WarrantyTable)
 			{
-				if (warranty.RowState == DataRowState.Deleted)
-				{
-					continue;
-				}
 				DateTime expires;
 				// A warranty under any other policy takes that policy's expiry date. Only one
 				// under the manufacturer's warranty policy uses its own Expires field, and it is

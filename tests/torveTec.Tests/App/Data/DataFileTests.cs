@@ -222,6 +222,51 @@ namespace torveTec.Tests.App
         }
 
         [Fact]
+        public void FileSaveWritesWhatTheItemPanelShowsAndANewPolicyStaysOutOfAnUninsuredItem()
+        {
+            string dir = Folder(), path = Path.Combine(dir, "panel.pio");
+            using (MainForm form = Start(dir))
+            {
+                form.NewFile();
+                AddItem(form, "Kettle");
+                AddItem(form, "TV");
+                SaveAs(form, path);
+                Assert.False(SaveEnabled(form));
+                // policies added in the manager while the uninsured kettle is shown, and a description typed into it, not left
+                ItemCtrl items = Field<ItemCtrl>(form.Detail, "_itemCtrl");
+                PolicyManager policies = form.Detail.GetPolicyManager();
+                form.Detail.GetPout().SetActivePage(3);
+                Field<Timer>(form.Detail.GetPout(), "_timer").Stop(); // the open pout's timer outlives the form
+                foreach (string name in new[] { "Boat", "Auto" })
+                {
+                    Field<Button>(policies, "btnNew").PerformClick();
+                    Field<TextBox>(policies, "tbName").Text = name;
+                    Field<Button>(policies, "btnOK").PerformClick();
+                    Field<Button>(items, "btnPrev").PerformClick();
+                }
+                Field<TextBox>(items, "tbDescription").Text = "Jug";
+                Assert.True(SaveEnabled(form));
+                Ui.Call(form, "OnFileSave", null, EventArgs.Empty);
+                InventoryDataSet.ItemsRow jug = form.Data.ItemsTable.Rows.Cast<InventoryDataSet.ItemsRow>().First();
+                Assert.Equal(new object[] { "Jug", -1, "Jug", false }, new object[] { jug.DESCRIPTION, jug.IPOLICY,
+                    Field<TextBox>(items, "tbDescription").Text, Field<CheckBox>(items, "chqInsured").Checked });
+                Assert.False(SaveEnabled(form));
+                // then insured under a policy, picked and not left
+                Field<CheckBox>(items, "chqInsured").Checked = true;
+                Field<ComboBox>(items, "cbPolicy").SelectedValue = form.Data.PolicyTable.Select("NAME = 'Boat'")[0]["ID"];
+                Assert.True(SaveEnabled(form));
+                Ui.Call(form, "OnFileSave", null, EventArgs.Empty);
+                Assert.Equal(new object[] { "Boat", true }, new object[] { Field<ComboBox>(items, "cbPolicy").Text, Field<CheckBox>(items, "chqInsured").Checked });
+            }
+            using (MainForm form = Start(dir))
+            {
+                Open(form, path);
+                InventoryDataSet.ItemsRow jug = form.Data.ItemsTable.Rows.Cast<InventoryDataSet.ItemsRow>().First();
+                Assert.Equal(new object[] { "Jug", "Boat" }, new object[] { jug.DESCRIPTION, form.Data.PolicyTable.FindByID(jug.IPOLICY).NAME });
+            }
+        }
+
+        [Fact]
         public void ExitSavesPendingChangesFirst()
         {
             string dir = Folder(), path = Path.Combine(dir, "exit.pio");

@@ -76,6 +76,30 @@ namespace torveTec.Tests.App
         }
 
         [Fact]
+        public void AnItemDeletedFromASavedFileLeavesTheGroupsByBeneficiaryAndPolicy()
+        {
+            string dir = Folder();
+            using (MainForm form = Start(dir))
+            {
+                ReportCtrl report = Fill(form);
+                FileDialogs(System.IO.Path.Combine(dir, "home.pio"));
+                Ui.Call(form, "OnFileSave", null, System.EventArgs.Empty);
+                form.ActivateView(form.Detail);
+                Message();
+                ((Button)Field<ItemCtrl>(form.Detail, "_itemCtrl").Controls.Find("btnDelete", true)[0]).PerformClick(); // the Drill
+                form.ActivateView(report);
+                FilterControl filter = Field<FilterControl>(report, "filterCtrl1");
+                foreach (int g in new[] { 1, 4 })
+                {
+                    Field<ComboBox>(filter, "cbGroup").SelectedIndex = g;
+                    Ui.Call(Find<Button>(filter, "Apply"), "OnClick", System.EventArgs.Empty);
+                    Assert.Equal(new[] { "Armchair", "Stool", "Television" }, Listed(report).OrderBy(d => d));
+                    Assert.Equal(820m, Field<decimal>(report, "qTotalValue"));
+                }
+            }
+        }
+
+        [Fact]
         public void ClickingASliceDrillsIntoItsGroupAndClickingOutsideGoesBack()
         {
             using (MainForm form = Start(Folder()))

@@ -163,6 +163,32 @@ namespace torveTec.Tests.App
             }
         }
 
+        [Fact]
+        public void AfterADeleteTheImagesAndPoliciesTabsShowTheItemNowCurrentAndAddToIt()
+        {
+            string dir = Folder(), picture = Path.Combine(dir, "lamp.png");
+            using (Bitmap bmp = new Bitmap(20, 20))
+                bmp.Save(picture, ImageFormat.Png);
+            using (MainForm main = NewFileWithItem(dir))
+            {
+                AddItem(main, "Toaster");
+                AddItem(main, "Lamp");
+                InventoryDataSet ds = main.Data;
+                ItemCtrl items = Modal.Find<ItemCtrl>(main, "_itemCtrl");
+                Modal.Find<Button>(items, "btnPrev").PerformClick();
+                Message();
+                Modal.Find<Button>(items, "btnDelete").PerformClick(); // the Toaster, a middle item
+                Assert.Equal(new[] { "Lamp", "Lamp", "Lamp" }, new[] { "tbDescription", "lblItemDescImgPage", "lblItemDescPolicyPage" }.Select(n => Modal.Find<Control>(items, n).Text));
+
+                PickFile(picture);
+                Ui.Call(Modal.Find<ImageControl>(main, "_imageCtrl"), "btnAdd_Click", null, EventArgs.Empty);
+                Modal.WhenShown<AddWarrantyForm>(f => Modal.Find<Button>(f, "btnOK").PerformClick());
+                Ui.Call(Modal.Find<WarrantyControl>(main, "_warrantyCtrl"), "btnAdd_Click", null, EventArgs.Empty);
+                int lamp = ds.ItemsTable.Rows.Cast<InventoryDataSet.ItemsRow>().Single(r => r.DESCRIPTION == "Lamp").ID;
+                Assert.Equal(new[] { lamp, lamp }, new DataTable[] { ds.ImageTable, ds.WarrantyTable }.Select(t => (int)t.Rows[0]["ITEM_ID"]));
+            }
+        }
+
         /// <summary>The started program with a new data file holding one item, saved as home.pio.</summary>
         static MainForm NewFileWithItem(string dir)
         {
