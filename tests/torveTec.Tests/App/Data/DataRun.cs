@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -87,6 +88,24 @@ namespace torveTec.Tests.App
         public static IDisposable When<T>(Action<T> act) where T : Form
         {
             return When(f => f is T, f => { act((T)f); return true; });
+        }
+
+        /// <summary>
+        /// Acts once on the next print preview of the document after it has drawn the document, waiting at most 30 s:
+        /// Mono prints the document into the preview only when the preview paints, which is once X has mapped the window.
+        /// </summary>
+        public static void WhenDrawn(PrintDocument document, Action<PrintPreviewer> act)
+        {
+            bool drawn = false;
+            PrintPageEventHandler draw = (s, e) => drawn = true;
+            document.PrintPage += draw;
+            When<PrintPreviewer>(p =>
+            {
+                for (DateTime bound = DateTime.Now.AddSeconds(30); !drawn && DateTime.Now < bound; System.Threading.Thread.Sleep(10))
+                    Application.DoEvents();
+                document.PrintPage -= draw;
+                act(p);
+            });
         }
 
         /// <summary>Answers the next file dialogs in turn: a path chooses it, null cancels.</summary>

@@ -142,9 +142,8 @@ namespace torveTec.Tests.App
                 ((PrintDocument)Ui.Call(form.Previewer, "get_Document")).DefaultPageSettings.Margins = new Margins(98, 98, 570, 570); // 145 mm top and bottom, which Page Setup takes
                 int printed = 0, counted = 0;
                 report.PrintPage += (s, e) => printed++;
-                When<PrintPreviewer>(p =>
+                WhenDrawn(report, p =>
                 {
-                    p.Refresh(); // the preview is drawn
                     counted = p.PageCount;
                     Field<Button>(p, "btnClose").PerformClick();
                 });
@@ -171,13 +170,13 @@ namespace torveTec.Tests.App
                 bool next = true;
                 sheet.BeginPrint += (s, e) => printed = 0;
                 sheet.PrintPage += (s, e) => { if (++printed == 5) e.HasMorePages = false; }; // a runaway preview is stopped
-                // The margins as given, 100 mm top and bottom, where the images start on page 2, then 145 mm, which leave no room for them.
+                // The margins as given (100 hundredths of an inch), then 100 mm top and bottom, where the images start on page 2,
+                // then 145 mm, which leave no room for them.
                 foreach (var (margins, images) in new[] { (setup.DefaultPageSettings.Margins, 8), (new Margins(98, 98, 394, 394), 8), (new Margins(98, 98, 570, 570), 0) })
                 {
                     setup.DefaultPageSettings.Margins = margins;
-                    When<PrintPreviewer>(p =>
+                    WhenDrawn(sheet, p =>
                     {
-                        p.Refresh(); // the preview is drawn
                         counted = p.PageCount;
                         next = Field<Button>(p, "btnNext").Enabled;
                         Field<Button>(p, "btnClose").PerformClick();
@@ -200,13 +199,14 @@ namespace torveTec.Tests.App
                 AddItem(form, "Chair");
                 Ui.Call(form, "OnShowReport", null, EventArgs.Empty);
                 var printed = new List<bool>();
-                Field<PrintDocument>(form.Report, "printDocument").PrintPage += (s, e) => printed.Add(((PrintDocument)s).PrintController.IsPreview);
+                PrintDocument report = Field<PrintDocument>(form.Report, "printDocument");
+                report.PrintPage += (s, e) => printed.Add(((PrintDocument)s).PrintController.IsPreview);
 
-                When<PrintPreviewer>(p => Field<Button>(p, "btnClose").PerformClick());
+                WhenDrawn(report, p => Field<Button>(p, "btnClose").PerformClick());
                 Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
                 AnswerPrint();
                 Ui.Call(form, "OnMenuSummary", null, EventArgs.Empty);
-                When<PrintPreviewer>(p => { AnswerPrint(); Field<Button>(p, "btnPrint").PerformClick(); Field<Button>(p, "btnClose").PerformClick(); });
+                WhenDrawn(report, p => { AnswerPrint(); Field<Button>(p, "btnPrint").PerformClick(); Field<Button>(p, "btnClose").PerformClick(); });
                 Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
                 Assert.Equal(new[] { true, false, true, false }, printed);
             }
