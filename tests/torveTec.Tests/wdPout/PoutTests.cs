@@ -4,22 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using torveTec.wdPout;
 using Xunit;
+using static torveTec.Tests.Ui;
 
 namespace torveTec.Tests.wdPout
 {
     public class PoutTests
     {
-        static bool Until(Func<bool> done, int ms = 5000)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
-            return done();
-        }
-
         static wdPoutPage Page(string title, bool vertical)
         {
             return new wdPoutPage { Title = title, TabTitle = title, IsVertical = vertical };

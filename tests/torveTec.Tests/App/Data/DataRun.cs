@@ -101,8 +101,7 @@ namespace torveTec.Tests.App
             document.PrintPage += draw;
             When<PrintPreviewer>(p =>
             {
-                for (DateTime bound = DateTime.Now.AddSeconds(30); !drawn && DateTime.Now < bound; System.Threading.Thread.Sleep(10))
-                    Application.DoEvents();
+                Ui.Until(() => drawn, 30000);
                 document.PrintPage -= draw;
                 act(p);
             });
