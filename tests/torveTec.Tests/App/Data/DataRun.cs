@@ -26,9 +26,7 @@ namespace torveTec.Tests.App
         /// </summary>
         public static MainForm Start(string dir, bool loadNothing = true)
         {
-            string catLoc = Path.Combine(Application.StartupPath, "PIOCatLoc.txt");
-            if (!File.Exists(catLoc))
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PIOCatLoc.txt"), catLoc);
+            PutCatLocBesideHost();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dir, "cfg"));
             Action putBackTrialKey = StartedApp.KeepTrialKey(); // the config's save writes the window position into it
             var form = new MainForm();
@@ -50,6 +48,14 @@ namespace torveTec.Tests.App
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>File > New reads PIOCatLoc.txt beside the program, here the test host.</summary>
+        public static void PutCatLocBesideHost()
+        {
+            string catLoc = Path.Combine(Application.StartupPath, "PIOCatLoc.txt");
+            if (!File.Exists(catLoc))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PIOCatLoc.txt"), catLoc);
         }
 
         /// <summary>Adds an item as the user does: New on the item panel, a description, then the edit is ended.</summary>

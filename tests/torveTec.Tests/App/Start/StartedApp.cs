@@ -43,6 +43,7 @@ namespace torveTec.Tests.App
         internal void Start(string licence = null)
         {
             Seen.Clear();
+            DataRun.PutCatLocBesideHost();
             Main = new MainForm();
             typeof(MainForm).GetField("_licenceFileName", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(Main, licence ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PIO.Licence"));
