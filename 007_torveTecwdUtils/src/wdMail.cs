@@ -18,6 +18,7 @@ namespace torveTec.wdUtils
         public const int MAPI_TO = 1; //宛先を入れるフォーム
         public const int MAPI_LOGON_UI = 1; //MAPIログオンを表示する
         public const int MAPI_DIALOG = 8; //送信確認ダイアログを表示
+        public const int MAPI_E_FAILURE = 2; //MAPISendMail could not be called
 
         ///<summary> 
         ///MapiMailMessage 
@@ -86,8 +87,8 @@ namespace torveTec.wdUtils
         }
 
         /// <summary>
-        /// Returns the Simple MAPI result code, or 0 if the call throws; one recipient and exactly
-        /// one attachment are always sent, so file must be a path.
+        /// Returns the Simple MAPI result code, or MAPI_E_FAILURE if the call throws; one recipient
+        /// and exactly one attachment are always sent, so file must be a path.
         /// </summary>
         public static int Send(string to, string subject, string body, string file)
         {
@@ -143,9 +144,13 @@ namespace torveTec.wdUtils
             }
             catch
             {
+                mapiResult = MAPI_E_FAILURE;
             }
-            // Frees only the outer blocks; strings marshalled by StructureToPtr are not released
-            // by FreeCoTaskMem.
+            // DestroyStructure releases the strings marshalled by StructureToPtr, which
+            // FreeCoTaskMem does not.
+            Marshal.DestroyStructure(unmanagedFiles1, typeof(MAPIFILE));
+            Marshal.DestroyStructure(recipient, typeof(MAPIRECIPIENT));
+            Marshal.DestroyStructure(message, typeof(MAPISTRUCT));
             Marshal.FreeCoTaskMem(unmanagedFiles1);
             Marshal.FreeCoTaskMem(recipient);
             Marshal.FreeCoTaskMem(message);
