@@ -279,6 +279,14 @@ namespace torveTec.wdChart {
 		protected override void Dispose(bool disposing) {
 			if (disposing && components != null)
 				components.Dispose();
+			if (disposing) {
+				SliceBrush = null;
+				if (mGradientPath != null) mGradientPath.Dispose();
+				if (mSlicePen != null) mSlicePen.Dispose();
+				if (mTextBrush != null) mTextBrush.Dispose();
+				imageAttributes.Dispose();
+				PieSliceTips.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
@@ -576,8 +584,9 @@ namespace torveTec.wdChart {
 				anSstart = 360 * wPS.Percent;
 
 				// Zero or negative percentages leave the previous path on the slice untouched, so
-				// hit testing may still find that old path.
-				if (anSstart <= 0) continue;
+				// hit testing may still find that old path; they still count, as pieceCount is the
+				// Slices index that HilightIndex holds.
+				if (anSstart <= 0) { pieceCount ++; continue; }
 
 				GraphicsPath gPath = new GraphicsPath();
 
@@ -1000,7 +1009,7 @@ namespace torveTec.wdChart {
 			
 			// adjust y, either to chart bottom or taller legend bottom
 			// okay because this control should be anchored to the container edges.
-			h = ChartPanel.Height + ChartMargins.Vertical;
+			h = ChartPanel.Height + Padding.Vertical;
 			if (legendHeight > h)
 				h = legendHeight + Padding.Vertical;
 			// now draw a grey border around whole image
