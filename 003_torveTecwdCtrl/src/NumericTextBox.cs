@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Media;
 using System.ComponentModel;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace torveTec.wdCtrl
@@ -43,8 +44,8 @@ namespace torveTec.wdCtrl
 
 		[Browsable(false)]
 		public decimal Value {
-			get { decimal val; decimal.TryParse(this.Text, out val); return val; }
-			set { Text = string.Format("{0:0.00####}", value); }
+			get { decimal val; decimal.TryParse(this.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out val); return val; }
+			set { Text = string.Format(CultureInfo.InvariantCulture, "{0:0.00####}", value); }
 		}
 
 		/// <summary>
@@ -89,11 +90,11 @@ namespace torveTec.wdCtrl
 			if(this.Text == string.Empty)
 				num = 0;
 			else
-				decimal.TryParse(Text, out num);
+				decimal.TryParse(Text, NumberStyles.Number, CultureInfo.InvariantCulture, out num);
 			// A non-zero entry resets the twin, so only one of the pair holds a value.
 			if(num != 0 && this.twin != null)
 				this.twin.Text = "0.00";
-			this.Text = string.Format("{0:0.00####}", num);
+			this.Text = string.Format(CultureInfo.InvariantCulture, "{0:0.00####}", num);
 			base.OnValidated(e);
 		}
 	}

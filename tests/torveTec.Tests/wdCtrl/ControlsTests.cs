@@ -113,6 +113,23 @@ namespace torveTec.Tests.wdCtrl
                 Assert.True(twin.Focused);
                 Assert.Equal("12.50", box.Text);
                 Assert.Equal("0.00", twin.Text);
+
+                // Where the decimal separator is a comma, a dotted decimal stays as typed.
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    box.Focus();
+                    box.Text = "3.25";
+                    twin.Focus();
+                    Application.DoEvents();
+                    Assert.Equal("3.25", box.Text);
+                    Assert.True(box.IsValid);
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
         }
 
