@@ -232,8 +232,7 @@ namespace torveTec.wdCtrl
         {
             get
             {
-                // Base Image wins over the ImageList entry; if neither is set, the last image
-                // found is kept and returned.
+                // Base Image wins over the ImageList entry; if neither is set, there is no image.
                 if (base.Image != null)
                 {
                     image = base.Image;
@@ -242,6 +241,10 @@ namespace torveTec.wdCtrl
                 {
 
                     image = ImageList.Images[ImageIndex];
+                }
+                else
+                {
+                    image = null;
                 }
                 return image;
             }

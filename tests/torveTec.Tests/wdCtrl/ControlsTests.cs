@@ -35,6 +35,17 @@ namespace torveTec.Tests.wdCtrl
                 Assert.True(Near(Color.Red, Modal.Pixel(button, 40, 15)));
                 button.Enabled = false;
                 Assert.True(Near(Color.Blue, Modal.Pixel(button, 40, 15)));
+
+                // An image drawn in the middle goes once it is cleared.
+                button.Enabled = true;
+                using (var green = new Bitmap(10, 10))
+                {
+                    using (var g = Graphics.FromImage(green)) g.Clear(Color.Lime);
+                    button.Image = green;
+                    Assert.True(Ui.Until(() => Near(Color.Lime, Modal.Pixel(button, 40, 15))));
+                    button.Image = null;
+                    Assert.True(Ui.Until(() => Near(Color.Red, Modal.Pixel(button, 40, 15))));
+                }
             }
         }
 
