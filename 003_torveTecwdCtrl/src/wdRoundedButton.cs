@@ -302,7 +302,7 @@ namespace torveTec.wdCtrl
             {
                 if (DisabledBackColor == Color.Empty) 
                 {
-                    Br.Color = wdColorUtils.CreateColorShade(DisabledBackColor, -0.3f);
+                    Br.Color = wdColorUtils.CreateColorShade(this.BackColor, -0.3f);
                 }
                 else 
                 {
@@ -367,7 +367,7 @@ namespace torveTec.wdCtrl
             {
                 if (DisabledBackColor == Color.Empty) 
                 {
-                    Br.Color = wdColorUtils.CreateColorShade(DisabledBackColor, -0.3f);
+                    Br.Color = wdColorUtils.CreateColorShade(this.BackColor, -0.3f);
                 }
                 else
                 {
