@@ -354,7 +354,7 @@ namespace torveTec.wdCtrl
 		internal void Print()
 		{
 			PrintDialog dialog = new PrintDialog();
-			dialog.Document = this.previewDoc;
+			dialog.Document = this.SetPageInfo(pageDefaults);
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 			{
 				previewDoc.Print();

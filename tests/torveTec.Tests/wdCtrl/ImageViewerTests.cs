@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using torveTec.wdCtrl;
 using Xunit;
@@ -91,6 +92,40 @@ namespace torveTec.Tests.wdCtrl
                         caption |= page.GetPixel(x, y).GetBrightness() < 0.5f;
                 Assert.True(caption);
                 page.Dispose();
+            }
+        }
+
+        [Fact]
+        public void PrintWithoutPreviewUsesTheMarginsChosenInPageSetup()
+        {
+            Assert.True(PrinterSettings.InstalledPrinters.Count > 0, "printing needs a printer (e.g. CUPS with a cups-pdf queue)");
+            using (var viewer = Viewer())
+            {
+                // The margins are read where the viewer's document prints its page.
+                var ctrl = Modal.Find<wdImageViewerCtrl>(viewer, "wdImageViewerCtrl1");
+                var doc = (PrintDocument)typeof(wdImageViewerCtrl).GetField("previewDoc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ctrl);
+                Rectangle printed = Rectangle.Empty;
+                doc.PrintPage += (s, e) => printed = e.MarginBounds;
+                var file = (ToolStripMenuItem)viewer.MainMenuStrip.Items[0];
+
+                Modal.WhenShown<Form>("Page Setup", dialog =>
+                {
+                    var box = Modal.Find<TextBox>(dialog, "textbox_left");
+                    box.Text = (double.Parse(box.Text) * 2).ToString();
+                    Modal.Find<Button>(dialog, "button_ok").PerformClick();
+                });
+                file.DropDownItems["MenuItemSetup"].PerformClick();
+                Modal.WhenShown<Form>("Print", dialog =>
+                {
+                    foreach (Control c in dialog.Controls)
+                        if (c is Button && c.Text == "OK")
+                            ((Button)c).PerformClick();
+                });
+                file.DropDownItems["MenuItemPrint"].PerformClick();
+
+                Assert.True(Ui.Until(() => !printed.IsEmpty));
+                // The default margin is 100 hundredths of an inch; page setup doubled it.
+                Assert.True(printed.Left > 150, "left margin " + printed.Left);
             }
         }
     }

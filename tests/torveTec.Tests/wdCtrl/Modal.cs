@@ -9,11 +9,17 @@ namespace torveTec.Tests.wdCtrl
     {
         public static void WhenShown<T>(Action<T> act) where T : Form
         {
+            WhenShown(null, act);
+        }
+
+        /// <summary>As WhenShown, for the form with this caption only (null: any).</summary>
+        public static void WhenShown<T>(string caption, Action<T> act) where T : Form
+        {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms)
-                    if (f is T && f.Visible)
+                    if (f is T && f.Visible && (caption == null || f.Text == caption))
                     {
                         timer.Dispose();
                         try { act((T)f); }
