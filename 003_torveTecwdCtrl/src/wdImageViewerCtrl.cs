@@ -46,6 +46,10 @@ namespace torveTec.wdCtrl
 				{
 					components.Dispose();
 				}
+				if(image != null)
+				{
+					image.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}
@@ -324,6 +328,7 @@ namespace torveTec.wdCtrl
 			PrintPreviewDialog dialog = new PrintPreviewDialog();
 			dialog.Document = this.SetPageInfo(pageDefaults);
 			dialog.ShowDialog(this);
+			dialog.Dispose();
 		}
 
 		internal void PageSetup()
