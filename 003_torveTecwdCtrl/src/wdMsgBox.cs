@@ -235,41 +235,39 @@ namespace torveTec.wdCtrl
 			{
 				m_img = value;
 
-				// Writes go to the shared m_MsgBox, not this, so the setter needs ShowIt to have
-				// created the shared instance first.
 				if (m_img == wdMsgBoxImage.None)
 				{
-					m_MsgBox.pbIcon.Hide();
+					this.pbIcon.Hide();
 					// With no icon, the message panel is centered horizontally, e.g. (278 - 200) /
 					// 2 = 39.
-					m_MsgBox.panelMsg.Location = new System.Drawing.Point((m_MsgBox.Width - m_MsgBox.panelMsg.Width) / 2, 8);
+					this.panelMsg.Location = new System.Drawing.Point((this.Width - this.panelMsg.Width) / 2, 8);
 					return;
 				}
 				else if (m_img == wdMsgBoxImage.Question)
 				{
-					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.head_question;
+					this.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.head_question;
 				}
 				else if (m_img == wdMsgBoxImage.Info)
 				{
-					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.really;
+					this.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.really;
 				}
 				else if (m_img == wdMsgBoxImage.Sad)
 				{
-					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.sad;
+					this.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.sad;
 				}
 				else if (m_img == wdMsgBoxImage.Error)
 				{
-					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.error;
+					this.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.error;
 				}
 				else if (m_img == wdMsgBoxImage.Warning)
 				{
-					m_MsgBox.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.warning;
+					this.pbIcon.Image = torveTec.wdCtrl.Properties.Resources.warning;
 				}
 				
 				// The icon is shown again here because an earlier None call may have hidden it on
 				// the shared instance.
-				m_MsgBox.pbIcon.Visible = true;
-				m_MsgBox.panelMsg.Location = new System.Drawing.Point(m_MsgBox.pbIcon.Right + 10, 8);
+				this.pbIcon.Visible = true;
+				this.panelMsg.Location = new System.Drawing.Point(this.pbIcon.Right + 10, 8);
 			}
 		}
 		
@@ -340,7 +338,7 @@ namespace torveTec.wdCtrl
 			
 			// Runs on both show and hide; the button row is centered under the message panel, 15
 			// pixels below it.
-			m_MsgBox.flowLayoutPanel1.Location = new System.Drawing.Point((m_MsgBox.Width - m_MsgBox.flowLayoutPanel1.Width) / 2, m_MsgBox.panelMsg.Bottom + 15);
+			this.flowLayoutPanel1.Location = new System.Drawing.Point((this.Width - this.flowLayoutPanel1.Width) / 2, this.panelMsg.Bottom + 15);
 		}
 		
 		static void m_MsgBox_panelMsg_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
