@@ -125,6 +125,14 @@ namespace torveTec.wdCtrl
 				{
 					components.Dispose();
 				}
+				if(m_strfmt != null)
+				{
+					m_strfmt.Dispose();
+				}
+				if(m_backBrush != null)
+				{
+					m_backBrush.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}

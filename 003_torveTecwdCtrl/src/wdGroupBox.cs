@@ -490,6 +490,11 @@ namespace torveTec.wdCtrl
 				{
 					components.Dispose();
 				}
+				RoundPath = null;
+				StrFmt = null;
+				BorderPen = null;
+				BackBrush = null;
+				GradBrush = null;
 			}
 			base.Dispose( disposing );
 		}

@@ -17,6 +17,15 @@ namespace torveTec.wdCtrl
 		protected override void Dispose(bool disposing) {
 			if(disposing && components != null)
 				components.Dispose();
+			if(disposing) {
+				this.GPath = null;
+				if(this.gPathBrush != null)
+					this.gPathBrush.Dispose();
+				if(this.border != null)
+					this.border.Dispose();
+				if(this.texFormat != null)
+					this.texFormat.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -21,6 +21,14 @@ namespace torveTec.wdCtrl
 			if(disposing && (components != null)) {
 				components.Dispose();
 			}
+			if(disposing) {
+				if(this._bmpRight != null)
+					this._bmpRight.Dispose();
+				if(this._bmpBottom != null)
+					this._bmpBottom.Dispose();
+				this.BackgroundBrush = null;
+				this.RoundedBackground = null;
+			}
 			base.Dispose(disposing);
 		}
 
