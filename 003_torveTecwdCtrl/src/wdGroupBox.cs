@@ -211,6 +211,7 @@ namespace torveTec.wdCtrl
 			set
 			{
 				m_gradAngle = value;
+				GradBrush = null;
 			}
 		}
 

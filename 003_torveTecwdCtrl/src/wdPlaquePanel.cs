@@ -64,7 +64,7 @@ namespace torveTec.wdCtrl
 
 		public int BorderWidth {
 			get { return borderWidth; }
-			set { borderWidth = value; Invalidate(); }
+			set { borderWidth = value; this.GPath = null; Invalidate(); }
 		}
 
 		public float CurveFactor {
