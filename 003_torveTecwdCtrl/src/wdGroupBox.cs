@@ -442,9 +442,7 @@ namespace torveTec.wdCtrl
 			switch (BackGroundImageAlign)
 			{
 				case ContentAlignment.BottomCenter:
-					// Center positions use r.Width and r.Height without adding r.Left or r.Top, so
-					// they are centered relative to the origin, not the display rectangle.
-					rec.X = (r.Width - this.BackgroundImage.Width) / 2;
+					rec.X = r.Left + (r.Width - this.BackgroundImage.Width) / 2;
 					rec.Y = r.Bottom - this.BackgroundImage.Height;
 				break;
 				case ContentAlignment.BottomLeft:
@@ -456,19 +454,19 @@ namespace torveTec.wdCtrl
 					rec.Y = r.Bottom - this.BackgroundImage.Height;
 				break;
 				case ContentAlignment.MiddleCenter:
-					rec.X = (r.Width - this.BackgroundImage.Width) / 2;
-					rec.Y = (r.Height - this.BackgroundImage.Height) / 2;
+					rec.X = r.Left + (r.Width - this.BackgroundImage.Width) / 2;
+					rec.Y = r.Top + (r.Height - this.BackgroundImage.Height) / 2;
 				break;
 				case ContentAlignment.MiddleLeft:
 					rec.X = r.Left;
-					rec.Y = (r.Height - this.BackgroundImage.Height) / 2;
+					rec.Y = r.Top + (r.Height - this.BackgroundImage.Height) / 2;
 				break;
 				case ContentAlignment.MiddleRight:
 					rec.X = r.Right - this.BackgroundImage.Width;
-					rec.Y = (r.Height - this.BackgroundImage.Height) / 2;
+					rec.Y = r.Top + (r.Height - this.BackgroundImage.Height) / 2;
 				break;
 				case ContentAlignment.TopCenter:
-					rec.X = (r.Width - this.BackgroundImage.Width) / 2;
+					rec.X = r.Left + (r.Width - this.BackgroundImage.Width) / 2;
 					rec.Y = r.Top;
 				break;
 				case ContentAlignment.TopLeft:
