@@ -17,6 +17,15 @@ namespace torveTec.wdCtrl
 		protected override void Dispose(bool disposing) {
 			if(disposing && components != null)
 				components.Dispose();
+			if(disposing) {
+				this.GPath = null;
+				if(this.gPathBrush != null)
+					this.gPathBrush.Dispose();
+				if(this.border != null)
+					this.border.Dispose();
+				if(this.texFormat != null)
+					this.texFormat.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
@@ -55,7 +64,7 @@ namespace torveTec.wdCtrl
 
 		public int BorderWidth {
 			get { return borderWidth; }
-			set { borderWidth = value; Invalidate(); }
+			set { borderWidth = value; this.GPath = null; Invalidate(); }
 		}
 
 		public float CurveFactor {

@@ -232,8 +232,7 @@ namespace torveTec.wdCtrl
         {
             get
             {
-                // Base Image wins over the ImageList entry; if neither is set, the last image
-                // found is kept and returned.
+                // Base Image wins over the ImageList entry; if neither is set, there is no image.
                 if (base.Image != null)
                 {
                     image = base.Image;
@@ -242,6 +241,10 @@ namespace torveTec.wdCtrl
                 {
 
                     image = ImageList.Images[ImageIndex];
+                }
+                else
+                {
+                    image = null;
                 }
                 return image;
             }
@@ -299,7 +302,7 @@ namespace torveTec.wdCtrl
             {
                 if (DisabledBackColor == Color.Empty) 
                 {
-                    Br.Color = wdColorUtils.CreateColorShade(DisabledBackColor, -0.3f);
+                    Br.Color = wdColorUtils.CreateColorShade(this.BackColor, -0.3f);
                 }
                 else 
                 {
@@ -364,7 +367,7 @@ namespace torveTec.wdCtrl
             {
                 if (DisabledBackColor == Color.Empty) 
                 {
-                    Br.Color = wdColorUtils.CreateColorShade(DisabledBackColor, -0.3f);
+                    Br.Color = wdColorUtils.CreateColorShade(this.BackColor, -0.3f);
                 }
                 else
                 {

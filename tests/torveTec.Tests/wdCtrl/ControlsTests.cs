@@ -35,6 +35,17 @@ namespace torveTec.Tests.wdCtrl
                 Assert.True(Near(Color.Red, Modal.Pixel(button, 40, 15)));
                 button.Enabled = false;
                 Assert.True(Near(Color.Blue, Modal.Pixel(button, 40, 15)));
+
+                // An image drawn in the middle goes once it is cleared.
+                button.Enabled = true;
+                using (var green = new Bitmap(10, 10))
+                {
+                    using (var g = Graphics.FromImage(green)) g.Clear(Color.Lime);
+                    button.Image = green;
+                    Assert.True(Ui.Until(() => Near(Color.Lime, Modal.Pixel(button, 40, 15))));
+                    button.Image = null;
+                    Assert.True(Ui.Until(() => Near(Color.Red, Modal.Pixel(button, 40, 15))));
+                }
             }
         }
 
@@ -113,6 +124,23 @@ namespace torveTec.Tests.wdCtrl
                 Assert.True(twin.Focused);
                 Assert.Equal("12.50", box.Text);
                 Assert.Equal("0.00", twin.Text);
+
+                // Where the decimal separator is a comma, a dotted decimal stays as typed.
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    box.Focus();
+                    box.Text = "3.25";
+                    twin.Focus();
+                    Application.DoEvents();
+                    Assert.Equal("3.25", box.Text);
+                    Assert.True(box.IsValid);
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
         }
 
