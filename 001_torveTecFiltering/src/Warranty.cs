@@ -262,21 +262,19 @@ namespace torveTec.Filtering
             }
         }
         /// <summary>
-        /// The confirmation prompt comes after the flag reset, so cancelling still clears
-        /// m_bManufWarranty even though the row stays.
+        /// The flag is reset only once the user confirms, so cancelling keeps m_bManufWarranty
+        /// with the row that stays.
         /// </summary>
         private void btnRemove_Click(object sender, System.EventArgs e)
         {
-            if (IsManufWarranty)
-                m_bManufWarranty = false;
-
             int nIndex = (int) listCtrl1.SelectedIndices[0];
             
             if ( wdMsgBox.ShowIt("Are you sure you want to delete this warranty item?", 
                                 "Delete Warranty",
                                 wdMsgBoxButtons.OKCancel, wdMsgBoxImage.Question) == DialogResult.OK)
             {
-
+                if (IsManufWarranty)
+                    m_bManufWarranty = false;
 
                 // The view row and the list item share index nIndex because LoadItems adds items
                 // in view order; deleting the view row first keeps the two aligned only while
@@ -284,6 +282,8 @@ namespace torveTec.Filtering
                 m_dvWarranty.Delete(nIndex);
 
                 listCtrl1.Items.RemoveAt(nIndex);
+                // The removed row leaves no selection, so Edit and Remove are disabled again.
+                listCtrl1.SelectItem(-1);
             }
             this.listCtrl1.Refresh();
         }
@@ -294,8 +294,9 @@ namespace torveTec.Filtering
         private void listCtrl1_ItemClicked(object sender, torveTec.wdListingCtrl.ItemClickedEventArgs e)
         {
             // A double-click goes through the same path as the Edit button, so it also needs a
-            // current selection.
-            btnEdit_Click(null, null);
+            // current selection; one on the blank part of the list has none.
+            if (listCtrl1.SelectedIndices.Count > 0)
+                btnEdit_Click(null, null);
         }
 		#endregion
 		

@@ -72,6 +72,10 @@ namespace torveTec.Tests.App
             Ui.Call(ctrl, "btnRemove_Click", null, EventArgs.Empty);
             Assert.Equal(new[] { main.ActivePage }, ds.WarrantyTable.Select().Select(r => (int)r["POLICY_ID"]));
             Assert.Equal(1, list.Items.Count);
+            // the removed row leaves nothing selected to edit, and a double-click on the blank list edits nothing
+            Assert.False(Modal.Find<Button>(ctrl, "btnEdit").Enabled);
+            list.SelectItem(-1);
+            Ui.Call(ctrl, "listCtrl1_ItemClicked", list, new ItemClickedEventArgs(-1));
             }
         }
 
