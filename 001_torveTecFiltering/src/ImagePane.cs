@@ -20,6 +20,7 @@ namespace torveTec.Filtering {
       string _label;
       bool _selected;
       Image _image;
+      string _unreadable;
       Button btnClear;
 
       GraphicsPath _gpOuter;
@@ -47,6 +48,14 @@ namespace torveTec.Filtering {
       protected override void Dispose(bool disposing) {
          if (disposing && components != null) {
             components.Dispose();
+         }
+         if (disposing) {
+            Image = null;
+            GpOuter = GpOuterShadow = GpLabel = GpLabelShadow = null;
+            TopShadowBrush = BottomShadowBrush = null;
+            LabelBrush = null;
+            if(_stringFormat != null)
+               _stringFormat.Dispose();
          }
          base.Dispose(disposing);
       }
@@ -114,7 +123,7 @@ namespace torveTec.Filtering {
       [Browsable(false)]
       Image Image {
          get {
-            if(_image == null)
+            if(_image == null && FilePath != _unreadable)
                _image = GetImage();
             return _image;
          }
@@ -356,6 +365,13 @@ namespace torveTec.Filtering {
          base.OnGotFocus(e);
          Invalidate(_rectLabel);
       }
+      protected override void OnResize(EventArgs e) {
+         base.OnResize(e);
+         // The paths, shadow brushes and thumbnail follow the old size; the next paint rebuilds them.
+         GpOuter = GpOuterShadow = GpLabel = GpLabelShadow = null;
+         TopShadowBrush = BottomShadowBrush = null;
+         Image = null;
+      }
 
       /// <summary>
       /// Space and Return select the pane the same way a mouse click does. Returning true stops the
@@ -409,7 +425,8 @@ namespace torveTec.Filtering {
 
       /// <summary>
       /// Returns null for a missing or unreadable file; the missing case also sets a tooltip and
-      /// shows the Locate button. For a loaded file it also sets _rectImageSize.
+      /// shows the Locate button, the unreadable one is told once and not read again. For a
+      /// loaded file it also sets _rectImageSize.
       /// </summary>
       Image GetImage() {
          if(!System.IO.File.Exists(FilePath)) {
@@ -419,6 +436,7 @@ namespace torveTec.Filtering {
          }
          Image img;
          try { img = Image.FromFile(FilePath); } catch {
+            _unreadable = FilePath;
             wdMsgBox.ShowIt(FilePath, "Unknown file format", wdMsgBoxButtons.OK, wdMsgBoxImage.Warning);
             return null;
          }

@@ -139,6 +139,13 @@ namespace torveTec.Tests.App
                 panes[0].DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
                 Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(50, 50).ToArgb());
             }
+            // a wider tile draws its thumbnail centred in the new width, 84 to 124
+            panes[0].Width += 100;
+            using (Bitmap shot = new Bitmap(panes[0].Width, panes[0].Height))
+            {
+                panes[0].DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(104, 50).ToArgb());
+            }
 
             panes[1].SetSelected = true;
             Modal.WhenShown<EditImageInfoForm>(f =>
@@ -164,6 +171,20 @@ namespace torveTec.Tests.App
             Assert.Equal("found.png", main.Data.ImageTable.Select("INFO = 'front'")[0]["FILENAME"]);
             Assert.Equal(Path.Combine(folder, "found.png"), panes[0].FilePath);
             Assert.True(File.Exists(panes[0].FilePath));
+
+            // a file that is no picture is told once, not at every paint
+            File.WriteAllText(Path.Combine(src, "list.png"), "not a picture");
+            PickFile(Path.Combine(src, "list.png"));
+            Ui.Call(ctrl, "btnAdd_Click", null, EventArgs.Empty);
+            int told = 0;
+            using (When(f => f is wdMsgBox, f => { told++; f.Close(); return false; }))
+            {
+                ImagePane text = ctrl.pp.Controls.Cast<ImagePane>().Last();
+                using (Bitmap shot = new Bitmap(text.Width, text.Height))
+                    for (int i = 0; i < 2; i++)
+                        text.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+            }
+            Assert.Equal(1, told);
             }
         }
 
