@@ -1022,6 +1022,7 @@ namespace torveTec.Filtering
 				// Centres the scaled image in the cell.
 				Rectangle constrainedSize = new Rectangle(r.Left + (r.Width - width) / 2, r.Top + (r.Height - height) / 2, width, height);
 				g.DrawImage(img, constrainedSize);
+				img.Dispose();
 				return;
 			}
 
