@@ -129,8 +129,8 @@ namespace torveTec.Tests.App
                 Field<DateTimePicker>(items, "dtpPDate").Value = new DateTime(2020, 5, 6);
                 // totals follow Qty x Cost and Qty x Value as they are typed
                 Assert.Equal(new[] { "37.50", "60.00" }, new[] { "tbTotalCost", "tbTotalValue" }.Select(t => items.Controls.Find(t, true)[0].Text));
-                // letters that share bits with Escape or Enter are typed, not taken as those keys
-                Assert.False(Key(items, Keys.M) || Key(items, Keys.OemMinus));
+                // keys that share bits with Escape or Enter are typed or left, not taken as those keys
+                Assert.False(Key(items, Keys.M) || Key(items, Keys.OemMinus) || Key(items, Keys.F12));
                 Assert.True(Key(items, Keys.Return));
                 InventoryDataSet.ItemsRow sofa = (InventoryDataSet.ItemsRow)ds.ItemsTable.Rows[0];
                 Assert.Equal(new object[] { "Sofa", "Model-M", "SN-1", "Green", "Harrods", "Drawer", 3, 2, 1, (short)2, (short)1, new DateTime(2020, 5, 6) },
