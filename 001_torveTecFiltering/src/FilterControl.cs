@@ -79,6 +79,10 @@ namespace torveTec.Filtering
             ((MainForm)TopLevelControl).HelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
             ((MainForm)TopLevelControl).HelpProvider.SetHelpKeyword(this, "Filter Panel");
 
+            if (this._report != null)
+            {
+                this._report.ItemListing.ColumnVisibleChanged -= new torveTec.wdListingCtrl.ColumnHeaderClickedEventHandler(this.OnColumnVisibleChanged);
+            }
             this._report = report;
 
             this._filterList.Items.Clear();
@@ -153,12 +157,13 @@ namespace torveTec.Filtering
             }
 
             // Keeps the Show checkboxes in step when visibility is changed from the report itself.
-            // Each call to LoadFilter adds another handler.
+            // The handler on the report loaded before was removed above.
             this.Report.ItemListing.ColumnVisibleChanged += new torveTec.wdListingCtrl.ColumnHeaderClickedEventHandler(this.OnColumnVisibleChanged);
 
             this.AddWarrantyRow();
             this.AddImagesRow();
 
+            cbGroup.Items.Clear();
             foreach (string s in Enum.GetNames(typeof(RelatedEntity)))
             {
                 cbGroup.Items.Add(s);
@@ -545,6 +550,10 @@ namespace torveTec.Filtering
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && this._report != null)
+            {
+                this._report.ItemListing.ColumnVisibleChanged -= new torveTec.wdListingCtrl.ColumnHeaderClickedEventHandler(this.OnColumnVisibleChanged);
             }
             base.Dispose(disposing);
         }

@@ -55,6 +55,8 @@ namespace torveTec.Tests.App
             {
                 ReportCtrl report = Fill(form);
                 FilterControl filter = Field<FilterControl>(report, "filterCtrl1");
+                filter.LoadFilter(report); // loaded again, as for another report
+                Assert.Equal(System.Enum.GetNames(typeof(RelatedEntity)), Field<ComboBox>(filter, "cbGroup").Items.Cast<string>());
                 string[][] expected = { new string[0], new[] { "Unassigned", "Anna Berg" }, new[] { "Electronics", "Furniture" },
                                         new[] { "Bedroom", "Kitchen", "Living Room" }, new[] { "Unassigned", "HomeCover" } };
                 for (int g = 0; g < 5; g++)
