@@ -98,6 +98,20 @@ namespace torveTec.Tests.App
                     Assert.Equal(new[] { "Armchair", "Stool", "Television" }, Listed(report).OrderBy(d => d));
                     Assert.Equal(820m, Field<decimal>(report, "qTotalValue"));
                 }
+                var left = new System.Collections.Generic.List<string> { "Armchair", "Stool", "Television" };
+                foreach (int g in new[] { 4, 1 }) // an item deleted while the report is grouped by policy, then by beneficiary
+                {
+                    Field<ComboBox>(filter, "cbGroup").SelectedIndex = g;
+                    Ui.Call(Find<Button>(filter, "Apply"), "OnClick", System.EventArgs.Empty);
+                    form.ActivateView(form.Detail);
+                    left.Remove(form.Detail.Controls.Find("tbDescription", true)[0].Text);
+                    Message();
+                    ((Button)Field<ItemCtrl>(form.Detail, "_itemCtrl").Controls.Find("btnDelete", true)[0]).PerformClick();
+                    form.ActivateView(report);
+                    Assert.Equal(left, Listed(report).OrderBy(d => d));
+                    Assert.Equal(form.Data.ItemsTable.Cast<InventoryDataSet.ItemsRow>().Sum(r => r.VALUE * r.QTY), Field<decimal>(report, "qTotalValue"));
+                }
+                Assert.Single(left);
             }
         }
 
