@@ -2175,9 +2175,9 @@ namespace torveTec.Filtering
             top += PrintColumns(e, e.MarginBounds.Top);
             if (e.PageSettings.Landscape)
             {
-                // In landscape the square is the larger of the width less 100 and the height,
+                // In landscape the square is the smaller of the width less 100 and the height,
                 // centered horizontally but not left of the margin.
-                w = Math.Max(e.MarginBounds.Width - 100, e.MarginBounds.Height);
+                w = Math.Min(e.MarginBounds.Width - 100, e.MarginBounds.Height);
                 h = w;
                 left = Math.Max(e.MarginBounds.Left, e.MarginBounds.Left + (e.MarginBounds.Width - w) / 2);
                 top = Math.Max(e.MarginBounds.Top, (e.MarginBounds.Height - h) / 2);
@@ -2188,7 +2188,7 @@ namespace torveTec.Filtering
                 w = Math.Min(e.MarginBounds.Width, e.MarginBounds.Height);
                 h = w;
                 left = e.MarginBounds.Left;
-                top = (e.MarginBounds.Height - h) / 2;
+                top = e.MarginBounds.Top + (e.MarginBounds.Height - h) / 2;
             }
             wdPieChart2D1.Print(e, left, top, w, h);
             e.HasMorePages = false;

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using torveTec.Filtering;
@@ -173,6 +175,27 @@ namespace torveTec.Tests.App
                 Assert.Equal("100,000,000.00", tip.Text);
                 Ui.Call(body, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, report.ItemListing.Columns[7].Left + 5, row, 0));
                 Assert.Equal("80,000,000.00", tip.Text);
+            }
+        }
+
+        [Fact]
+        public void TheChartTabPrintedInLandscapeKeepsItsChartWithinTheMargins()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                ReportCtrl report = Fill(form);
+                Ui.Call(Field<torveTec.wdTabs.wdTabCtrl>(report, "wdTabCtrl1"), "SelectTab", 1, false);
+                ((PrintDocument)Ui.Call(form.Previewer, "get_Document")).DefaultPageSettings.Landscape = true;
+                PrintDocument chart = Field<PrintDocument>(report, "printDocument");
+                PrintController preview = null;
+                Rectangle margins = Rectangle.Empty;
+                chart.PrintPage += (s, e) => { preview = ((PrintDocument)s).PrintController; margins = e.MarginBounds; };
+                WhenDrawn(chart, p => Field<Button>(p, "btnClose").PerformClick());
+                Ui.Call(form, "OnPrintManager", null, System.EventArgs.Empty);
+                // Mono's preview wraps its PreviewPrintController in a status dialog's controller.
+                Bitmap page = (Bitmap)Field<PreviewPrintController>(preview, "underlyingController").GetPreviewPageInfo()[0].Image;
+                int frame = Enumerable.Range(0, page.Height).Last(y => Enumerable.Range(0, page.Width).Count(x => page.GetPixel(x, y).ToArgb() == Color.Silver.ToArgb()) > 100);
+                Assert.InRange(frame, margins.Top, margins.Bottom); // the bottom line of the chart's silver frame
             }
         }
     }
