@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using torveTec.Filtering;
@@ -55,6 +57,8 @@ namespace torveTec.Tests.App
             {
                 ReportCtrl report = Fill(form);
                 FilterControl filter = Field<FilterControl>(report, "filterCtrl1");
+                filter.LoadFilter(report); // loaded again, as for another report
+                Assert.Equal(System.Enum.GetNames(typeof(RelatedEntity)), Field<ComboBox>(filter, "cbGroup").Items.Cast<string>());
                 string[][] expected = { new string[0], new[] { "Unassigned", "Anna Berg" }, new[] { "Electronics", "Furniture" },
                                         new[] { "Bedroom", "Kitchen", "Living Room" }, new[] { "Unassigned", "HomeCover" } };
                 for (int g = 0; g < 5; g++)
@@ -96,6 +100,20 @@ namespace torveTec.Tests.App
                     Assert.Equal(new[] { "Armchair", "Stool", "Television" }, Listed(report).OrderBy(d => d));
                     Assert.Equal(820m, Field<decimal>(report, "qTotalValue"));
                 }
+                var left = new System.Collections.Generic.List<string> { "Armchair", "Stool", "Television" };
+                foreach (int g in new[] { 4, 1 }) // an item deleted while the report is grouped by policy, then by beneficiary
+                {
+                    Field<ComboBox>(filter, "cbGroup").SelectedIndex = g;
+                    Ui.Call(Find<Button>(filter, "Apply"), "OnClick", System.EventArgs.Empty);
+                    form.ActivateView(form.Detail);
+                    left.Remove(form.Detail.Controls.Find("tbDescription", true)[0].Text);
+                    Message();
+                    ((Button)Field<ItemCtrl>(form.Detail, "_itemCtrl").Controls.Find("btnDelete", true)[0]).PerformClick();
+                    form.ActivateView(report);
+                    Assert.Equal(left, Listed(report).OrderBy(d => d));
+                    Assert.Equal(form.Data.ItemsTable.Cast<InventoryDataSet.ItemsRow>().Sum(r => r.VALUE * r.QTY), Field<decimal>(report, "qTotalValue"));
+                }
+                Assert.Single(left);
             }
         }
 
@@ -157,6 +175,27 @@ namespace torveTec.Tests.App
                 Assert.Equal("100,000,000.00", tip.Text);
                 Ui.Call(body, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, report.ItemListing.Columns[7].Left + 5, row, 0));
                 Assert.Equal("80,000,000.00", tip.Text);
+            }
+        }
+
+        [Fact]
+        public void TheChartTabPrintedInLandscapeKeepsItsChartWithinTheMargins()
+        {
+            using (MainForm form = Start(Folder()))
+            {
+                ReportCtrl report = Fill(form);
+                Ui.Call(Field<torveTec.wdTabs.wdTabCtrl>(report, "wdTabCtrl1"), "SelectTab", 1, false);
+                ((PrintDocument)Ui.Call(form.Previewer, "get_Document")).DefaultPageSettings.Landscape = true;
+                PrintDocument chart = Field<PrintDocument>(report, "printDocument");
+                PrintController preview = null;
+                Rectangle margins = Rectangle.Empty;
+                chart.PrintPage += (s, e) => { preview = ((PrintDocument)s).PrintController; margins = e.MarginBounds; };
+                WhenDrawn(chart, p => Field<Button>(p, "btnClose").PerformClick());
+                Ui.Call(form, "OnPrintManager", null, System.EventArgs.Empty);
+                // Mono's preview wraps its PreviewPrintController in a status dialog's controller.
+                Bitmap page = (Bitmap)Field<PreviewPrintController>(preview, "underlyingController").GetPreviewPageInfo()[0].Image;
+                int frame = Enumerable.Range(0, page.Height).Last(y => Enumerable.Range(0, page.Width).Count(x => page.GetPixel(x, y).ToArgb() == Color.Silver.ToArgb()) > 100);
+                Assert.InRange(frame, margins.Top, margins.Bottom); // the bottom line of the chart's silver frame
             }
         }
     }
