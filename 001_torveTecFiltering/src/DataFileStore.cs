@@ -70,13 +70,16 @@ namespace torveTec.Filtering {
       ZipOutputStream z = new ZipOutputStream(File.Create(this.Owner.PIOSettings.DataFile));
       z.SetLevel(9); // maximum compression
 
-      // put data (type dataset)
+      // put data (type dataset), enciphered with the password when there is one
       ZipEntry entry = new ZipEntry(DataEntryName());
+      z.Password = this.Password;
+      if (this.Password != "") entry.AESKeySize = 256;
       z.PutNextEntry(entry);
       this.Owner.Data.WriteXml(z, XmlWriteMode.WriteSchema);
       
-      // put key (type string)      
+      // put key (type string), in the clear: CheckArchivePassword reads it before the password is known
       entry = new ZipEntry(KeyEntryName);
+      z.Password = null;
       z.PutNextEntry(entry);
       using (StreamWriter sw = new StreamWriter(z)) {
         string key = this.IsPasswordProtected ? this.HashPassword(this.Password) : this.PasswordHash;
@@ -93,6 +96,7 @@ namespace torveTec.Filtering {
     internal bool OpenDataArchive() {
       try {
         this.Archive = new ZipFile(File.Open(Owner.PIOSettings.DataFile, FileMode.Open));
+        this.Archive.Password = this.Password; // deciphers the data entry; one saved in the clear reads as it is
       } catch {
         string msg = String.Format("{0}\nis not a valid datafile or may be corrupt",
                                     Path.GetFileName(Owner.PIOSettings.DataFile));

@@ -81,6 +81,8 @@ namespace torveTec.Tests.App
                 form.NewFile();
                 AddItem(form, "Lamp");
                 SaveAs(form, open);
+                using (ZipFile zip = new ZipFile(locked), plain = new ZipFile(open)) // a zip tool reads the items of the file without a password only
+                    Assert.Equal(new[] { true, false }, new[] { zip.GetEntry("dataFile.pio").IsCrypted, plain.GetEntry("dataFile.pio").IsCrypted });
 
                 bool refused = false;
                 When<PasswordPrompt>(p =>
@@ -104,6 +106,17 @@ namespace torveTec.Tests.App
                     Assert.Contains("Ring", Items(form));
                     AddItem(form, "Watch" + round); // saved by the next Open: the password must stay
                 }
+                string before = Path.Combine(dir, "before.pio"); // the same file with its data in the clear, as saved before the data took the password
+                using (ZipFile zip = new ZipFile(locked) { Password = "pw" })
+                using (ZipOutputStream copy = new ZipOutputStream(File.Create(before)))
+                    foreach (string entry in new[] { "dataFile.pio", "a" })
+                    {
+                        copy.PutNextEntry(new ZipEntry(entry));
+                        zip.GetInputStream(zip.GetEntry(entry)).CopyTo(copy);
+                    }
+                When<PasswordPrompt>(p => { Find<MaskedTextBox>(p, null).Text = "pw"; Find<Button>(p, "OK").PerformClick(); });
+                Open(form, before);
+                Assert.Contains("Watch0", Items(form));
                 bool asked = false;
                 using (When<PasswordPrompt>(p => { asked = true; p.Close(); }))
                     Open(form, open);
