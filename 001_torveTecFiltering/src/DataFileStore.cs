@@ -67,7 +67,9 @@ namespace torveTec.Filtering {
     }
 
     internal void SaveDataFile() {
-      ZipOutputStream z = new ZipOutputStream(File.Create(this.Owner.PIOSettings.DataFile));
+      // built in memory first, so a failed write neither truncates the previous data file nor holds it open
+      MemoryStream file = new MemoryStream();
+      ZipOutputStream z = new ZipOutputStream(file);
       z.SetLevel(9); // maximum compression
 
       // put data (type dataset), enciphered with the password when there is one
@@ -91,6 +93,7 @@ namespace torveTec.Filtering {
       // jump though hoops to do this so that close works
       z.Finish();
       z.Close();      
+      File.WriteAllBytes(this.Owner.PIOSettings.DataFile, file.ToArray());
     }
 
     internal bool OpenDataArchive() {
