@@ -76,8 +76,8 @@ namespace torveTec.Filtering
 					break;
 
 				case Keys.End:               //Last page
-					// With a PageCount of zero, this sets the page to -1.
-					this.CurrentPage = this.PageCount-1;
+					// With a PageCount of zero, this stays on page 0.
+					this.CurrentPage = Math.Max(0, this.PageCount-1);
 					break;
 
 				case Keys.Prior:             //Previous
