@@ -92,5 +92,31 @@ namespace torveTec.Filtering
             if (parent.pp.Controls.Contains((ImagePane)value))
                 parent.pp.Controls.Remove((ImagePane)value);
         }
+
+        /// <summary>
+        /// Detaches every pane from the host before the list is cleared.
+        /// </summary>
+        protected override void OnClear()
+        {
+            base.OnClear();
+            foreach (ImagePane pane in InnerList)
+                if (parent.pp.Controls.Contains(pane))
+                    parent.pp.Controls.Remove(pane);
+        }
+
+        /// <summary>
+        /// A pane set through the indexer takes the place of the old one in the host.
+        /// </summary>
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            base.OnSetComplete(index, oldValue, newValue);
+            if (parent.pp.Controls.Contains((ImagePane)oldValue))
+                parent.pp.Controls.Remove((ImagePane)oldValue);
+            if (newValue is ImagePane)
+            {
+                parent.pp.Controls.Add((ImagePane)newValue);
+                parent.pp.Controls.SetChildIndex((ImagePane)newValue, index);
+            }
+        }
 	}
 }
