@@ -324,6 +324,7 @@ namespace torveTec.Filtering
 			// does not undo it.
 			if(dia.ShowDialog()==DialogResult.OK)
 				mainForm.PIOSettings.PioFolder=tbFolder.Text=dia.SelectedPath;
+			dia.Dispose();
 		}
 
 		/// <summary>
