@@ -299,8 +299,9 @@ namespace torveTec.Filtering
 			if(bindingManager.Position==-1)
 				return;
 			DataRowView cr=(DataRowView)bindingManager.Current;
-			// Commits pending edits into the table before the data file is used.
-			if(cr.Row.RowState!=DataRowState.Unchanged)
+			// Commits pending edits into the table before the data file is used. A row in edit
+			// stays Unchanged until the edit ends.
+			if(cr.IsEdit || cr.Row.RowState!=DataRowState.Unchanged)
 				bindingManager.EndCurrentEdit();
 		}
 	}
