@@ -105,11 +105,11 @@ namespace torveTec.wdListingCtrl
 		public static extern int BitBlt(IntPtr hDestDC,int x,int y,int nWidth,int nHeight,IntPtr hSrcDC,int xSrc,int  ySrc,int dwRop);  
 
 		[DllImport("User32.dll", CharSet=CharSet.Auto)]
-		public static extern long GetWindowLong( IntPtr hwnd,
+		public static extern int GetWindowLong( IntPtr hwnd,
 		  int nIndex );
 
 		[DllImport("User32.dll", CharSet=CharSet.Auto)]
-		public static extern long SetWindowLong( IntPtr hwnd,
-		  int nIndex, long dwNewLong );
+		public static extern int SetWindowLong( IntPtr hwnd,
+		  int nIndex, int dwNewLong );
 	}
 }
