@@ -394,7 +394,7 @@ namespace torveTec.wdListingCtrl
 				int totalrows = this.ClientSize.Height / this.ItemHeight + 1;
 				for (int i = 0;i < totalrows; i++)
 				{
-					int y = (i - topRow) * this.itemHeight;
+					int y = i * this.itemHeight;
 					g.DrawLine(this.dotPen, g.VisibleClipBounds.Left, y, g.VisibleClipBounds.Right, y);
 				}
 			}
@@ -609,11 +609,14 @@ namespace torveTec.wdListingCtrl
 
 		private void OnScroll(ScrollEventType scrollCode, int newValue)
 		{
+			// An empty list has no row to scroll to or to focus.
+			if (itemCollection.Count == 0)
+				return;
 			int pos = AutoScrollVPos;
 			switch (scrollCode)
 			{
 				case ScrollEventType.First:
-					if (itemIndex != 0)
+					if (topRow != 0)
 					{
 						pos = topRow = 0;
 						AutoScrollVPos = pos;

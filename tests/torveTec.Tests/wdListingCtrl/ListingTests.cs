@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using torveTec.wdListingCtrl;
 using Xunit;
@@ -144,6 +145,41 @@ namespace torveTec.Tests.wdListingCtrl
                 XInput.Key(' ', false);
 
                 Assert.Equal(new object[] { 0, 3, 1 }, list.SelectedIndices.ToArray());
+            }
+        }
+
+        [Fact]
+        public void HomeAndEndScrollToTheFirstAndLastRowsWithTheirGridLines()
+        {
+            using (var form = new Form())
+            {
+                var list = Show(form, ListSelectionMode.Single);
+                list.GridLinesHorizontal = true;
+                for (int i = 5; i < 30; i++)
+                    list.Items.Add(new ListItem("row " + i));
+                list.Refresh();
+                ClickRow(list, 0);
+                Ui.Call(list.ListControl, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 100, 50, -120));
+                XInput.Press(XInput.Home);
+                Assert.Equal(new object[] { 0 }, list.SelectedIndices.ToArray());
+                Assert.Equal(0, list.ListControl.AutoScrollVPos);
+
+                XInput.Press(XInput.End);
+                Assert.Equal(new object[] { 29 }, list.SelectedIndices.ToArray());
+                int rows = list.ListControl.ClientSize.Height / 18, y = (rows - 1) * 18;
+                Assert.True(Ui.Until(() => Enumerable.Range(0, 8).Any(x => Pixel(list.ListControl, 300 + x, y).ToArgb() == Color.Gainsboro.ToArgb())),
+                    "no grid line at y " + y);
+
+                list.Reset();
+                list.Refresh();
+                XInput.Press(XInput.Home);
+                XInput.Press(XInput.End);
+                XInput.Press(XInput.PageUp);
+                Assert.Empty(list.SelectedIndices);
+                list.Items.Add(new ListItem("again"));
+                list.Refresh();
+                ClickRow(list, 0);
+                Assert.Equal(new object[] { 0 }, list.SelectedIndices.ToArray());
             }
         }
 
