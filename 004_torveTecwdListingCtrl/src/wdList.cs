@@ -814,6 +814,7 @@ namespace torveTec.wdListingCtrl
 		{
 			topRow = 0;
 			itemIndex = -1;
+			SelectHitStart = 0;
 			AutoScrollVPos = 0;
 			DeselectStackedRows();
 		}
@@ -867,7 +868,7 @@ namespace torveTec.wdListingCtrl
 						int index = SelectStack.IndexOf(itemIndex);
 						DeselectRow(index, false);
 					}
-					else
+					else if (itemIndex != -1)
 					{
 						this.SelectRow(itemIndex, false);
 					}
@@ -881,7 +882,9 @@ namespace torveTec.wdListingCtrl
 					DeselectStackedRows();
 					// Shift selects the inclusive range from the anchor to the clicked row. The
 					// anchor itself is kept, so further Shift-clicks extend from the same point.
-					SelectHitStartRange(itemIndex);
+					// Off the rows there is no row to reach, so nothing stays selected.
+					if (itemIndex != -1)
+						SelectHitStartRange(itemIndex);
 					return;
 				}
 				else
@@ -889,7 +892,9 @@ namespace torveTec.wdListingCtrl
 					DoRowSelect(itemIndex);
 				}
 			}
-			SelectHitStart = itemIndex;
+			// A click off the rows keeps the anchor where it was.
+			if (itemIndex != -1)
+				SelectHitStart = itemIndex;
 		}
 
 		internal void DoRowSelect(int itemIndex)
@@ -1092,7 +1097,7 @@ namespace torveTec.wdListingCtrl
 						int index = SelectStack.IndexOf(itemIndex);
 						DeselectRow(index, false);
 					}
-					else
+					else if (itemIndex != -1 && itemIndex < this.List.Items.Count)
 					{
 						this.SelectRow(itemIndex, false);
 					}

@@ -149,6 +149,45 @@ namespace torveTec.Tests.wdListingCtrl
         }
 
         [Fact]
+        public void ClicksOffTheRowsAndSpaceWithNoFocusedRowSelectNoRow()
+        {
+            using (var form = new Form())
+            {
+                var list = Show(form, ListSelectionMode.Multiple);
+                ClickRow(list, 8);  // below the five rows: nothing is focused
+                XInput.Press(' ');
+                Assert.Empty(list.SelectedIndices);
+
+                ClickRow(list, 1);
+                XInput.Key(XInput.Control, true);
+                try { ClickRow(list, 8); }
+                finally { XInput.Key(XInput.Control, false); }
+                Assert.Equal(new object[] { 1 }, list.SelectedIndices.ToArray());
+
+                XInput.Key(XInput.Shift, true);
+                try { ClickRow(list, 8); }
+                finally { XInput.Key(XInput.Shift, false); }
+                Assert.Empty(list.SelectedIndices);
+
+                ClickRow(list, 8);
+                XInput.Key(XInput.Shift, true);
+                try { ClickRow(list, 3); }
+                finally { XInput.Key(XInput.Shift, false); }
+                Assert.Equal(new object[] { 1, 2, 3 }, list.SelectedIndices.ToArray());
+
+                ClickRow(list, 4);
+                list.Reset();
+                list.Items.Add(new ListItem("again 0"));
+                list.Items.Add(new ListItem("again 1"));
+                list.Refresh();
+                XInput.Key(XInput.Shift, true);
+                try { ClickRow(list, 1); }
+                finally { XInput.Key(XInput.Shift, false); }
+                Assert.Equal(new object[] { 0, 1 }, list.SelectedIndices.ToArray());
+            }
+        }
+
+        [Fact]
         public void HomeAndEndScrollToTheFirstAndLastRowsWithTheirGridLines()
         {
             using (var form = new Form())

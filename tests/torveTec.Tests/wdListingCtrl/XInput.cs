@@ -8,7 +8,7 @@ namespace torveTec.Tests.wdListingCtrl
     /// <summary>Real mouse and key input through the X server's XTest extension (the display Xvfb gives).</summary>
     internal static class XInput
     {
-        public const int Control = 0xffe3, Down = 0xff54, Up = 0xff52, Home = 0xff50, End = 0xff57, PageUp = 0xff55;
+        public const int Control = 0xffe3, Shift = 0xffe1, Down = 0xff54, Up = 0xff52, Home = 0xff50, End = 0xff57, PageUp = 0xff55;
 
         [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
         [DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
