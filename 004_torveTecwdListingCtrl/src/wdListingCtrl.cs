@@ -641,9 +641,9 @@ using System.Runtime.CompilerServices;
 		{
 		DrawItemEventArgs de;
 			if (DrawItem != null) {
-				// The handler gets the control's own ForeColor and BackColor, not the colours
-				// passed in as parameters. After the handler runs, no default drawing is done.
-				de = new DrawItemEventArgs(g, font, rc, nItemIndex, state, this.ForeColor, this.BackColor);
+				// The handler gets the colours passed in by the list. After the handler runs, no
+				// default drawing is done.
+				de = new DrawItemEventArgs(g, font, rc, nItemIndex, state, ForeColor, BackColor);
 				DrawItem(this, de);
 				return;
 			}

@@ -70,6 +70,22 @@ namespace torveTec.Tests.wdListingCtrl
         }
 
         [Fact]
+        public void ADrawItemHandlerGetsTheListsColoursForItsRows()
+        {
+            using (var form = new Form())
+            {
+                var list = Show(form, ListSelectionMode.Single);
+                list.DrawItem += (s, e) => e.DrawBackground();
+                list.SelectItem(2);
+                list.Refresh();
+                XInput.Pump();
+
+                Assert.Equal(Color.White.ToArgb(), Pixel(list.ListControl, 300, 18 + 9).ToArgb());
+                Assert.Equal(SystemColors.Highlight.ToArgb(), Pixel(list.ListControl, 300, 2 * 18 + 9).ToArgb());
+            }
+        }
+
+        [Fact]
         public void ClickingAHeaderSortsByItAndRaisesColumnHeaderClicked()
         {
             using (var form = new Form())
