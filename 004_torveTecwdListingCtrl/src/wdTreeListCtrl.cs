@@ -677,22 +677,26 @@ namespace torveTec.wdListingCtrl
 		}
 
 		/// <summary>
-		/// Rows are removed from the last child back to the first, so the indices of the earlier
-		/// rows do not move. Expanded children are collapsed first, so their descendant rows, which
-		/// sit right below them, are gone before the row at listIndex + i + 1 is removed. Without
-		/// that, the offset would point at a grandchild row.
+		/// Rows are removed from the last child back to the first. Expanded children are collapsed
+		/// first; their descendant rows sit below them, so each child's row is the same before and
+		/// after. That row is looked up rather than counted from listIndex: the earlier siblings'
+		/// subtrees take rows of their own, and DoExpandTreeNode inserts only direct children, so a
+		/// grandchild under a child still flagged Expanded may have no row, and then none is
+		/// removed.
 		/// </summary>
 		private void DoCollapseTreeNode (wdTreeNode node, int listIndex)
 		{
 			for (int i = node.SubItems.Count - 1; i >= 0; i--)
 			{
 				wdTreeNode cn = node.SubItems [i];
+				int row = GetNodeListIndex (cn);
 				if (cn.Expanded)
 				{
-					DoCollapseTreeNode (cn, listIndex);
+					DoCollapseTreeNode (cn, row);
 					cn.Expanded = false;
 				}
-				Items.RemoveAt (listIndex + i + 1);
+				if (row != -1)
+					Items.RemoveAt (row);
 			}
 		}	
 

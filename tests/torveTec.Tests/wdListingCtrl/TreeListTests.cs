@@ -66,14 +66,21 @@ namespace torveTec.Tests.wdListingCtrl
             {
                 var tree = Show(form);
                 tree.AllowDragDrop = true;
-                foreach (string text in new[] { "A", "B", "C" })
+                foreach (string text in new[] { "A", "B", "C", "D" })
                     tree.AddNode(text, null, false);
+                tree.SelectItem(0);
+                tree.AddNode("A1");
+                ClickGlyph(tree, 0);
+                tree.SelectItem(1);
+                tree.AddNode("A1a");
+                XInput.Click(tree.ListControl, 30, 18 + 9);  // A1's glyph, one level in
+                Assert.Equal("A,A1,A1a,B,C,D", Rows(tree));
                 int step = 0;
                 var drop = new Timer { Interval = 200 };
                 drop.Tick += (s, e) =>  // runs inside the drag's own message loop
                 {
                     if (++step < 4)
-                        XInput.MoveTo(tree.ListControl, 100, 2 * 18 + 3 + step, false);
+                        XInput.MoveTo(tree.ListControl, 100, 4 * 18 + 3 + step, false);
                     else
                     {
                         drop.Stop();
@@ -89,6 +96,14 @@ namespace torveTec.Tests.wdListingCtrl
 
                 Assert.Equal("C", tree.TreeData.SubItems[1].Text);
                 Assert.Equal("A", tree.TreeData.SubItems[1].SubItems[0].Text);
+
+                // A came along collapsed, and A1 still expanded: collapsing C takes away only the rows shown under it
+                Assert.Equal("B,C,D", Rows(tree));
+                ClickGlyph(tree, 1);
+                XInput.Click(tree.ListControl, 30, 2 * 18 + 9);  // A's glyph, one level in
+                Assert.Equal("B,C,A,A1,D", Rows(tree));
+                ClickGlyph(tree, 1);
+                Assert.Equal("B,C,D", Rows(tree));
             }
         }
 
