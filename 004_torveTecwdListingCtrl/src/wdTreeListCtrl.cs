@@ -424,6 +424,8 @@ namespace torveTec.wdListingCtrl
 				{
 					components.Dispose();
 				}
+				LinkPen = null;
+				t.Dispose ();
 			}
 			base.Dispose( disposing );
 		}
