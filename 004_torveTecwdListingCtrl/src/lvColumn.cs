@@ -45,7 +45,7 @@ namespace torveTec.wdListingCtrl
 
 
 		// called by DesignTime/CS code
-		public lvColumn( string field, string name, bool active, bool sizeable, int width, StringAlignment align )
+		public lvColumn( string field, string name, bool active, bool sizeable, int width, StringAlignment align ) : this()
 		{
 			// apply internal name
 			colField = field;
@@ -598,6 +598,16 @@ namespace torveTec.wdListingCtrl
 			if( disposing && components != null )
 				// Component cleanup
 				components.Dispose();
+
+			if( disposing )
+			{	// cached GDI objects
+				GfxBrushBack = null;
+				GfxBrushFore = null;
+				GdiStringForm = null;
+				PieT = null;
+				if( this.path != null )
+					this.path.Dispose();
+			}
 
 			base.Dispose( disposing );
 		}		// Dispose()
