@@ -394,7 +394,7 @@ namespace torveTec.wdListingCtrl
 				int totalrows = this.ClientSize.Height / this.ItemHeight + 1;
 				for (int i = 0;i < totalrows; i++)
 				{
-					int y = (i - topRow) * this.itemHeight;
+					int y = i * this.itemHeight;
 					g.DrawLine(this.dotPen, g.VisibleClipBounds.Left, y, g.VisibleClipBounds.Right, y);
 				}
 			}
@@ -609,11 +609,14 @@ namespace torveTec.wdListingCtrl
 
 		private void OnScroll(ScrollEventType scrollCode, int newValue)
 		{
+			// An empty list has no row to scroll to or to focus.
+			if (itemCollection.Count == 0)
+				return;
 			int pos = AutoScrollVPos;
 			switch (scrollCode)
 			{
 				case ScrollEventType.First:
-					if (itemIndex != 0)
+					if (topRow != 0)
 					{
 						pos = topRow = 0;
 						AutoScrollVPos = pos;
@@ -811,6 +814,7 @@ namespace torveTec.wdListingCtrl
 		{
 			topRow = 0;
 			itemIndex = -1;
+			SelectHitStart = 0;
 			AutoScrollVPos = 0;
 			DeselectStackedRows();
 		}
@@ -864,7 +868,7 @@ namespace torveTec.wdListingCtrl
 						int index = SelectStack.IndexOf(itemIndex);
 						DeselectRow(index, false);
 					}
-					else
+					else if (itemIndex != -1)
 					{
 						this.SelectRow(itemIndex, false);
 					}
@@ -878,7 +882,9 @@ namespace torveTec.wdListingCtrl
 					DeselectStackedRows();
 					// Shift selects the inclusive range from the anchor to the clicked row. The
 					// anchor itself is kept, so further Shift-clicks extend from the same point.
-					SelectHitStartRange(itemIndex);
+					// Off the rows there is no row to reach, so nothing stays selected.
+					if (itemIndex != -1)
+						SelectHitStartRange(itemIndex);
 					return;
 				}
 				else
@@ -886,7 +892,9 @@ namespace torveTec.wdListingCtrl
 					DoRowSelect(itemIndex);
 				}
 			}
-			SelectHitStart = itemIndex;
+			// A click off the rows keeps the anchor where it was.
+			if (itemIndex != -1)
+				SelectHitStart = itemIndex;
 		}
 
 		internal void DoRowSelect(int itemIndex)
@@ -1089,7 +1097,7 @@ namespace torveTec.wdListingCtrl
 						int index = SelectStack.IndexOf(itemIndex);
 						DeselectRow(index, false);
 					}
-					else
+					else if (itemIndex != -1 && itemIndex < this.List.Items.Count)
 					{
 						this.SelectRow(itemIndex, false);
 					}

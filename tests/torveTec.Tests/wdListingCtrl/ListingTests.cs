@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using torveTec.wdListingCtrl;
 using Xunit;
@@ -65,6 +66,22 @@ namespace torveTec.Tests.wdListingCtrl
                 Assert.Equal(SystemColors.Highlight.ToArgb(), Pixel(list.ListControl, 300, 2 * 18 + 9).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), Pixel(list.ListControl, 300, 18 + 9).ToArgb());
                 Assert.Equal(Color.Gold.ToArgb(), Pixel(list.Footer, 300, 10).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void ADrawItemHandlerGetsTheListsColoursForItsRows()
+        {
+            using (var form = new Form())
+            {
+                var list = Show(form, ListSelectionMode.Single);
+                list.DrawItem += (s, e) => e.DrawBackground();
+                list.SelectItem(2);
+                list.Refresh();
+                XInput.Pump();
+
+                Assert.Equal(Color.White.ToArgb(), Pixel(list.ListControl, 300, 18 + 9).ToArgb());
+                Assert.Equal(SystemColors.Highlight.ToArgb(), Pixel(list.ListControl, 300, 2 * 18 + 9).ToArgb());
             }
         }
 
@@ -144,6 +161,80 @@ namespace torveTec.Tests.wdListingCtrl
                 XInput.Key(' ', false);
 
                 Assert.Equal(new object[] { 0, 3, 1 }, list.SelectedIndices.ToArray());
+            }
+        }
+
+        [Fact]
+        public void ClicksOffTheRowsAndSpaceWithNoFocusedRowSelectNoRow()
+        {
+            using (var form = new Form())
+            {
+                var list = Show(form, ListSelectionMode.Multiple);
+                ClickRow(list, 8);  // below the five rows: nothing is focused
+                XInput.Press(' ');
+                Assert.Empty(list.SelectedIndices);
+
+                ClickRow(list, 1);
+                XInput.Key(XInput.Control, true);
+                try { ClickRow(list, 8); }
+                finally { XInput.Key(XInput.Control, false); }
+                Assert.Equal(new object[] { 1 }, list.SelectedIndices.ToArray());
+
+                XInput.Key(XInput.Shift, true);
+                try { ClickRow(list, 8); }
+                finally { XInput.Key(XInput.Shift, false); }
+                Assert.Empty(list.SelectedIndices);
+
+                ClickRow(list, 8);
+                XInput.Key(XInput.Shift, true);
+                try { ClickRow(list, 3); }
+                finally { XInput.Key(XInput.Shift, false); }
+                Assert.Equal(new object[] { 1, 2, 3 }, list.SelectedIndices.ToArray());
+
+                ClickRow(list, 4);
+                list.Reset();
+                list.Items.Add(new ListItem("again 0"));
+                list.Items.Add(new ListItem("again 1"));
+                list.Refresh();
+                XInput.Key(XInput.Shift, true);
+                try { ClickRow(list, 1); }
+                finally { XInput.Key(XInput.Shift, false); }
+                Assert.Equal(new object[] { 0, 1 }, list.SelectedIndices.ToArray());
+            }
+        }
+
+        [Fact]
+        public void HomeAndEndScrollToTheFirstAndLastRowsWithTheirGridLines()
+        {
+            using (var form = new Form())
+            {
+                var list = Show(form, ListSelectionMode.Single);
+                list.GridLinesHorizontal = true;
+                for (int i = 5; i < 30; i++)
+                    list.Items.Add(new ListItem("row " + i));
+                list.Refresh();
+                ClickRow(list, 0);
+                Ui.Call(list.ListControl, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 100, 50, -120));
+                XInput.Press(XInput.Home);
+                Assert.Equal(new object[] { 0 }, list.SelectedIndices.ToArray());
+                Assert.Equal(0, list.ListControl.AutoScrollVPos);
+
+                XInput.Press(XInput.End);
+                Assert.Equal(new object[] { 29 }, list.SelectedIndices.ToArray());
+                int rows = list.ListControl.ClientSize.Height / 18, y = (rows - 1) * 18;
+                Assert.True(Ui.Until(() => Enumerable.Range(0, 8).Any(x => Pixel(list.ListControl, 300 + x, y).ToArgb() == Color.Gainsboro.ToArgb())),
+                    "no grid line at y " + y);
+
+                list.Reset();
+                list.Refresh();
+                XInput.Press(XInput.Home);
+                XInput.Press(XInput.End);
+                XInput.Press(XInput.PageUp);
+                Assert.Empty(list.SelectedIndices);
+                list.Items.Add(new ListItem("again"));
+                list.Refresh();
+                ClickRow(list, 0);
+                Assert.Equal(new object[] { 0 }, list.SelectedIndices.ToArray());
             }
         }
 
