@@ -661,7 +661,7 @@ namespace torveTec.wdTabs
 				RegionPath.AddArc( _tabX, 0, _slope, _slope, 180, 90 );
 				TabPath.AddArc( _tabX, 0, _slope, _slope, 180, 90 );
 			}
-			else if( style == TabStyle.Square && this.Name != "" )
+			else if( style == TabStyle.Square )
 			{
 				RegionPath.AddLine( 0, _tabY, _tabX - _slope, _tabY );
 				TabPath.AddLine( 0, _tabY, _tabX - _slope, _tabY );

@@ -46,5 +46,28 @@ namespace torveTec.Tests.wdTabs
                 Assert.Equal(1, tabs.SelectedPageIndex);
             }
         }
+
+        [Fact]
+        public void SquareTabsOfPagesWithoutANameTakeClicksOnTheirWholeTab()
+        {
+            using (var form = new Form())
+            {
+                // Pages made in code have no Name unless one is given; the designer gives each one.
+                var tabs = new wdTabCtrl { Dock = DockStyle.Fill, Tabstyle = TabStyle.Square };
+                var first = new wdTabPage { Title = "Detail" };
+                var second = new wdTabPage { Title = "Images" };
+                tabs.Pages.AddRange(new[] { first, second });
+                form.Controls.Add(tabs);
+                form.Show();
+                Application.DoEvents();
+                Ui.Call(second, "OnClick", EventArgs.Empty);
+                Assert.Equal(1, tabs.SelectedPageIndex);
+
+                // A click low on the first tab, left of the front page's tab, selects the first page.
+                var tab = (Rectangle)typeof(wdTabPage).GetField("_tabRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(first);
+                Ui.Call(second, "OnClick", new MouseEventArgs(MouseButtons.Left, 1, tab.X + 3, tab.Bottom - 2, 0));
+                Assert.Equal(0, tabs.SelectedPageIndex);
+            }
+        }
     }
 }
