@@ -714,6 +714,10 @@ namespace torveTec.wdTabs
 			// Invoke base method
 			base.OnPaint (e);
 
+			// A page taken out of its tab control has no tab to draw, but Mono still paints it.
+			if( !(Parent is wdTabCtrl) )
+				return;
+
 			// Make graphics as smooth as possible
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 

@@ -180,5 +180,20 @@ namespace torveTec.wdTabs
 			if( _owner.Controls.Contains( (wdTabPage)value ) )
 				_owner.Controls.Remove( (wdTabPage)value );
 		}
+
+		/// <summary>
+		/// Swaps the replaced wdTabPage for the new one in the tab control.
+		/// </summary>
+		/// <param name="index">The 0 based index of the replaced page.</param>
+		/// <param name="oldValue">The wdTabPage replaced.</param>
+		/// <param name="newValue">The wdTabPage set in its place.</param>
+		protected override void OnSetComplete(int index, object oldValue, object newValue)
+		{
+			base.OnSetComplete (index, oldValue, newValue);
+			// The old page leaves the owner's Controls and the new one joins them and is laid out,
+			// as for a remove followed by an insert.
+			OnRemoveComplete( index, oldValue );
+			OnInsertComplete( index, newValue );
+		}
 	}
 }

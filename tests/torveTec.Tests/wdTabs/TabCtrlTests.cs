@@ -44,6 +44,21 @@ namespace torveTec.Tests.wdTabs
                 var tab = (Rectangle)typeof(wdTabPage).GetField("_tabRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(second);
                 Ui.Call(first, "OnClick", new MouseEventArgs(MouseButtons.Left, 1, tab.X + tab.Width / 2, tab.Height / 2, 0));
                 Assert.Equal(1, tabs.SelectedPageIndex);
+
+                // A page put in place of another through the indexer takes its place on the control.
+                var third = new wdTabPage { Title = "Policies" };
+                var thirdChild = new Label();
+                third.Controls.Add(thirdChild);
+                tabs.Pages[1] = third;
+                // Mono still paints the replaced page, which had the focus, once it is off the control.
+                Application.DoEvents();
+                Assert.Same(tabs, third.Parent);
+                Assert.Null(second.Parent);
+                tab = (Rectangle)typeof(wdTabPage).GetField("_tabRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(third);
+                Ui.Call(first, "OnClick", new MouseEventArgs(MouseButtons.Left, 1, tab.X + tab.Width / 2, tab.Height / 2, 0));
+                Assert.Equal(1, tabs.SelectedPageIndex);
+                Assert.True(thirdChild.Visible);
+                Assert.False(firstChild.Visible);
             }
         }
 
