@@ -179,6 +179,26 @@ namespace torveTec.wdTabs
 			// removed a second time.
 			if( _owner.Controls.Contains( (wdTabPage)value ) )
 				_owner.Controls.Remove( (wdTabPage)value );
+			// A selection past the pages that are left goes to the last of them, or to none.
+			if( _owner.SelectedPageIndex >= Count )
+			{
+				if( Count > 0 )
+					_owner.SelectTab( Count - 1, false );
+				else
+					_owner.SelectedPageIndex = -1;
+			}
+		}
+
+		/// <summary>
+		/// Removes every wdTabPage from the tab control before the collection is cleared.
+		/// </summary>
+		protected override void OnClear()
+		{
+			base.OnClear ();
+			// Clear runs no remove hook, so the pages leave the owner's Controls here.
+			foreach( wdTabPage page in List )
+				_owner.Controls.Remove( page );
+			_owner.SelectedPageIndex = -1;
 		}
 
 		/// <summary>

@@ -59,6 +59,15 @@ namespace torveTec.Tests.wdTabs
                 Assert.Equal(1, tabs.SelectedPageIndex);
                 Assert.True(thirdChild.Visible);
                 Assert.False(firstChild.Visible);
+
+                // Removing the selected last page selects the one before it; clearing takes every page off.
+                tabs.Pages.Remove(third);
+                form.Width += 20;
+                Assert.Equal(0, tabs.SelectedPageIndex);
+                Assert.True(firstChild.Visible);
+                tabs.Pages.Clear();
+                Assert.Empty(tabs.Controls);
+                Assert.Equal(-1, tabs.SelectedPageIndex);
             }
         }
 
