@@ -246,9 +246,9 @@ namespace torveTec.wdTabs
 		{
 			get
 			{
-				// The brush is built only once, from the highlight rectangle and parent colours at
-				// that moment. Later changes to GradientAngle, the colours or BlendPos are not
-				// picked up while it is cached.
+				// The brush is built from the highlight rectangle and parent colours at that moment.
+				// SetTab drops it, so a new layout builds it again; until then changes to
+				// GradientAngle, the colours or BlendPos are not picked up.
 				if( _gradientBrush == null ) {
 					// Set the gradient area to the rectangle of
 					// the highlight.
@@ -582,11 +582,17 @@ namespace torveTec.wdTabs
 			// If slope to left is set, adjust the highliter offset
 			if( style == TabStyle.SlopeLeft )
 				_highLiteRect.Offset(-_tabY,0);
+			// The gradient brush was built for the old highlight area
+			if( _gradientBrush != null )
+				GradientBrush = null;
 
 			_regionPath = CreateGraphicsPath(_tabStyle);	// Creates the tab shape
 			// Clipping the whole panel to this shape lets the tabs of pages stacked underneath
 			// show through beside this page's tab.
+			Region oldRegion = this.Region;
 			this.Region = new Region(_regionPath);			// Sets the region of the tab
+			if( oldRegion != null )
+				oldRegion.Dispose();
 
 			// Captured before the SlopeRight widening below, so the next tab is placed by the
 			// narrower width.
@@ -931,6 +937,15 @@ namespace torveTec.wdTabs
 				{
 					components.Dispose();
 				}
+				// The paths, brushes, pen, string format and region made for drawing the tab
+				if( _regionPath != null ) _regionPath.Dispose();
+				if( _tabPath != null ) _tabPath.Dispose();
+				if( _region != null ) _region.Dispose();
+				if( _drawStringFormat != null ) _drawStringFormat.Dispose();
+				if( _gradientBrush != null ) _gradientBrush.Dispose();
+				if( _backBrush != null ) _backBrush.Dispose();
+				if( _foreBrush != null ) _foreBrush.Dispose();
+				if( _strokePen != null ) _strokePen.Dispose();
 			}
 			base.Dispose( disposing );
 		}
