@@ -1302,10 +1302,23 @@ namespace torveTec.wdPout
         #region Disposal
         protected override void Dispose(bool disposing)
         {
-            // Only objects created through components are disposed here.
+            // The objects created through components, and the timers, tooltip and drawing objects
+            // this control made, are disposed here; a disposed timer no longer ticks.
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                _timer.Dispose();
+                _collapseTimer.Dispose();
+                _expandTimer.Dispose();
+                _toolTip.Dispose();
+                _imageAttr.Dispose();
+                if (_strokePen != null) _strokePen.Dispose();
+                if (_stringformat != null) _stringformat.Dispose();
+                if (_panelBrush != null) _panelBrush.Dispose();
+                if (gradientBrush != null) gradientBrush.Dispose();
             }
             base.Dispose(disposing);
         } 

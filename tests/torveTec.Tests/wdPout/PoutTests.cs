@@ -43,16 +43,8 @@ namespace torveTec.Tests.wdPout
                 Cursor.Position = new Point(1000, 1000);
                 form.Show();
                 Application.DoEvents();
-                try
-                {
-                    job(bottom);
-                    job(right);
-                }
-                finally
-                {
-                    // the pout's timers are never disposed and tick on after the form; pinned, their ticks do nothing
-                    bottom.Pinned = right.Pinned = true;
-                }
+                job(bottom);
+                job(right);
             }
         }
 
@@ -105,6 +97,19 @@ namespace torveTec.Tests.wdPout
                 pout.SetActivePage(1);
                 Until(() => false, 1300);
                 Assert.True(Expanded(pout));
+            });
+        }
+
+        [Fact]
+        public void DisposingStopsTheSlide()
+        {
+            OnBoth(pout =>
+            {
+                int ended = 0;
+                pout.ExpandingEnd += (s, e) => ended++;
+                pout.SetActivePage(0);
+                pout.Dispose();
+                Assert.False(Until(() => ended > 0, 2000));
             });
         }
 
