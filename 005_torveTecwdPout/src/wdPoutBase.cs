@@ -500,8 +500,10 @@ namespace torveTec.wdPout
                 if (_activePage.ContainsFocus)
                 {
                     // A focused child of the active page, such as a text box being typed in, keeps
-                    // the panel expanded even when the mouse is outside.
-                    Collapsed = false;
+                    // the panel expanded even when the mouse is outside: a collapse under way is
+                    // turned back, and an expanded panel is left as it is.
+                    if (_collapseTimer.Enabled)
+                        Collapsed = false;
                     return;
                 }
             }
@@ -857,7 +859,7 @@ namespace torveTec.wdPout
         /// <summary>
         /// Gets or sets the initial height of the caption portion
         /// </summary>
-        [Category("Caption"), DefaultValue(22)]
+        [Category("Caption"), DefaultValue(24)]
         public int CaptionHeight
         {
             get { return _captionHeight; }
@@ -1190,6 +1192,8 @@ namespace torveTec.wdPout
                 // The glyph is shown by the pin button itself rather than drawn onto the caption.
                 _btnPin.ImageList = Glyphs;
                 _btnPin.ImageIndex = index;
+                // The image list hands out a copy of the glyph, which nothing draws here.
+                pinBmp.Dispose();
             }
         }
 
