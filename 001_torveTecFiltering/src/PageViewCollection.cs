@@ -110,13 +110,11 @@ namespace torveTec.Filtering
         protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
             base.OnSetComplete(index, oldValue, newValue);
-            if (parent.pp.Controls.Contains((ImagePane)oldValue))
-                parent.pp.Controls.Remove((ImagePane)oldValue);
+            // as a remove followed by an insert, with the new pane at the old one's index
+            OnRemoveComplete(index, oldValue);
+            OnInsertComplete(index, newValue);
             if (newValue is ImagePane)
-            {
-                parent.pp.Controls.Add((ImagePane)newValue);
                 parent.pp.Controls.SetChildIndex((ImagePane)newValue, index);
-            }
         }
 	}
 }
