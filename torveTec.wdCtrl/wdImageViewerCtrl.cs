@@ -28,7 +28,7 @@ namespace torveTec.wdCtrl
 		/// Captions for printing, indexed by the same CurrentIdx as the image files, so it must be
 		/// at least as long.
 		/// </summary>
-		ArrayList m_pages;
+		ArrayList m_infoText;
 		string filename;
 		int currentImageIdx;
 		Image image;
@@ -93,11 +93,11 @@ namespace torveTec.wdCtrl
 		{
 			get
 			{
-				return m_pages;
+				return m_infoText;
 			}
 			set
 			{
-				m_pages = value;
+				m_infoText = value;
 			}
 		}
 
