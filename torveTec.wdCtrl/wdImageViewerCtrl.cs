@@ -34,7 +34,7 @@ namespace torveTec.wdCtrl
 		Image image;
 		float zoomLevel = 1.0f;
 		RectangleF imagebox;
-		System.Drawing.Printing.PrintDocument previewDoc = new System.Drawing.Printing.PrintDocument();
+		System.Drawing.Printing.PrintDocument printDoc = new System.Drawing.Printing.PrintDocument();
 		System.Drawing.Printing.PrintDocument pageDefaults = new System.Drawing.Printing.PrintDocument();
 		
 		
@@ -138,7 +138,7 @@ namespace torveTec.wdCtrl
 			this.SetStyle(System.Windows.Forms.ControlStyles.UserPaint | System.Windows.Forms.ControlStyles.AllPaintingInWmPaint | System.Windows.Forms.ControlStyles.OptimizedDoubleBuffer, true);
 			
 			// Create callback delegate for printing
-			this.previewDoc.PrintPage += new PrintPageEventHandler (Print_Page);
+			this.printDoc.PrintPage += new PrintPageEventHandler (Print_Page);
 		}
 		#endregion
 		
@@ -319,8 +319,8 @@ namespace torveTec.wdCtrl
 		{
 			// Copies the page settings from the page-setup document onto the document that
 			// actually prints.
-			previewDoc.DefaultPageSettings = doc.DefaultPageSettings;
-			return previewDoc;
+			printDoc.DefaultPageSettings = doc.DefaultPageSettings;
+			return printDoc;
 		}
 
 		internal void PrintPreview()
@@ -362,7 +362,7 @@ namespace torveTec.wdCtrl
 			dialog.Document = this.SetPageInfo(pageDefaults);
 			if (dialog.ShowDialog(this) == DialogResult.OK)
 			{
-				previewDoc.Print();
+				printDoc.Print();
 			}
 		}
 

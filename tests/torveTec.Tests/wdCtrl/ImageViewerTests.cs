@@ -103,7 +103,7 @@ namespace torveTec.Tests.wdCtrl
             {
                 // The margins are read where the viewer's document prints its page.
                 var ctrl = Modal.Find<wdImageViewerCtrl>(viewer, "wdImageViewerCtrl1");
-                var doc = (PrintDocument)typeof(wdImageViewerCtrl).GetField("previewDoc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ctrl);
+                var doc = (PrintDocument)typeof(wdImageViewerCtrl).GetField("printDoc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ctrl);
                 Rectangle printed = Rectangle.Empty;
                 doc.PrintPage += (s, e) => printed = e.MarginBounds;
                 var file = (ToolStripMenuItem)viewer.MainMenuStrip.Items[0];
