@@ -372,21 +372,21 @@ namespace torveTec.wdCtrl
 			// at the margin height, and never enlarged. E.g. 2000x1000 with a 650 margin width
 			// prints at 650x325.
 			decimal imageaspectratio = decimal.Divide(image.Width, image.Height);
-			int newformwidth = 0, newformheight = 0;
+			int printWidth = 0, printHeight = 0;
 			if (imageaspectratio >= 1)
 			{
-				newformwidth = Math.Min(image.Width, ev.MarginBounds.Width);
-				newformheight = (int)(newformwidth / imageaspectratio);
+				printWidth = Math.Min(image.Width, ev.MarginBounds.Width);
+				printHeight = (int)(printWidth / imageaspectratio);
 			}
 			else
 			{
-				newformheight = Math.Min(image.Height, ev.MarginBounds.Height);
-				newformwidth = (int)(newformheight * imageaspectratio);
+				printHeight = Math.Min(image.Height, ev.MarginBounds.Height);
+				printWidth = (int)(printHeight * imageaspectratio);
 			}
 
 			Rectangle dest = ev.PageBounds;
 			// The image is centered on the full page bounds, not the margin bounds.
-			Rectangle rectImage = new Rectangle((dest.Width - newformwidth) / 2, (ev.PageBounds.Height - newformheight) / 2, newformwidth, newformheight);
+			Rectangle rectImage = new Rectangle((dest.Width - printWidth) / 2, (ev.PageBounds.Height - printHeight) / 2, printWidth, printHeight);
 			ev.Graphics.DrawImage(image, rectImage);
 
 			// The caption box is the image rectangle moved down by its own height plus 20, so it
