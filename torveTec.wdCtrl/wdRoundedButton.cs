@@ -55,7 +55,7 @@ namespace torveTec.wdCtrl
         /// Holds the normal ImageIndex while the hot index is swapped in, so OnMouseLeave can
         /// restore it.
         /// </summary>
-        private int useImageIndexHot = -1;
+        private int savedImageIndex = -1;
         private bool drawFocusRect = true;
         private CornerType cornerType = CornerType.All;
         private int cornerRadius = 8;
@@ -261,7 +261,7 @@ namespace torveTec.wdCtrl
             mouseOver = true;
             // Order matters: the current index must be saved before ImageIndex is overwritten with
             // the hot index.
-            useImageIndexHot = ImageIndex;
+            savedImageIndex = ImageIndex;
             ImageIndex = ImageIndexHot;
             Invalidate();
         }
@@ -270,7 +270,7 @@ namespace torveTec.wdCtrl
         {
             base.OnMouseLeave(e);
             mouseOver = false;
-            ImageIndex = useImageIndexHot;
+            ImageIndex = savedImageIndex;
             Invalidate();
         }
 
