@@ -61,8 +61,8 @@ namespace torveTec.wdCtrl
         private int cornerRadius = 8;
 
         private bool greyImageWhenNotHot = false;
-        private ImageAttributes ia1;
-        private ImageAttributes ia2;
+        private ImageAttributes normalImageAttributes;
+        private ImageAttributes greyImageAttributes;
         private Color disabledBackColor = SystemColors.ControlLight;
 
 
@@ -326,11 +326,11 @@ namespace torveTec.wdCtrl
                 ImageAttributes imageAttrib;
                 if (!Enabled || (!mouseOver && greyImageWhenNotHot))
                 {
-                    imageAttrib = this.ia2;
+                    imageAttrib = this.greyImageAttributes;
                 }
                 else
                 {
-                    imageAttrib = this.ia1;
+                    imageAttrib = this.normalImageAttributes;
                 }
                 // The whole source image is drawn into ImageBounds, which has the image's own
                 // size, so it is not scaled.
@@ -395,11 +395,11 @@ namespace torveTec.wdCtrl
                 // GreyImageWhenNotHot set.
                 if (!Enabled || (!mouseOver && greyImageWhenNotHot))
                 {
-                    imageAttrib = this.ia2;
+                    imageAttrib = this.greyImageAttributes;
                 }
                 else
                 {
-                    imageAttrib = this.ia1;
+                    imageAttrib = this.normalImageAttributes;
                 }
 
                 pe.Graphics.DrawImage(Image, ImageBounds, 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel, imageAttrib);
@@ -545,8 +545,8 @@ namespace torveTec.wdCtrl
 
             // matrix for ImageAttributes maintaining the exact same color
             ColorMatrix matrix1 = new ColorMatrix();
-            ia1 = new ImageAttributes();
-            ia1.SetColorMatrix(matrix1, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+            normalImageAttributes = new ImageAttributes();
+            normalImageAttributes.SetColorMatrix(matrix1, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
             // matrix for ImageAttributes turning the image grey
             ColorMatrix matrix2 = new ColorMatrix();
@@ -557,8 +557,8 @@ namespace torveTec.wdCtrl
             matrix2.Matrix20 = matrix2.Matrix21 = matrix2.Matrix22 = 0.33333334f;
             // Halves alpha, so the grey image is also drawn half transparent.
             matrix2.Matrix33 = 0.50f;
-            ia2 = new ImageAttributes();
-            ia2.SetColorMatrix(matrix2, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+            greyImageAttributes = new ImageAttributes();
+            greyImageAttributes.SetColorMatrix(matrix2, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
         }
 
         #endregion ------------------ Paint ----------------------
