@@ -179,10 +179,10 @@ namespace torveTec.wdCtrl
 			r.Width -= this.BorderWidth;
 			r.Height -= this.BorderWidth;
 			int centerV = this.Width / 2;
-			int arcratio = (int)(this.Height * this.CurveFactor);
+			int curveHeight = (int)(this.Height * this.CurveFactor);
 
-			gPath.AddBezier(r.Left, r.Top + arcratio, centerV - arcratio, r.Top, centerV + arcratio, r.Top, r.Right, r.Top + arcratio);
-			gPath.AddBezier(r.Right, r.Bottom, centerV + arcratio, r.Bottom - arcratio, centerV - arcratio, r.Bottom - arcratio, r.Left, r.Bottom);
+			gPath.AddBezier(r.Left, r.Top + curveHeight, centerV - curveHeight, r.Top, centerV + curveHeight, r.Top, r.Right, r.Top + curveHeight);
+			gPath.AddBezier(r.Right, r.Bottom, centerV + curveHeight, r.Bottom - curveHeight, centerV - curveHeight, r.Bottom - curveHeight, r.Left, r.Bottom);
 			gPath.CloseFigure();
 			return gPath;
 		}
