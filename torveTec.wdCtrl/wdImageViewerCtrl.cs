@@ -165,7 +165,7 @@ namespace torveTec.wdCtrl
 				CalculateLayout();
 
 				e.Graphics.Clear(Color.White);				
-				e.Graphics.DrawImage((Image)image, imagebox.X, imagebox.Y, imagebox.Width, imagebox.Height);
+				e.Graphics.DrawImage(image, imagebox.X, imagebox.Y, imagebox.Width, imagebox.Height);
 			}
 		}
 		#endregion
@@ -177,7 +177,7 @@ namespace torveTec.wdCtrl
 		/// </summary>
 		void CalculateLayout()
 		{
-			SizeF boxsz = (SizeF)image.Size;
+			SizeF boxsz = image.Size;
 			boxsz.Width *= zoomLevel;
 			boxsz.Height *= zoomLevel;
 			Size sz = new Size((int)boxsz.Width, (int)boxsz.Height);
@@ -392,7 +392,7 @@ namespace torveTec.wdCtrl
 			// The caption box is the image rectangle moved down by its own height plus 20, so it
 			// sits below the image and has the image's width and height.
 			rectImage.Offset(0, rectImage.Height + 20);
-			ev.Graphics.DrawString(InfoText[CurrentIdx].ToString(),this.Font, Brushes.Black, (RectangleF)rectImage);
+			ev.Graphics.DrawString(InfoText[CurrentIdx].ToString(),this.Font, Brushes.Black, rectImage);
 		}
 		#endregion
 		

@@ -354,7 +354,7 @@ namespace torveTec.wdCtrl
 			
 			// The message is centered both ways in the panel; text that does not fit is clipped,
 			// since the panel keeps its size.
-			e.Graphics.DrawString(m_MsgBox.m_msg, m_MsgBox.Font, System.Drawing.Brushes.Black, (System.Drawing.RectangleF)m_MsgBox.panelMsg.ClientRectangle, m_MsgBox.strFmt);
+			e.Graphics.DrawString(m_MsgBox.m_msg, m_MsgBox.Font, System.Drawing.Brushes.Black, m_MsgBox.panelMsg.ClientRectangle, m_MsgBox.strFmt);
 		}
 		#endregion
 	}
