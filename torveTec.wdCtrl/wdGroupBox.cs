@@ -177,12 +177,11 @@ namespace torveTec.wdCtrl
 		{
 			get
 			{
-				Rectangle r = new Rectangle(
+				return new Rectangle(
 					border * 3 + DockPadding.Left,
 					(int)TextSize.Height + border * 2 + DockPadding.Top,
 					Width - (border * 6) - DockPadding.Left - DockPadding.Right,
 					Height - (int)TextSize.Height - border * 4 - DockPadding.Top - DockPadding.Bottom);
-				return r;
 			}
 		}
 
@@ -275,8 +274,7 @@ namespace torveTec.wdCtrl
 				// caption line crosses the top edge.
 				if (TextOnLine)
 				{
-					SizeF size = TextSize;
-					offsetY = diameter = (int)size.Height - 1;
+					offsetY = diameter = (int)TextSize.Height - 1;
 				}
 				else
 				{

@@ -384,9 +384,8 @@ namespace torveTec.wdCtrl
 				printWidth = (int)(printHeight * imageaspectratio);
 			}
 
-			Rectangle dest = ev.PageBounds;
 			// The image is centered on the full page bounds, not the margin bounds.
-			Rectangle rectImage = new Rectangle((dest.Width - printWidth) / 2, (ev.PageBounds.Height - printHeight) / 2, printWidth, printHeight);
+			Rectangle rectImage = new Rectangle((ev.PageBounds.Width - printWidth) / 2, (ev.PageBounds.Height - printHeight) / 2, printWidth, printHeight);
 			ev.Graphics.DrawImage(image, rectImage);
 
 			// The caption box is the image rectangle moved down by its own height plus 20, so it

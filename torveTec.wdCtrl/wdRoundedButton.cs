@@ -84,11 +84,10 @@ namespace torveTec.wdCtrl
             set
             {
                 cornerType = value;
-                GraphicsPath path = null;
                 // Clearing both paths forces them to be rebuilt with the new corner type on the
                 // next paint.
                 PathTop = null;
-                PathBottom = path;
+                PathBottom = null;
                 this.Invalidate();
             }
         }
@@ -102,9 +101,8 @@ namespace torveTec.wdCtrl
                 // No range check here; the value goes straight to RoundedRect.CreatePath when the
                 // paths are rebuilt.
                 cornerRadius = value;
-                GraphicsPath path = null;
                 PathTop = null;
-                PathBottom = path;
+                PathBottom = null;
                 this.Invalidate();
             }
         }
@@ -278,9 +276,8 @@ namespace torveTec.wdCtrl
         {
             // The paths depend on ClientRectangle, so they are rebuilt at the new size.
             base.OnResize(e);
-            GraphicsPath path = null;
             PathTop = null;
-            PathBottom = path;
+            PathBottom = null;
         }
 
         #endregion ------------------ System Events ----------------------
@@ -421,8 +418,7 @@ namespace torveTec.wdCtrl
             // The focus rectangle is drawn around the text bounds, not the whole button.
             if (this.Focused && drawFocusRect)
             {
-                Rectangle r = TextBounds;
-                ControlPaint.DrawFocusRectangle(pe.Graphics, r);
+                ControlPaint.DrawFocusRectangle(pe.Graphics, TextBounds);
             }
         }
 
@@ -487,8 +483,7 @@ namespace torveTec.wdCtrl
                 center = (this.Width - r.Width) / 2;
                 middle = (this.Height - r.Height) / 2;
             }
-            ContentAlignment align = isImage ? this.ImageAlign : this.TextAlign;
-            switch (align)
+            switch (isImage ? this.ImageAlign : this.TextAlign)
             {
                 case ContentAlignment.BottomCenter:
                     r.X = center;
