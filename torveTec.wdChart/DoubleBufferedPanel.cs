@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace PaintControls {
+namespace torveTec.wdChart {
 
 	// A Panel painted through a back buffer, so the chart redrawn on every hover does not flicker.
 	public class DoubleBufferedPanel : Panel {

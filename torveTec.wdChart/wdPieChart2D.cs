@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Windows.Forms.Design;
-using PaintControls;
 using torveTec.wdUtils;
 
 namespace torveTec.wdChart {
