@@ -139,7 +139,7 @@ namespace torveTec.wdChart {
 		}
 
 		// Size of the overall graphic.
-		private Rectangle ChartGrab {
+		private Rectangle ChartBounds {
 			get {
 				RectangleF RectF = (RectangleF)Panel.ClientRectangle;
 				Rectangle Rect = Panel.ClientRectangle;
@@ -160,7 +160,7 @@ namespace torveTec.wdChart {
 		// Locate the centre of the graphic.
 		private Point ChartCentre {
 			get {
-				ChartCentralPoint = new Point(ChartGrab.X + (ChartGrab.Width >> 1), ChartGrab.Y + (ChartGrab.Height >> 1));
+				ChartCentralPoint = new Point(ChartBounds.X + (ChartBounds.Width >> 1), ChartBounds.Y + (ChartBounds.Height >> 1));
 				return ChartCentralPoint;
 			}
 		}
@@ -272,7 +272,7 @@ namespace torveTec.wdChart {
 			btnLegend.MouseMove += new MouseEventHandler(PreLegendButton);
 			btnLegend.MouseLeave += new EventHandler(EndLegendButton);
 
-			GetImageContoller();
+			InitImageAttributes();
 		}
 
 		protected override void Dispose(bool disposing) {
@@ -589,9 +589,9 @@ namespace torveTec.wdChart {
 
 				GraphicsPath gPath = new GraphicsPath();
 
-				// Each slice arc starts where the previous one ended; ChartGrab is the ellipse
+				// Each slice arc starts where the previous one ended; ChartBounds is the ellipse
 				// bounds, so angles run clockwise from the positive x axis in degrees.
-				gPath.AddArc(ChartGrab, AngleBytci, anSstart);
+				gPath.AddArc(ChartBounds, AngleBytci, anSstart);
 				// The line is drawn from the end of the Arc to the ChartCentre.
 				PointF XLast = gPath.GetLastPoint();
 
@@ -608,27 +608,27 @@ namespace torveTec.wdChart {
 				// The hovered slice is only pushed out when there is more than one slice, since
 				// moving a full circle would just shift the whole pie.
 				if (DisplaceSlices && pieceCount == HilightIndex && PieSlicesFound > 1)
-					PieSlicePain(wPS);
+					DisplaceSlice(wPS);
 
 				AngleBytci += anSstart;
 				pieceCount ++;
 			}
 		}
 		
-		private void PieSlicePain(wdPieSlice TheSlice) {
+		private void DisplaceSlice(wdPieSlice TheSlice) {
 
 			Matrix Vdm = new Matrix();
 			
 			// The second argument only gates the offset against zero; the distance moved is always
 			// Displacement along the split angle.
-			SizeF Dsf = SpliceOff(TheSlice.SplitAngle, (float)0.1);
+			SizeF Dsf = SliceOffset(TheSlice.SplitAngle, (float)0.1);
 			
 			Vdm.Translate(Dsf.Width, Dsf.Height);
 			TheSlice.GetPath().Transform(Vdm);
 			Vdm.Dispose();
 		}
 		
-		private SizeF SpliceOff(float Anglebytci, float dPaths) {
+		private SizeF SliceOffset(float Anglebytci, float dPaths) {
 		
 			if (dPaths == 0)
 				return SizeF.Empty;
@@ -641,7 +641,7 @@ namespace torveTec.wdChart {
 			return new SizeF(xS, yS);
 		}
 
-		private wdPieSlice HtSlice(Point ptCt) {
+		private wdPieSlice SliceAt(Point ptCt) {
 			foreach (wdPieSlice wPS in Slices) {
 
 				if (wPS.GetPath() != null) {
@@ -751,7 +751,7 @@ namespace torveTec.wdChart {
 				
 					// The gradient ellipse is reset to the whole chart for each slice, so a
 					// highlight offset from a previous slice never carries over.
-					mGradientRect = ChartGrab;
+					mGradientRect = ChartBounds;
 
 					if (i == HilightIndex) {
 						if (DisplaceSlices && PieSlicesFound > 1)
@@ -771,7 +771,7 @@ namespace torveTec.wdChart {
 
 		private void PieSliceWHiglight(wdPieSlice myCls) {
 			if (Slices.Count > 1) {
-				SizeF Shsf = SpliceOff(myCls.SplitAngle, 1);
+				SizeF Shsf = SliceOffset(myCls.SplitAngle, 1);
 				// Offsetting the gradient by the same amount as the path keeps the shading centred
 				// on the lifted slice.
 				mGradientRect.Offset((int)Shsf.Width, (int)Shsf.Height);
@@ -782,7 +782,7 @@ namespace torveTec.wdChart {
 		}
 
 		private void PieSliceShadow(Graphics G, wdPieSlice myCls, int myIndex) {
-			mGradientRect = ChartGrab;
+			mGradientRect = ChartBounds;
 
 			if (myCls.GetPath() == null) return;
 
@@ -790,7 +790,7 @@ namespace torveTec.wdChart {
 
 			// The shadow offset is 3% of the chart width, e.g. 6 pixels for a 200 pixel wide
 			// chart, applied to both x and y.
-			int sdOf = (int)(ChartGrab.Width * 0.03);
+			int sdOf = (int)(ChartBounds.Width * 0.03);
 			Matrix mShMatrix = new Matrix();
 			mShMatrix.Translate(sdOf, sdOf);
 			SdGp.Transform(mShMatrix);
@@ -818,7 +818,7 @@ namespace torveTec.wdChart {
 
 		// Handle mouse events on the graphic.
 		private void PieChartSliceHilight ( object sender, MouseEventArgs e ) {
-			wdPieSlice myCls = HtSlice(new Point(e.X, e.Y));
+			wdPieSlice myCls = SliceAt(new Point(e.X, e.Y));
 
 			int wws = Slices.IndexOf(myCls);
 
@@ -849,7 +849,7 @@ namespace torveTec.wdChart {
 		private void Panel_MouseDown(object sender, MouseEventArgs e) {
 			
 			if (e.Button == System.Windows.Forms.MouseButtons.Left) {
-				wdPieSlice myCls = HtSlice(new Point(e.X, e.Y));
+				wdPieSlice myCls = SliceAt(new Point(e.X, e.Y));
 				ChartClickedEventArgs chev = new ChartClickedEventArgs();
 				if (myCls != null)
 					chev.Index = Slices.IndexOf(myCls);
@@ -959,7 +959,7 @@ namespace torveTec.wdChart {
 		}
 		
 
-		private void GetImageContoller()
+		private void InitImageAttributes()
 		{
 			// Matrix00 scales red by 1.75 until the first ModulateThisImage call replaces this
 			// whole diagonal.
@@ -996,13 +996,13 @@ namespace torveTec.wdChart {
 			ppea.Graphics.TranslateTransform(x, y);
 			
 			// The legend and panel are laid out for the page before painting, because PaintChart
-			// reads ChartGrab from the panel size.
+			// reads ChartBounds from the panel size.
 			LegendForPrint(w, h);
 			PaintChart(ppea.Graphics);
 
 			// calculate legend height for boundary
 			int legendHeight = 0;
-			legendHeight = PaintTheLegend_W4P(ppea.Graphics);
+			legendHeight = PaintLegendForPrint(ppea.Graphics);
 
 			ppea.Graphics.ResetTransform();
 			
@@ -1033,7 +1033,7 @@ namespace torveTec.wdChart {
 			ChartPanel.Size = new Size(ww, ww);
 		}
 
-		private int PaintTheLegend_W4P(Graphics g) {
+		private int PaintLegendForPrint(Graphics g) {
 			Rectangle ItemBounds = new Rectangle(Legend.Left, Legend.Top, Legend.Width, Legend.ItemHeight);
 
 			for (int i = 0; i < Legend.Items.Count; ++i) {
