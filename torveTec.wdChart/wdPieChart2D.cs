@@ -475,7 +475,7 @@ namespace torveTec.wdChart {
 				Legend.Items.Clear();
 			}
 
-			double RedRaw = 0;
+			double total = 0;
 			PieSlicesFound = 0;
 			wdPieSlice Sp;
 			foreach (wdDataPair dp in MyData) {
@@ -484,13 +484,13 @@ namespace torveTec.wdChart {
 				if (dp.Value == 0) continue;
 
 				++PieSlicesFound;
-				RedRaw += dp.Value;
+				total += dp.Value;
 				Sp = new wdPieSlice(dp.Name, dp.Value);
 				Slices.Add(Sp);
 				Legend.Items.Add(new wdListingCtrl.ListItem(""));
 			}
 			// Now calculate relative values.
-			DoSums(RedRaw);
+			DoSums(total);
 			
 			int Pad = 10;
 			// Column widths fit the widest header or cell text measured in DoSums, plus a fixed 10
@@ -512,7 +512,7 @@ namespace torveTec.wdChart {
 		#region ------------------- Private Methods -------------
 
 		// Analyse the size of the variable data items.
-		private void DoSums(double doRaw) {
+		private void DoSums(double total) {
 			// record max lengths
 			LenStrfPercent = LenStrfValue = LenStrfNames = 0;
 
@@ -535,7 +535,7 @@ namespace torveTec.wdChart {
 					double PartValue = Sp.Value;
 					// A zero total leaves every percent as NaN or infinity; DoSums also does
 					// nothing for the slices when the list is empty.
-					Sp.Percent = (float)(PartValue / doRaw);
+					Sp.Percent = (float)(PartValue / total);
 
 					// Legend name
 					SizeX = Gg.MeasureString(Sp.Name, Font);
@@ -575,23 +575,23 @@ namespace torveTec.wdChart {
 
 			// Build the outline path of each slice.
 
-			float AngleBytci = 0, anSstart = 0;
+			float startAngle = 0, sweepAngle = 0;
 			int pieceCount = 0;
 
 
 			foreach (wdPieSlice wPS in Slices) {
-				anSstart = 360 * wPS.Percent;
+				sweepAngle = 360 * wPS.Percent;
 
 				// Zero or negative percentages leave the previous path on the slice untouched, so
 				// hit testing may still find that old path; they still count, as pieceCount is the
 				// Slices index that HilightIndex holds.
-				if (anSstart <= 0) { pieceCount ++; continue; }
+				if (sweepAngle <= 0) { pieceCount ++; continue; }
 
 				GraphicsPath gPath = new GraphicsPath();
 
 				// Each slice arc starts where the previous one ended; ChartBounds is the ellipse
 				// bounds, so angles run clockwise from the positive x axis in degrees.
-				gPath.AddArc(ChartBounds, AngleBytci, anSstart);
+				gPath.AddArc(ChartBounds, startAngle, sweepAngle);
 				// The line is drawn from the end of the Arc to the ChartCentre.
 				PointF XLast = gPath.GetLastPoint();
 
@@ -601,7 +601,7 @@ namespace torveTec.wdChart {
 
 				// SplitAngle is the mid-angle of the slice, e.g. a 25% slice starting at 90 spans
 				// 90 to 180 and splits at 135; displacement and shadow offsets move along it.
-				wPS.SplitAngle = AngleBytci + anSstart/2;
+				wPS.SplitAngle = startAngle + sweepAngle/2;
 
 				wPS.SetPath(gPath);
 
@@ -610,7 +610,7 @@ namespace torveTec.wdChart {
 				if (DisplaceSlices && pieceCount == HilightIndex && PieSlicesFound > 1)
 					DisplaceSlice(wPS);
 
-				AngleBytci += anSstart;
+				startAngle += sweepAngle;
 				pieceCount ++;
 			}
 		}
@@ -628,27 +628,27 @@ namespace torveTec.wdChart {
 			Vdm.Dispose();
 		}
 		
-		private SizeF SliceOffset(float Anglebytci, float dPaths) {
+		private SizeF SliceOffset(float splitAngle, float dPaths) {
 		
 			if (dPaths == 0)
 				return SizeF.Empty;
 
 			// With Displacement 10 and a split angle of 90, this gives (0, 10): GDI+ y grows
 			// downward, so 90 degrees points to the bottom of the chart.
-			float xS = (float)(mDisplacement * Math.Cos(Anglebytci * Math.PI / 180.0));
-			float yS = (float)(mDisplacement * Math.Sin(Anglebytci * Math.PI / 180.0));
+			float xS = (float)(mDisplacement * Math.Cos(splitAngle * Math.PI / 180.0));
+			float yS = (float)(mDisplacement * Math.Sin(splitAngle * Math.PI / 180.0));
 
 			return new SizeF(xS, yS);
 		}
 
-		private wdPieSlice SliceAt(Point ptCt) {
+		private wdPieSlice SliceAt(Point point) {
 			foreach (wdPieSlice wPS in Slices) {
 
 				if (wPS.GetPath() != null) {
 					Region Rg = new Region(wPS.GetPath());
 
 					try {
-						if (Rg.IsVisible(ptCt))
+						if (Rg.IsVisible(point))
 							return wPS;
 					} finally {
 						if (Rg != null) ((IDisposable)Rg).Dispose();
@@ -676,11 +676,11 @@ namespace torveTec.wdChart {
 
 			// A vertical scrollbar width is added whenever the rows need more height than the list
 			// shows.
-			int nGlyphWidth = Legend.ListControl.PreferredWidth + 4 + 
+			int legendWidth = Legend.ListControl.PreferredWidth + 4 + 
 				( Legend.ListControl.PreferredHeight > Legend.ListControl.Height ? SystemInformation.VerticalScrollBarWidth : 0);
 
 			Legend.Location = new Point(ChartPanel.Width + Padding.Horizontal + 5, ChartPanel.Location.Y);
-			Legend.Size = new Size(nGlyphWidth, ChartPanel.Size.Height);
+			Legend.Size = new Size(legendWidth, ChartPanel.Size.Height);
 
 			// when calculating width remember pie padding left,  right and 5 between chart & legend.
 			if (FitToContent)
@@ -820,24 +820,24 @@ namespace torveTec.wdChart {
 		private void PieChartSliceHilight ( object sender, MouseEventArgs e ) {
 			wdPieSlice myCls = SliceAt(new Point(e.X, e.Y));
 
-			int wws = Slices.IndexOf(myCls);
+			int index = Slices.IndexOf(myCls);
 
-			ChartClickedEventArgs wBc = new ChartClickedEventArgs(wws);
+			ChartClickedEventArgs wBc = new ChartClickedEventArgs(index);
 			OnChartMouseMove(wBc);
 
 			// The mouse move event is still raised each time; the tooltip and repaint only happen
 			// when the hovered slice changes.
-			if (HilightIndex == wws)
+			if (HilightIndex == index)
 				return;
 
 
 			if (myCls != null) {
-				if (HilightIndex != wws) {
+				if (HilightIndex != index) {
 					string nameVal = String.Format("{0}\n{1:C} {2:P}", myCls.Name, myCls.Value, myCls.Percent);
 					PieSliceTips.SetToolTip(ChartPanel, nameVal);
 				}
 
-				HilightIndex = wws;
+				HilightIndex = index;
 			} else {
 				HilightIndex = -1;
 				// Clearing the tooltip text hides the tip once the pointer leaves every slice.
