@@ -97,8 +97,8 @@ namespace torveTec.wdChart {
 
 		[DefaultValue(0.35f)]
 		public float ShadeCentrePosition {
-			get { return mShadeCentre; }
-			set { mShadeCentre = value; }
+			get { return mShadeCentrePosition; }
+			set { mShadeCentrePosition = value; }
 		}
 
 		[DefaultValue(0.6f)]
@@ -110,8 +110,8 @@ namespace torveTec.wdChart {
 		[Description("Shade factor at the centre. -1 < Darker <0> Lighter > 1")]
 		[DefaultValue(-0.2f)]
 		public float ShadeInner {
-			get { return mShadeOuter; }
-			set { mShadeOuter = value; }
+			get { return mShadeInner; }
+			set { mShadeInner = value; }
 		}
 
 		[DefaultValue(false)]
@@ -229,13 +229,13 @@ namespace torveTec.wdChart {
 		private int mDisplacement = 10;
 		
 		// Specifies a point in a pie slice to consider as being in the middle for shading purposes.
-		private float mShadeCentre = 0.35f;
+		private float mShadeCentrePosition = 0.35f;
 
 		// The light shade factor at the centre of a pie slice (0, max) where 1 is palest.
 		private float mShadeFactor = 0.6f;
 
 		// The darkest shade factor between (-1,0) where -1 is as black as it gets.
-		private float mShadeOuter = -0.2f;
+		private float mShadeInner = -0.2f;
 
 		private Color 
 			mPieSliceColor = Color.Gray;
