@@ -141,7 +141,7 @@ namespace torveTec.wdChart {
 		// Size of the overall graphic.
 		private Rectangle ChartBounds {
 			get {
-				RectangleF RectF = (RectangleF)Panel.ClientRectangle;
+				RectangleF RectF = Panel.ClientRectangle;
 				Rectangle Rect = Panel.ClientRectangle;
 
 				// Margins are read as percentages of the panel size, e.g. a Left margin of 10 on a
@@ -558,7 +558,7 @@ namespace torveTec.wdChart {
 					LenStrfPercent = LenStrfPercent > SizeX.Width ? LenStrfPercent : SizeX.Width;
 				}
 			} finally {
-				if (Gg != null) ((IDisposable)Gg).Dispose();
+				if (Gg != null) Gg.Dispose();
 			}
 		}
 
@@ -595,7 +595,7 @@ namespace torveTec.wdChart {
 				// The line is drawn from the end of the Arc to the ChartCentre.
 				PointF XLast = gPath.GetLastPoint();
 
-				gPath.AddLine(XLast,(PointF)ChartCentre);
+				gPath.AddLine(XLast,ChartCentre);
 				// Closing the figure returns from the centre to the start of the arc.
 				gPath.CloseFigure();
 
@@ -651,7 +651,7 @@ namespace torveTec.wdChart {
 						if (Rg.IsVisible(point))
 							return wPS;
 					} finally {
-						if (Rg != null) ((IDisposable)Rg).Dispose();
+						if (Rg != null) Rg.Dispose();
 					}
 				}
 			}
@@ -882,7 +882,7 @@ namespace torveTec.wdChart {
 			TextBrush.Color = Color.Black;
 			e.Graphics.DrawString(myCls.Name,
 				Font, TextBrush,
-				(RectangleF)this.Legend.GetColumnRectangle(0, e.Bounds), SfY);
+				this.Legend.GetColumnRectangle(0, e.Bounds), SfY);
 
 
 
@@ -892,7 +892,7 @@ namespace torveTec.wdChart {
 			// the header giving the % sign.
 			e.Graphics.DrawString(string.Format("{0:N}", myCls.Percent * 100),
 				Font, TextBrush,
-				(RectangleF)Legend.GetColumnRectangle(1, e.Bounds), SfY);
+				Legend.GetColumnRectangle(1, e.Bounds), SfY);
 
 			// right align value and draw it
 			e.Graphics.DrawString(String.Format("{0:N}", myCls.Value),
