@@ -531,11 +531,9 @@ namespace torveTec.wdChart {
 				LenStrfValue = LenStrfValue > SizeX.Width ? LenStrfValue : SizeX.Width;
 
 				foreach (wdPieSlice Sp in Slices) {
-					// This is needed for later.
-					double PartValue = Sp.Value;
 					// A zero total leaves every percent as NaN or infinity; DoSums also does
 					// nothing for the slices when the list is empty.
-					Sp.Percent = (float)(PartValue / total);
+					Sp.Percent = (float)(Sp.Value / total);
 
 					// Legend name
 					SizeX = Gg.MeasureString(Sp.Name, Font);
@@ -593,9 +591,7 @@ namespace torveTec.wdChart {
 				// bounds, so angles run clockwise from the positive x axis in degrees.
 				gPath.AddArc(ChartBounds, startAngle, sweepAngle);
 				// The line is drawn from the end of the Arc to the ChartCentre.
-				PointF XLast = gPath.GetLastPoint();
-
-				gPath.AddLine(XLast,ChartCentre);
+				gPath.AddLine(gPath.GetLastPoint(),ChartCentre);
 				// Closing the figure returns from the centre to the start of the arc.
 				gPath.CloseFigure();
 
@@ -822,8 +818,7 @@ namespace torveTec.wdChart {
 
 			int index = Slices.IndexOf(myCls);
 
-			ChartClickedEventArgs wBc = new ChartClickedEventArgs(index);
-			OnChartMouseMove(wBc);
+			OnChartMouseMove(new ChartClickedEventArgs(index));
 
 			// The mouse move event is still raised each time; the tooltip and repaint only happen
 			// when the hovered slice changes.
