@@ -900,7 +900,7 @@ namespace torveTec.wdChart {
 		// Draw the button that hides and closes the legend display or the glyphs if present.
 		private void DrawLegendButton ( object sender, PaintEventArgs pe ) {
 
-			if (Glyphs != null)	// use mImages as glyphs in the button
+			if (Glyphs != null)	// use the Glyphs images in the button
 			{
 				Image xi;
 				if (mShowLegend)
