@@ -28,9 +28,9 @@ namespace torveTec.wdUtils
         {
             // Zero is returned unchanged without rebuilding the colour.
             if (shadeFactor == 0) return color;
-            float red = (float)color.R;
-            float green = (float)color.G;
-            float blue = (float)color.B;
+            float red = color.R;
+            float green = color.G;
+            float blue = color.B;
             if (shadeFactor < 0)
             {
                 // Negative factor scales toward black: -0.5 turns 200 into 200 * 0.5 = 100.
@@ -49,7 +49,7 @@ namespace torveTec.wdUtils
             }
             // Alpha is kept; values outside -1..1 give components beyond 0..255, which makes
             // FromArgb throw.
-            return Color.FromArgb((int)color.A, (int)red, (int)green, (int)blue);
+            return Color.FromArgb(color.A, (int)red, (int)green, (int)blue);
         }
 
     }
