@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Windows.Forms.Design;
-using PaintControls;
 using torveTec.wdUtils;
 
 namespace torveTec.wdChart {
@@ -98,8 +97,8 @@ namespace torveTec.wdChart {
 
 		[DefaultValue(0.35f)]
 		public float ShadeCentrePosition {
-			get { return mShadeCentre; }
-			set { mShadeCentre = value; }
+			get { return mShadeCentrePosition; }
+			set { mShadeCentrePosition = value; }
 		}
 
 		[DefaultValue(0.6f)]
@@ -111,8 +110,8 @@ namespace torveTec.wdChart {
 		[Description("Shade factor at the centre. -1 < Darker <0> Lighter > 1")]
 		[DefaultValue(-0.2f)]
 		public float ShadeInner {
-			get { return mShadeOuter; }
-			set { mShadeOuter = value; }
+			get { return mShadeInner; }
+			set { mShadeInner = value; }
 		}
 
 		[DefaultValue(false)]
@@ -140,9 +139,9 @@ namespace torveTec.wdChart {
 		}
 
 		// Size of the overall graphic.
-		private Rectangle ChartGrab {
+		private Rectangle ChartBounds {
 			get {
-				RectangleF RectF = (RectangleF)Panel.ClientRectangle;
+				RectangleF RectF = Panel.ClientRectangle;
 				Rectangle Rect = Panel.ClientRectangle;
 
 				// Margins are read as percentages of the panel size, e.g. a Left margin of 10 on a
@@ -161,7 +160,7 @@ namespace torveTec.wdChart {
 		// Locate the centre of the graphic.
 		private Point ChartCentre {
 			get {
-				ChartCentralPoint = new Point(ChartGrab.X + (ChartGrab.Width >> 1), ChartGrab.Y + (ChartGrab.Height >> 1));
+				ChartCentralPoint = new Point(ChartBounds.X + (ChartBounds.Width >> 1), ChartBounds.Y + (ChartBounds.Height >> 1));
 				return ChartCentralPoint;
 			}
 		}
@@ -230,13 +229,13 @@ namespace torveTec.wdChart {
 		private int mDisplacement = 10;
 		
 		// Specifies a point in a pie slice to consider as being in the middle for shading purposes.
-		private float mShadeCentre = 0.35f;
+		private float mShadeCentrePosition = 0.35f;
 
 		// The light shade factor at the centre of a pie slice (0, max) where 1 is palest.
 		private float mShadeFactor = 0.6f;
 
 		// The darkest shade factor between (-1,0) where -1 is as black as it gets.
-		private float mShadeOuter = -0.2f;
+		private float mShadeInner = -0.2f;
 
 		private Color 
 			mPieSliceColor = Color.Gray;
@@ -273,7 +272,7 @@ namespace torveTec.wdChart {
 			btnLegend.MouseMove += new MouseEventHandler(PreLegendButton);
 			btnLegend.MouseLeave += new EventHandler(EndLegendButton);
 
-			GetImageContoller();
+			InitImageAttributes();
 		}
 
 		protected override void Dispose(bool disposing) {
@@ -476,7 +475,7 @@ namespace torveTec.wdChart {
 				Legend.Items.Clear();
 			}
 
-			double RedRaw = 0;
+			double total = 0;
 			PieSlicesFound = 0;
 			wdPieSlice Sp;
 			foreach (wdDataPair dp in MyData) {
@@ -485,13 +484,13 @@ namespace torveTec.wdChart {
 				if (dp.Value == 0) continue;
 
 				++PieSlicesFound;
-				RedRaw += dp.Value;
+				total += dp.Value;
 				Sp = new wdPieSlice(dp.Name, dp.Value);
 				Slices.Add(Sp);
 				Legend.Items.Add(new wdListingCtrl.ListItem(""));
 			}
 			// Now calculate relative values.
-			DoSums(RedRaw);
+			DoSums(total);
 			
 			int Pad = 10;
 			// Column widths fit the widest header or cell text measured in DoSums, plus a fixed 10
@@ -513,7 +512,7 @@ namespace torveTec.wdChart {
 		#region ------------------- Private Methods -------------
 
 		// Analyse the size of the variable data items.
-		private void DoSums(double doRaw) {
+		private void DoSums(double total) {
 			// record max lengths
 			LenStrfPercent = LenStrfValue = LenStrfNames = 0;
 
@@ -532,11 +531,9 @@ namespace torveTec.wdChart {
 				LenStrfValue = LenStrfValue > SizeX.Width ? LenStrfValue : SizeX.Width;
 
 				foreach (wdPieSlice Sp in Slices) {
-					// This is needed for later.
-					double PartValue = Sp.Value;
 					// A zero total leaves every percent as NaN or infinity; DoSums also does
 					// nothing for the slices when the list is empty.
-					Sp.Percent = (float)(PartValue / doRaw);
+					Sp.Percent = (float)(Sp.Value / total);
 
 					// Legend name
 					SizeX = Gg.MeasureString(Sp.Name, Font);
@@ -559,7 +556,7 @@ namespace torveTec.wdChart {
 					LenStrfPercent = LenStrfPercent > SizeX.Width ? LenStrfPercent : SizeX.Width;
 				}
 			} finally {
-				if (Gg != null) ((IDisposable)Gg).Dispose();
+				if (Gg != null) Gg.Dispose();
 			}
 		}
 
@@ -576,83 +573,81 @@ namespace torveTec.wdChart {
 
 			// Build the outline path of each slice.
 
-			float AngleBytci = 0, anSstart = 0;
+			float startAngle = 0, sweepAngle = 0;
 			int pieceCount = 0;
 
 
 			foreach (wdPieSlice wPS in Slices) {
-				anSstart = 360 * wPS.Percent;
+				sweepAngle = 360 * wPS.Percent;
 
 				// Zero or negative percentages leave the previous path on the slice untouched, so
 				// hit testing may still find that old path; they still count, as pieceCount is the
 				// Slices index that HilightIndex holds.
-				if (anSstart <= 0) { pieceCount ++; continue; }
+				if (sweepAngle <= 0) { pieceCount ++; continue; }
 
 				GraphicsPath gPath = new GraphicsPath();
 
-				// Each slice arc starts where the previous one ended; ChartGrab is the ellipse
+				// Each slice arc starts where the previous one ended; ChartBounds is the ellipse
 				// bounds, so angles run clockwise from the positive x axis in degrees.
-				gPath.AddArc(ChartGrab, AngleBytci, anSstart);
+				gPath.AddArc(ChartBounds, startAngle, sweepAngle);
 				// The line is drawn from the end of the Arc to the ChartCentre.
-				PointF XLast = gPath.GetLastPoint();
-
-				gPath.AddLine(XLast,(PointF)ChartCentre);
+				gPath.AddLine(gPath.GetLastPoint(),ChartCentre);
 				// Closing the figure returns from the centre to the start of the arc.
 				gPath.CloseFigure();
 
 				// SplitAngle is the mid-angle of the slice, e.g. a 25% slice starting at 90 spans
 				// 90 to 180 and splits at 135; displacement and shadow offsets move along it.
-				wPS.SplitAngle = AngleBytci + anSstart/2;
+				wPS.SplitAngle = startAngle + sweepAngle/2;
 
 				wPS.SetPath(gPath);
 
 				// The hovered slice is only pushed out when there is more than one slice, since
 				// moving a full circle would just shift the whole pie.
 				if (DisplaceSlices && pieceCount == HilightIndex && PieSlicesFound > 1)
-					PieSlicePain(wPS);
+					DisplaceSlice(wPS);
 
-				AngleBytci += anSstart;
+				startAngle += sweepAngle;
 				pieceCount ++;
 			}
 		}
 		
-		private void PieSlicePain(wdPieSlice TheSlice) {
+		private void DisplaceSlice(wdPieSlice TheSlice) {
 
 			Matrix Vdm = new Matrix();
 			
 			// The second argument only gates the offset against zero; the distance moved is always
 			// Displacement along the split angle.
-			SizeF Dsf = SpliceOff(TheSlice.SplitAngle, (float)0.1);
+			SizeF Dsf = SliceOffset(TheSlice.SplitAngle, (float)0.1);
 			
 			Vdm.Translate(Dsf.Width, Dsf.Height);
 			TheSlice.GetPath().Transform(Vdm);
 			Vdm.Dispose();
 		}
 		
-		private SizeF SpliceOff(float Anglebytci, float dPaths) {
+		private SizeF SliceOffset(float splitAngle, float dPaths) {
 		
 			if (dPaths == 0)
 				return SizeF.Empty;
 
 			// With Displacement 10 and a split angle of 90, this gives (0, 10): GDI+ y grows
 			// downward, so 90 degrees points to the bottom of the chart.
-			float xS = (float)(mDisplacement * Math.Cos(Anglebytci * Math.PI / 180.0));
-			float yS = (float)(mDisplacement * Math.Sin(Anglebytci * Math.PI / 180.0));
+			float xS = (float)(mDisplacement * Math.Cos(splitAngle * Math.PI / 180.0));
+			float yS = (float)(mDisplacement * Math.Sin(splitAngle * Math.PI / 180.0));
 
 			return new SizeF(xS, yS);
 		}
 
-		private wdPieSlice HtSlice(Point ptCt) {
+		private wdPieSlice SliceAt(Point point) {
 			foreach (wdPieSlice wPS in Slices) {
 
 				if (wPS.GetPath() != null) {
 					Region Rg = new Region(wPS.GetPath());
 
 					try {
-						if (Rg.IsVisible(ptCt))
+						if (Rg.IsVisible(point))
 							return wPS;
 					} finally {
-						if (Rg != null) ((IDisposable)Rg).Dispose();
+						if (Rg != null) Rg.Dispose();
 					}
 				}
 			}
@@ -677,11 +672,11 @@ namespace torveTec.wdChart {
 
 			// A vertical scrollbar width is added whenever the rows need more height than the list
 			// shows.
-			int nGlyphWidth = Legend.ListControl.PreferredWidth + 4 + 
+			int legendWidth = Legend.ListControl.PreferredWidth + 4 + 
 				( Legend.ListControl.PreferredHeight > Legend.ListControl.Height ? SystemInformation.VerticalScrollBarWidth : 0);
 
 			Legend.Location = new Point(ChartPanel.Width + Padding.Horizontal + 5, ChartPanel.Location.Y);
-			Legend.Size = new Size(nGlyphWidth, ChartPanel.Size.Height);
+			Legend.Size = new Size(legendWidth, ChartPanel.Size.Height);
 
 			// when calculating width remember pie padding left,  right and 5 between chart & legend.
 			if (FitToContent)
@@ -752,7 +747,7 @@ namespace torveTec.wdChart {
 				
 					// The gradient ellipse is reset to the whole chart for each slice, so a
 					// highlight offset from a previous slice never carries over.
-					mGradientRect = ChartGrab;
+					mGradientRect = ChartBounds;
 
 					if (i == HilightIndex) {
 						if (DisplaceSlices && PieSlicesFound > 1)
@@ -772,7 +767,7 @@ namespace torveTec.wdChart {
 
 		private void PieSliceWHiglight(wdPieSlice myCls) {
 			if (Slices.Count > 1) {
-				SizeF Shsf = SpliceOff(myCls.SplitAngle, 1);
+				SizeF Shsf = SliceOffset(myCls.SplitAngle, 1);
 				// Offsetting the gradient by the same amount as the path keeps the shading centred
 				// on the lifted slice.
 				mGradientRect.Offset((int)Shsf.Width, (int)Shsf.Height);
@@ -783,7 +778,7 @@ namespace torveTec.wdChart {
 		}
 
 		private void PieSliceShadow(Graphics G, wdPieSlice myCls, int myIndex) {
-			mGradientRect = ChartGrab;
+			mGradientRect = ChartBounds;
 
 			if (myCls.GetPath() == null) return;
 
@@ -791,7 +786,7 @@ namespace torveTec.wdChart {
 
 			// The shadow offset is 3% of the chart width, e.g. 6 pixels for a 200 pixel wide
 			// chart, applied to both x and y.
-			int sdOf = (int)(ChartGrab.Width * 0.03);
+			int sdOf = (int)(ChartBounds.Width * 0.03);
 			Matrix mShMatrix = new Matrix();
 			mShMatrix.Translate(sdOf, sdOf);
 			SdGp.Transform(mShMatrix);
@@ -819,26 +814,25 @@ namespace torveTec.wdChart {
 
 		// Handle mouse events on the graphic.
 		private void PieChartSliceHilight ( object sender, MouseEventArgs e ) {
-			wdPieSlice myCls = HtSlice(new Point(e.X, e.Y));
+			wdPieSlice myCls = SliceAt(new Point(e.X, e.Y));
 
-			int wws = Slices.IndexOf(myCls);
+			int index = Slices.IndexOf(myCls);
 
-			ChartClickedEventArgs wBc = new ChartClickedEventArgs(wws);
-			OnChartMouseMove(wBc);
+			OnChartMouseMove(new ChartClickedEventArgs(index));
 
 			// The mouse move event is still raised each time; the tooltip and repaint only happen
 			// when the hovered slice changes.
-			if (HilightIndex == wws)
+			if (HilightIndex == index)
 				return;
 
 
 			if (myCls != null) {
-				if (HilightIndex != wws) {
+				if (HilightIndex != index) {
 					string nameVal = String.Format("{0}\n{1:C} {2:P}", myCls.Name, myCls.Value, myCls.Percent);
 					PieSliceTips.SetToolTip(ChartPanel, nameVal);
 				}
 
-				HilightIndex = wws;
+				HilightIndex = index;
 			} else {
 				HilightIndex = -1;
 				// Clearing the tooltip text hides the tip once the pointer leaves every slice.
@@ -850,7 +844,7 @@ namespace torveTec.wdChart {
 		private void Panel_MouseDown(object sender, MouseEventArgs e) {
 			
 			if (e.Button == System.Windows.Forms.MouseButtons.Left) {
-				wdPieSlice myCls = HtSlice(new Point(e.X, e.Y));
+				wdPieSlice myCls = SliceAt(new Point(e.X, e.Y));
 				ChartClickedEventArgs chev = new ChartClickedEventArgs();
 				if (myCls != null)
 					chev.Index = Slices.IndexOf(myCls);
@@ -883,7 +877,7 @@ namespace torveTec.wdChart {
 			TextBrush.Color = Color.Black;
 			e.Graphics.DrawString(myCls.Name,
 				Font, TextBrush,
-				(RectangleF)this.Legend.GetColumnRectangle(0, e.Bounds), SfY);
+				this.Legend.GetColumnRectangle(0, e.Bounds), SfY);
 
 
 
@@ -893,7 +887,7 @@ namespace torveTec.wdChart {
 			// the header giving the % sign.
 			e.Graphics.DrawString(string.Format("{0:N}", myCls.Percent * 100),
 				Font, TextBrush,
-				(RectangleF)Legend.GetColumnRectangle(1, e.Bounds), SfY);
+				Legend.GetColumnRectangle(1, e.Bounds), SfY);
 
 			// right align value and draw it
 			e.Graphics.DrawString(String.Format("{0:N}", myCls.Value),
@@ -906,7 +900,7 @@ namespace torveTec.wdChart {
 		// Draw the button that hides and closes the legend display or the glyphs if present.
 		private void DrawLegendButton ( object sender, PaintEventArgs pe ) {
 
-			if (Glyphs != null)	// use mImages as glyphs in the button
+			if (Glyphs != null)	// use the Glyphs images in the button
 			{
 				Image xi;
 				if (mShowLegend)
@@ -960,7 +954,7 @@ namespace torveTec.wdChart {
 		}
 		
 
-		private void GetImageContoller()
+		private void InitImageAttributes()
 		{
 			// Matrix00 scales red by 1.75 until the first ModulateThisImage call replaces this
 			// whole diagonal.
@@ -997,13 +991,13 @@ namespace torveTec.wdChart {
 			ppea.Graphics.TranslateTransform(x, y);
 			
 			// The legend and panel are laid out for the page before painting, because PaintChart
-			// reads ChartGrab from the panel size.
+			// reads ChartBounds from the panel size.
 			LegendForPrint(w, h);
 			PaintChart(ppea.Graphics);
 
 			// calculate legend height for boundary
 			int legendHeight = 0;
-			legendHeight = PaintTheLegend_W4P(ppea.Graphics);
+			legendHeight = PaintLegendForPrint(ppea.Graphics);
 
 			ppea.Graphics.ResetTransform();
 			
@@ -1034,7 +1028,7 @@ namespace torveTec.wdChart {
 			ChartPanel.Size = new Size(ww, ww);
 		}
 
-		private int PaintTheLegend_W4P(Graphics g) {
+		private int PaintLegendForPrint(Graphics g) {
 			Rectangle ItemBounds = new Rectangle(Legend.Left, Legend.Top, Legend.Width, Legend.ItemHeight);
 
 			for (int i = 0; i < Legend.Items.Count; ++i) {
