@@ -165,34 +165,34 @@ namespace torveTec.wdPout
 		public class wdPoutPage:System.Windows.Forms.Panel
 		{
 				private IContainer components;
-				private wdPoutTab ptab;
+				private wdPoutTab m_Tab;
 				private ImageList m_Glyphs;
-				private string t;
+				private string m_Title;
 				private bool m_isVertical = false;
 				private int m_tabextent = 0;
 				private int GlyphIdx = -1;
 				private bool m_BorderMode = false;
 				private Color m_BorderColor = SystemColors.GradientActiveCaption;
-				internal wdPoutTab TopButton
+				internal wdPoutTab Tab
 				{
-						get { return this.ptab; }
+						get { return this.m_Tab; }
 				}
 				public bool IsVertical {
 						get { return this.m_isVertical; }
 						set { this.m_isVertical = value; }
 				}
 				public string Title {
-						get { return this.t; }
-						set { this.t = value; }
+						get { return this.m_Title; }
+						set { this.m_Title = value; }
 				}
 				[DefaultValue("")]
 				[Description("Leave empty for the same text as the page title.")]
 				public string TabTitle
 				{
-						get { return this.TopButton.Text; }
+						get { return this.Tab.Text; }
 						// An empty string falls back to the current Title; a later change to Title
 						// does not update the tab text.
-						set { if (value == "") this.TopButton.Text = this.Title; else this.TopButton.Text = value; }
+						set { if (value == "") this.Tab.Text = this.Title; else this.Tab.Text = value; }
 				}
 				public ImageList Glyphs {
 						get { return this.m_Glyphs; }
@@ -260,7 +260,7 @@ namespace torveTec.wdPout
 								ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
 						// The tab is created after InitializeComponent so TabTitle and the tab
 						// itself exist from construction on.
-						this.ptab = new wdPoutTab(this);
+						this.m_Tab = new wdPoutTab(this);
 				}
 				#endregion
 				#region Overrided

@@ -425,7 +425,7 @@ namespace torveTec.wdPout
                 {
                     // Page tab buttons are hosted by the bar rather than this control, so they
                     // stay visible while the panel is collapsed.
-                    AnchorBar.Controls.Add(page.TopButton);
+                    AnchorBar.Controls.Add(page.Tab);
                 }
             }
 
@@ -494,8 +494,8 @@ namespace torveTec.wdPout
             {
                 // The tab button lives on the bar, so its own client coordinates are needed to
                 // hit-test it.
-                btnp = _activePage.TopButton.PointToClient(Control.MousePosition);
-                btnr = _activePage.TopButton.ClientRectangle;
+                btnp = _activePage.Tab.PointToClient(Control.MousePosition);
+                btnr = _activePage.Tab.ClientRectangle;
                 //if this control's page has focus then don't collapse
                 if (_activePage.ContainsFocus)
                 {

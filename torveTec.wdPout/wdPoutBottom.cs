@@ -199,9 +199,9 @@ namespace torveTec.wdPout
                 page.Location = new Point(PagePadding.Left, CaptionHeight + 1 + PagePadding.Top);
                 // Tab buttons are placed left to right on the bar, starting 2 pixels in, keeping
                 // their widths and separated by TabSpace. The height comes from BarExtent.
-                page.TopButton.Location = new Point(x, 0);
-                page.TopButton.Size = new Size(page.TopButton.Width, BarExtent);
-                x += page.TopButton.Width + TabSpace;
+                page.Tab.Location = new Point(x, 0);
+                page.Tab.Size = new Size(page.Tab.Width, BarExtent);
+                x += page.Tab.Width + TabSpace;
                 i++;
             }
         }

@@ -159,9 +159,9 @@ namespace torveTec.wdPout
                 page.Size = new Size(this.Width - PagePadding.Horizontal, this.Height - CaptionHeight - 1 - PagePadding.Vertical);
                 page.Location = new Point(PagePadding.Left, CaptionHeight + 1 + PagePadding.Top);
                 // Tab buttons are placed top to bottom on the bar, keeping their heights.
-                page.TopButton.Location = new Point(0, y);
-                page.TopButton.Size = new Size(BarExtent, page.TopButton.Height);
-                y += page.TopButton.Height + TabSpace;
+                page.Tab.Location = new Point(0, y);
+                page.Tab.Size = new Size(BarExtent, page.Tab.Height);
+                y += page.Tab.Height + TabSpace;
             }
         }
 
