@@ -207,9 +207,9 @@ namespace torveTec.wdPout
         /// </summary>
         private int _step;
         /// <summary>
-        /// The start point for resizing
+        /// The start location of this pout
         /// </summary>
-        protected Point _anchor;
+        protected Point _startLocation;
 
         /// <summary>
         /// The button used to Pin and Unpin this control
@@ -655,8 +655,8 @@ namespace torveTec.wdPout
         internal virtual Point StartLocation
         {
             // Derived classes override this to compute the fully expanded location from the bar.
-            get { return _anchor; }
-            set { _anchor = value; }
+            get { return _startLocation; }
+            set { _startLocation = value; }
         }
 
         #endregion

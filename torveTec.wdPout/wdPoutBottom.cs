@@ -49,7 +49,7 @@ namespace torveTec.wdPout
         {
             // The expanded position is the panel's own height above the bar. With no bar, it is 0.
             get { return new Point(0, AnchorBar != null ? AnchorBar.Top - this.Height : 0); }
-            set { _anchor = value; }
+            set { _startLocation = value; }
         }
 
         protected override Rectangle RcResize

@@ -44,7 +44,7 @@ namespace torveTec.wdPout
         {
             // The expanded position is the panel's own width left of the bar. With no bar, it is 0,0.
             get { return AnchorBar != null ? new Point(AnchorBar.Left - this.Width, AnchorBar.Top) : Point.Empty; }
-            set { _anchor = value; }
+            set { _startLocation = value; }
         }
 
         protected override Rectangle RcResize
