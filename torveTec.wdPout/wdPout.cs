@@ -244,10 +244,9 @@ namespace torveTec.wdPout
 								Rectangle r = this.ClientRectangle;
 								if(this.Border)
 								{
-										Size size = SystemInformation.BorderSize;
 										// Keeps docked children inside the border line painted in
 										// OnPaint.
-										r.Inflate(-size.Width, -SystemInformation.BorderSize.Height);
+										r.Inflate(-SystemInformation.BorderSize.Width, -SystemInformation.BorderSize.Height);
 								}
 								return r;
 						}

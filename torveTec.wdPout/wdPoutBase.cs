@@ -613,8 +613,7 @@ namespace torveTec.wdPout
             // indexer.
             if (index < Pages.Count)
             {
-                wdPoutPage page = Pages[index];
-                SetActivePage(page);
+                SetActivePage(Pages[index]);
             }
             else
                 throw new Exception("Pages index out of range.");
