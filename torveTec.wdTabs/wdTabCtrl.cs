@@ -64,7 +64,7 @@ namespace torveTec.wdTabs
 		/// <summary>
 		/// The gap betwwen tabs.
 		/// </summary>
-		private int _pageGap = 5;
+		private int _tabGap = 5;
 
 		/// <summary>
 		/// The default tab height.
@@ -275,10 +275,10 @@ namespace torveTec.wdTabs
 		]
 		public int TabGap
 		{
-			get { return _pageGap; }
+			get { return _tabGap; }
 			set 
 			{ 
-				_pageGap = value;
+				_tabGap = value;
 				LayOutPages();
 			}
 		}
