@@ -424,12 +424,12 @@ namespace torveTec.wdTabs
 		/// </summary>
 		internal void LayOutPages()
 		{
-			// Use a temporary variable to hold the tab width.
-			int tabWidth;
+			// Use a temporary variable to hold the tab's X coordinate.
+			int tabX;
 
-			// We need a variable to hold the X coordinate
-			// for the tabs.
-			int tabX = 0;
+			// We need a variable to hold the summed width
+			// of the tabs placed so far.
+			int tabsWidth = 0;
 
 			// Loop through each tab control and work out
 			// its coordinates.
@@ -440,14 +440,14 @@ namespace torveTec.wdTabs
 				// Each tab is placed after the summed widths of earlier tabs plus their gaps. With
 				// indent 30, gap 5 and a first tab 48 wide, the second tab starts at 30 + 5 + 48 =
 				// 83.
-				tabWidth = FirstTabIndent + TabGap * i + tabX;
+				tabX = FirstTabIndent + TabGap * i + tabsWidth;
 
 				// All pages share one location and size and are stacked on top of each other. Only
 				// Z order and child visibility decide which page shows.
 				tp.Location = new Point(Padding, TopSpace );
 				tp.Size = new Size(this.Width - (Padding * 2), this.Height - TopSpace - Padding);
 
-				tabX += tp.SetTab( tabWidth, TabHeight, Tabstyle );
+				tabsWidth += tp.SetTab( tabX, TabHeight, Tabstyle );
 			}
 		}
 

@@ -568,9 +568,9 @@ namespace torveTec.wdTabs
 			{
 				// The icon is placed at the right end of the widened tab, half a slope in from the
 				// edge. With a 16-pixel image and slope 10, it starts 21 pixels left of Right.
-				int tabSize = _imageList.ImageSize.Width;	// Gets size of image then adds it to the tab width
-				_tabRectangle.Width += tabSize;				
-				_iconRect = new Rectangle(_tabRectangle.Right - _slope / 2 - tabSize, 1, tabSize, tabSize);
+				int iconSize = _imageList.ImageSize.Width;	// Gets size of image then adds it to the tab width
+				_tabRectangle.Width += iconSize;				
+				_iconRect = new Rectangle(_tabRectangle.Right - _slope / 2 - iconSize, 1, iconSize, iconSize);
 			}
 
 			// Set the highlight area
