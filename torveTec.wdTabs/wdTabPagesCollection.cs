@@ -63,8 +63,7 @@ namespace torveTec.wdTabs
 		/// </returns>
 		public int Add(wdTabPage value)
 		{
-			int numToReturn = List.Add(value);
-			return numToReturn;
+			return List.Add(value);
 		}
    
 		/// <summary>
