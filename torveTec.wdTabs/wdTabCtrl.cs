@@ -52,7 +52,7 @@ namespace torveTec.wdTabs
 
 		
 		/// <summary>
-		/// The the first tab index.
+		/// The indent of the first tab.
 		/// </summary>
 		private int _firstTabIndent = 30;
 
