@@ -773,7 +773,7 @@ namespace torveTec.wdPout
         }
 
         /// <summary>
-        /// Gets or Sets the extent in pixels of the <see cref="T:torveTec.wdPoutButton">wdPoutButton</see>
+        /// Gets or Sets the extent in pixels of the page tabs on the bar
         /// </summary>
         [DefaultValue(24)]
         public int BarExtent
