@@ -207,9 +207,9 @@ namespace torveTec.wdPout
         /// </summary>
         private int _step;
         /// <summary>
-        /// The start point for resizing
+        /// The start location of this pout
         /// </summary>
-        protected Point _anchor;
+        protected Point _startLocation;
 
         /// <summary>
         /// The button used to Pin and Unpin this control
@@ -425,7 +425,7 @@ namespace torveTec.wdPout
                 {
                     // Page tab buttons are hosted by the bar rather than this control, so they
                     // stay visible while the panel is collapsed.
-                    AnchorBar.Controls.Add(page.TopButton);
+                    AnchorBar.Controls.Add(page.Tab);
                 }
             }
 
@@ -494,8 +494,8 @@ namespace torveTec.wdPout
             {
                 // The tab button lives on the bar, so its own client coordinates are needed to
                 // hit-test it.
-                btnp = _activePage.TopButton.PointToClient(Control.MousePosition);
-                btnr = _activePage.TopButton.ClientRectangle;
+                btnp = _activePage.Tab.PointToClient(Control.MousePosition);
+                btnr = _activePage.Tab.ClientRectangle;
                 //if this control's page has focus then don't collapse
                 if (_activePage.ContainsFocus)
                 {
@@ -613,8 +613,7 @@ namespace torveTec.wdPout
             // indexer.
             if (index < Pages.Count)
             {
-                wdPoutPage page = Pages[index];
-                SetActivePage(page);
+                SetActivePage(Pages[index]);
             }
             else
                 throw new Exception("Pages index out of range.");
@@ -655,8 +654,8 @@ namespace torveTec.wdPout
         internal virtual Point StartLocation
         {
             // Derived classes override this to compute the fully expanded location from the bar.
-            get { return _anchor; }
-            set { _anchor = value; }
+            get { return _startLocation; }
+            set { _startLocation = value; }
         }
 
         #endregion
@@ -774,7 +773,7 @@ namespace torveTec.wdPout
         }
 
         /// <summary>
-        /// Gets or Sets the extent in pixels of the <see cref="T:torveTec.wdPoutButton">wdPoutButton</see>
+        /// Gets or Sets the extent in pixels of the page tabs on the bar
         /// </summary>
         [DefaultValue(24)]
         public int BarExtent
