@@ -12,19 +12,19 @@ namespace torveTec.wdListingCtrl
 	/// </summary>
 	public class lvColumnCollection: System.Collections.CollectionBase
 	{
-		private EventHandler  _copc;
-		private EventHandler  _crmc;
+		private EventHandler  _columnAdded;
+		private EventHandler  _columnRemoved;
 
 		public event EventHandler ColumnAdded 
 		{
-			add { _copc += value; }
-			remove { _copc -= value; }
+			add { _columnAdded += value; }
+			remove { _columnAdded -= value; }
 		}
 
 		public event EventHandler ColumnRemoved  
 		{
-			add { _crmc += value; }
-			remove{ _crmc -= value; }
+			add { _columnRemoved += value; }
+			remove{ _columnRemoved -= value; }
 		}
 
 		public lvColumnCollection(wdListingCtrl ctrl)
@@ -36,8 +36,8 @@ namespace torveTec.wdListingCtrl
 		{
 			List.Add(value);
 			// The sender passed to the handler is the added column itself.
-			if(_copc != null)
-				_copc(value, new EventArgs());
+			if(_columnAdded != null)
+				_columnAdded(value, new EventArgs());
 			return (lvColumn)value;
 		}
 
@@ -54,8 +54,8 @@ namespace torveTec.wdListingCtrl
 			// ColumnRemoved is raised even if the value was not in the list, because List.Remove
 			// does nothing in that case.
 			List.Remove(value);
-			if(_crmc != null)
-				_crmc(value, new EventArgs());
+			if(_columnRemoved != null)
+				_columnRemoved(value, new EventArgs());
 		}
 
 		/// <summary>
@@ -65,8 +65,8 @@ namespace torveTec.wdListingCtrl
 		public void Insert(int index, lvColumn value)
 		{
 			List.Insert( index, value );
-			if(_copc != null)
-				_copc(this, new EventArgs());
+			if(_columnAdded != null)
+				_columnAdded(this, new EventArgs());
 		}
 
 		public bool Contains(lvColumn value)
