@@ -17,7 +17,7 @@ namespace torveTec.wdListingCtrl
 		/// <summary>
 		/// The column being resized, exposed through HeaderResizing.
 		/// </summary>
-		private lvColumn _hostcolumn;
+		private lvColumn _headerResizing;
 
 		protected override void Dispose( bool disposing )
 		{
@@ -47,18 +47,18 @@ namespace torveTec.wdListingCtrl
 
 		public lvColumn HeaderResizing 
 		{
-			get { return _hostcolumn; }
-			set { _hostcolumn = value; }
+			get { return _headerResizing; }
+			set { _headerResizing = value; }
 		}
 
 		public lvColumn ToggledColumn { get; set; }
 
 		public Color StrokeColor
 		{
-			get { return _highlightBgColor; }
+			get { return _strokeColor; }
 			set 
 			{ 
-				_highlightBgColor = value; 
+				_strokeColor = value; 
 				// Invalidate(true) also repaints child controls so they pick up the new colour at
 				// once.
 				Invalidate( true );
@@ -67,59 +67,59 @@ namespace torveTec.wdListingCtrl
 
 		public Color SortColor
 		{
-			get { return _highlightFgColor; }
+			get { return _sortColor; }
 			set 
 			{ 
-				_highlightFgColor = value; 
+				_sortColor = value; 
 				Invalidate( true );
 			}
 		}
 
 		public Color GradientStartColor
 		{
-			get { return _storageColor; }
+			get { return _gradientStartColor; }
 			set 
 			{ 
-				_storageColor = value; 
+				_gradientStartColor = value; 
 				Invalidate( true );
 			}
 		}
 
 		public Color StrokeHiLightColor
 		{
-			get { return _borderColor; }
+			get { return _strokeHiLightColor; }
 			set 
 			{ 
-				_borderColor = value; 
+				_strokeHiLightColor = value; 
 				Invalidate( true );
 			}
 		}
 
 		public Color GradientEndColor
 		{
-			get { return _storageBgColor; }
+			get { return _gradientEndColor; }
 			set 
 			{ 
-				_storageBgColor = value; 
+				_gradientEndColor = value; 
 				Invalidate( true );
 			}
 		}
 		
 		public Color TextHiColor
 		{
-			get { return _storageFgColor; }
+			get { return _textHiColor; }
 			// Unlike the other colour setters, this one does not invalidate, so the new colour
 			// shows only on the next repaint.
-			set { _storageFgColor = value; }
+			set { _textHiColor = value; }
 		}
 
 		#region variables
-		private Color        _storageColor       = Color.White;
-		private Color        _storageBgColor     = Color.Silver;
-		private Color        _storageFgColor     = Color.MediumBlue;
-		private Color        _highlightBgColor   = Color.LightSlateGray;
-		private Color        _highlightFgColor   = Color.RosyBrown;
-		private Color        _borderColor        = Color.MediumBlue;
+		private Color        _gradientStartColor = Color.White;
+		private Color        _gradientEndColor   = Color.Silver;
+		private Color        _textHiColor        = Color.MediumBlue;
+		private Color        _strokeColor        = Color.LightSlateGray;
+		private Color        _sortColor          = Color.RosyBrown;
+		private Color        _strokeHiLightColor = Color.MediumBlue;
 		#endregion
 		
 
