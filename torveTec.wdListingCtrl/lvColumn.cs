@@ -273,7 +273,7 @@ namespace torveTec.wdListingCtrl
 		/// <summary>
 		/// One pen is reused for every border. Its color is set on each paint before drawing.
 		/// </summary>
-		private Pen PieT
+		private Pen GfxPen
 		{
 			get
 			{
@@ -463,7 +463,7 @@ namespace torveTec.wdListingCtrl
 				Color cGradientEnd = ( Hot && Active ) ? this.ForeColor : this.ForeColor;
 
 				// line color
-				this.PieT.Color = cGradientStart;
+				this.GfxPen.Color = cGradientStart;
 
 				// Hot Rectangle
 				Rectangle myClientRectangle = this.ClientRectangle;
@@ -525,17 +525,17 @@ namespace torveTec.wdListingCtrl
 				GraphicsPath lQuadBorder = RoundedRect.CreatePath( myClientRectangle, 4 );
 				// Sort highlight takes priority over hover highlight.
 				if( Ctrl.SortColumn == this.Index ) {
-					this.PieT.Color = LineSortedColor;
+					this.GfxPen.Color = LineSortedColor;
 				}
 				else if( Hot && Active )
 				{
 					// but not sorting by this
-					this.PieT.Color = LineHotColor;
+					this.GfxPen.Color = LineHotColor;
 				} else {
 					// Set right-pen color
-					this.PieT.Color = LineColor;
+					this.GfxPen.Color = LineColor;
 				}
-				g.DrawPath( PieT, lQuadBorder );
+				g.DrawPath( GfxPen, lQuadBorder );
 
 				// Clean up path
 				lQuadBorder.Dispose();
@@ -604,7 +604,7 @@ namespace torveTec.wdListingCtrl
 				GfxBrushBack = null;
 				GfxBrushFore = null;
 				GdiStringForm = null;
-				PieT = null;
+				GfxPen = null;
 				if( this.path != null )
 					this.path.Dispose();
 			}
