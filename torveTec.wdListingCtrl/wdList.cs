@@ -14,7 +14,7 @@ namespace torveTec.wdListingCtrl
 		private wdListingCtrl _List;
 		private int topRow;
 		private int SelectHitStart;
-		private bool _BorderSelect;
+		private bool gridLinesVertical;
 		private bool gridLinesHorizontal;
 		internal bool _DebugOn;
 		private Pen _DotPen;
@@ -174,15 +174,15 @@ namespace torveTec.wdListingCtrl
 			get {return this.VisibleRowCount * itemHeight;}
 		}
 
-		internal bool BorderSelect
+		internal bool GridLinesVertical
 		{
 			get
 			{
-				return _BorderSelect;
+				return gridLinesVertical;
 			}
 			set
 			{
-				_BorderSelect = value;
+				gridLinesVertical = value;
 			}
 		}
 
@@ -369,13 +369,13 @@ namespace torveTec.wdListingCtrl
 				}
 			}
 
-			if (BorderSelect || gridLinesHorizontal)
+			if (GridLinesVertical || gridLinesHorizontal)
 				DrawGridLines(e.Graphics, this.ClientRectangle);
 		}
 
 		private void DrawGridLines(Graphics g, Rectangle r)
 		{
-			if (BorderSelect)
+			if (GridLinesVertical)
 			{
 				for (int i = 0; i < this.List.Columns.Count; i++)
 				{
@@ -1020,7 +1020,7 @@ namespace torveTec.wdListingCtrl
 					case wdDockStyle.Centre: break;
 					default: break;	
 				}
-				if (this.BorderSelect)
+				if (this.GridLinesVertical)
 					r.Width -= 2;
 
 				col.Control.Bounds = r;

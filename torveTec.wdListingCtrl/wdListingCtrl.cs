@@ -171,8 +171,8 @@ using System.Runtime.CompilerServices;
 
 		[Category("List"), DefaultValue(false)]	
 		public bool GridLinesVertical {
-			get {return m_wdList.BorderSelect;} 
-			set { m_wdList.BorderSelect = value;}
+			get {return m_wdList.GridLinesVertical;} 
+			set { m_wdList.GridLinesVertical = value;}
 		}
 
 		[Category("List"), DefaultValue(false)]		
