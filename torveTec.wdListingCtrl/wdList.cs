@@ -826,10 +826,10 @@ namespace torveTec.wdListingCtrl
 
 			// The row under the point is computed from topRow and the y offset. Points below the
 			// last item give -1.
-			int iColumn = topRow + y / this.ItemHeight;
-			if (iColumn >= itemCollection.Count)
-				iColumn = -1;
-			return iColumn;
+			int iRow = topRow + y / this.ItemHeight;
+			if (iRow >= itemCollection.Count)
+				iRow = -1;
+			return iRow;
 		}
 
 		internal int ListHitTest(Point p)
