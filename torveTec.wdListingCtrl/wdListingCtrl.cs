@@ -737,8 +737,8 @@ using System.Runtime.CompilerServices;
 			}
 		}
 		
-		internal void OnListDragOver(int x, DragEventArgs e) {
-			ListDragEventArgs re = new ListDragEventArgs(x, e);
+		internal void OnListDragOver(int index, DragEventArgs e) {
+			ListDragEventArgs re = new ListDragEventArgs(index, e);
 			// On drag-over, the overridable hook runs before the public event. On drop, the order
 			// is the other way round.
 			DoDragOver(re);
@@ -753,8 +753,8 @@ using System.Runtime.CompilerServices;
 			}
 		}
 		
-		internal void OnListDragDrop(int x, DragEventArgs e) {
-			ListDragEventArgs re = new ListDragEventArgs(x, e);
+		internal void OnListDragDrop(int index, DragEventArgs e) {
+			ListDragEventArgs re = new ListDragEventArgs(index, e);
 			// On drop, subscribers see the event before DoListDragDrop runs.
 			OnListDragDrop(re);
 			DoListDragDrop(re);
