@@ -351,7 +351,7 @@ using System.Runtime.CompilerServices;
 		/// Returns the column located at the given screen point. 
 		/// This method returns null if no column was found.
 		/// </summary>
-		private lvColumn xGetColumn(Point pt) {
+		private lvColumn GetColumnAt(Point pt) {
 			Point pt2;
 			foreach(lvColumn col in Columns) {
 				if (col.Visible) {
@@ -701,9 +701,9 @@ using System.Runtime.CompilerServices;
 		
 		internal void OnListMouseMove(int x, int y, int nItem)
 		{
-			// The list point is turned into screen coordinates because xGetColumn compares against
+			// The list point is turned into screen coordinates because GetColumnAt compares against
 			// each column in that column's own client space.
-			lvColumn col =xGetColumn(m_wdList.PointToScreen(new Point(x, y)));
+			lvColumn col =GetColumnAt(m_wdList.PointToScreen(new Point(x, y)));
 			ListMouseRowColumnEventArgs e = new ListMouseRowColumnEventArgs(x, y, nItem, col, MouseButtons.None);
 			OnListMouseMove(e);
 		}
