@@ -424,7 +424,7 @@ namespace torveTec.wdListingCtrl
 		{
 			base.OnSizeChanged( e );
 			if( Parent != null && Visible )
-				Ctrl.OnColumnVisibleChanged( this.Index+1, this.Right );
+				Ctrl.MoveColumnsFrom( this.Index+1, this.Right );
 		}		// OnSizeChanged()
 
 
@@ -585,7 +585,7 @@ namespace torveTec.wdListingCtrl
 				this.Update();
 
 				// Update DividerOffset / readjust DragRegions on header
-				Ctrl.OnColumnVisibleChanged( this.Index+1, lCursorLocationCtrl.X+this.Location.X );
+				Ctrl.MoveColumnsFrom( this.Index+1, lCursorLocationCtrl.X+this.Location.X );
 			}
 		}		// EnforceWidth()
 

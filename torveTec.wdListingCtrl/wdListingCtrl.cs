@@ -452,7 +452,7 @@ using System.Runtime.CompilerServices;
 		/// Only columns from nCol on are moved. Columns before it keep their locations, so nLeft
 		/// must be the left edge of column nCol.
 		/// </summary>
-		internal void OnColumnVisibleChanged(int nCol, int nLeft) {
+		internal void MoveColumnsFrom(int nCol, int nLeft) {
 			int nX = nLeft;
 			//Start with the modified column to recalculate locations
 			for(int i=nCol; i < Columns.Count; i++) {
