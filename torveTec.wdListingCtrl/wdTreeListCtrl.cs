@@ -10,7 +10,7 @@ namespace torveTec.wdListingCtrl
 	public class wdTreeListCtrl : wdListingCtrl
 	{
 		private int lastTargetIndex = -1;
-		private Timer t = new Timer ();
+		private Timer dragHoverTimer = new Timer ();
 		private Pen linkPen;
 		private int glyphSize = 10;
 		private int subItemIndent = 20;
@@ -25,9 +25,9 @@ namespace torveTec.wdListingCtrl
 			ListMouseDown += new ListMouseDownEventHandler (this.wdTreeListCtrl_ListMouseDown);
 			ListControl.KeyDown += new KeyEventHandler (this.wdTreeListCtrl_KeyDown);
 			ListControl.DragLeave += new EventHandler (this.wdTreeListCtrl_DragLeave);
-			t.Tick += new EventHandler (this.t_Tick);
+			dragHoverTimer.Tick += new EventHandler (this.dragHoverTimer_Tick);
 			// The drag hover delay before auto-expanding is in milliseconds.
-			t.Interval = 500;
+			dragHoverTimer.Interval = 500;
 		}
 
 		[Category ("wdTreeListCtrl")]
@@ -425,7 +425,7 @@ namespace torveTec.wdListingCtrl
 					components.Dispose();
 				}
 				LinkPen = null;
-				t.Dispose ();
+				dragHoverTimer.Dispose ();
 			}
 			base.Dispose( disposing );
 		}
@@ -495,7 +495,7 @@ namespace torveTec.wdListingCtrl
 			// Only targets with children start the timer that auto-expands them.
 			if (node.HasSubItems ())
 			{
-				t.Start ();
+				dragHoverTimer.Start ();
 			}
 			lastTargetIndex = e.Index;
 			this.ListControl.Refresh ();
@@ -520,7 +520,7 @@ namespace torveTec.wdListingCtrl
 			DoMoveNode (_dragNode, GetDropTargetNode ());
 			_dragNode = null;
 			DropTargetIndex = -1;
-			t.Stop ();
+			dragHoverTimer.Stop ();
 			this.ListControl.Refresh ();
 		}
 
@@ -1110,13 +1110,13 @@ namespace torveTec.wdListingCtrl
 
 		private void wdTreeListCtrl_DragLeave (object sender, System.EventArgs e)
 		{
-			t.Stop ();
+			dragHoverTimer.Stop ();
 			lastTargetIndex = -1;
 			DropTargetIndex = -1;
 			this.ListControl.Refresh ();
 		}
 
-		private void t_Tick (object sender, System.EventArgs e)
+		private void dragHoverTimer_Tick (object sender, System.EventArgs e)
 		{
 			int i = DropTargetIndex;
 			// The hover timer expands a collapsed target only if the pointer is still over the
@@ -1130,7 +1130,7 @@ namespace torveTec.wdListingCtrl
 				}
 				this.ListControl.Refresh ();
 			}
-			t.Stop ();
+			dragHoverTimer.Stop ();
 		}
 
 		/// <summary>
