@@ -20,7 +20,7 @@ namespace torveTec.wdListingCtrl
 			InitializeComponent ();
 			SelectionMode = ListSelectionMode.Single;
 			_treeData = new wdTreeNode ();
-			al = new ArrayList ();
+			ancestors = new ArrayList ();
 			this.DrawItem += new DrawItem (this.wdTreeListCtrl_DrawItem);
 			ListMouseDown += new ListMouseDownEventHandler (this.wdTreeListCtrl_ListMouseDown);
 			ListControl.KeyDown += new KeyEventHandler (this.wdTreeListCtrl_KeyDown);
@@ -68,7 +68,7 @@ namespace torveTec.wdListingCtrl
 				ItemDemoted(this, e);
 		}
 
-		ArrayList al;
+		ArrayList ancestors;
 		wdTreeNode _treeData;
 		wdTreeNode _dragNode = null;
 
@@ -745,10 +745,10 @@ namespace torveTec.wdListingCtrl
 			{
 				wdTreeNode parent = null;
 
-				// al only stores ancestors, not node
-				for (int i = 1; i < al.Count; i++)
+				// ancestors only stores ancestors, not node
+				for (int i = 1; i < ancestors.Count; i++)
 				{
-					parent = (wdTreeNode) al [i];
+					parent = (wdTreeNode) ancestors [i];
 					
 					index = GetNodeListIndex (parent);
 					ExpandTreeNode (parent, index);
@@ -756,7 +756,7 @@ namespace torveTec.wdListingCtrl
 				index = GetNodeListIndex (node);
 				SelectItem (index);
 			}
-			al.Clear ();
+			ancestors.Clear ();
 			return index;
 		}
 
@@ -946,13 +946,13 @@ namespace torveTec.wdListingCtrl
 		}
 
 		//
-		// Recursive function to find a node by its tag.  al collects the ancestors of the match,
+		// Recursive function to find a node by its tag.  ancestors collects the ancestors of the match,
 		// starting with TreeData.  Returns null if no match found.
 		//
 		public wdTreeNode FindNode (wdTreeNode parentNode, object id)
 		{
 			wdTreeNode tmp = null;
-			al.Add (parentNode);
+			ancestors.Add (parentNode);
 			foreach (wdTreeNode node in parentNode.SubItems)
 			{
 				if (id.Equals (node.Tag))
@@ -969,7 +969,7 @@ namespace torveTec.wdListingCtrl
 			}
 			// There was no match on this node. back out.
 			if (tmp == null)
-				al.Remove (parentNode);
+				ancestors.Remove (parentNode);
 			return tmp;
 		}
 
@@ -1043,7 +1043,7 @@ namespace torveTec.wdListingCtrl
 		private wdTreeNode FindNode (wdTreeNode parentNode, string nodeText)
 		{
 			wdTreeNode tmp = null;
-			al.Add (parentNode);
+			ancestors.Add (parentNode);
 			foreach (wdTreeNode node in parentNode.SubItems)
 			{
 				// This matches on a prefix, so the first node in depth-first order whose Text
@@ -1062,7 +1062,7 @@ namespace torveTec.wdListingCtrl
 			}
 			// There was no match on this node. back out.
 			if (tmp == null)
-				al.Remove (parentNode);
+				ancestors.Remove (parentNode);
 			return tmp;
 		}
 
