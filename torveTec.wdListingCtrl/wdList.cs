@@ -29,7 +29,7 @@ namespace torveTec.wdListingCtrl
 
 		internal int itemHeight = 18;
 		private int itemIndex = -1;
-		private int dropLine = 3;
+		private int wheelScrollLines = 3;
 		private bool _FullRowSelect = true;
 		internal bool _DrawItemSelection = true;
 		internal Color gridColor = Color.Gainsboro;
@@ -237,10 +237,10 @@ namespace torveTec.wdListingCtrl
 			}
 		}
 
-		internal int DropLine
+		internal int WheelScrollLines
 		{
-			get {return dropLine;}
-			set {dropLine = value;}
+			get {return wheelScrollLines;}
+			set {wheelScrollLines = value;}
 		}
 
 		internal bool AllowRowDragging
@@ -761,11 +761,11 @@ namespace torveTec.wdListingCtrl
 					return;
 			}
 
-			// One wheel notch reports a delta of 120, so a notch moves DropLine rows. With
-			// DropLine 3 and height 18, one notch up gives delta 54. AutoScrollPosition.Y is
+			// One wheel notch reports a delta of 120, so a notch moves WheelScrollLines rows. With
+			// WheelScrollLines 3 and height 18, one notch up gives delta 54. AutoScrollPosition.Y is
 			// negative, so -90 + 54 = -36 and the new position is 36, while topRow goes from 5 to
 			// 2.
-			int rows = e.Delta * DropLine / 120;
+			int rows = e.Delta * WheelScrollLines / 120;
 			int delta = rows * itemHeight;
 			int pos = AutoScrollPosition.Y + delta;
 			topRow = Math.Max(0, topRow - delta / itemHeight);
