@@ -971,49 +971,49 @@ namespace torveTec.wdListingCtrl
 				return;
 
 			this.SuspendLayout();
-			foreach (EmbeddedControl col in List.EmbeddedControls)
+			foreach (EmbeddedControl ec in List.EmbeddedControls)
 			{
-				Rectangle r = this.List.GetColumnRectangle(col.Column, GetItemRect(col.Row));
+				Rectangle r = this.List.GetColumnRectangle(ec.Column, GetItemRect(ec.Row));
 
 				// Controls in rows above or below the view, or in hidden columns, are hidden
 				// instead of moved.
-				if (r.Top < 0 || !this.List.Columns[col.Column].Visible || r.Top > this.ClientRectangle.Height)
+				if (r.Top < 0 || !this.List.Columns[ec.Column].Visible || r.Top > this.ClientRectangle.Height)
 				{
-					col.Control.Visible = false;
+					ec.Control.Visible = false;
 					continue;
 				}
 				else
-					col.Control.Visible = true;
+					ec.Control.Visible = true;
 
-				switch (col.Dock)
+				switch (ec.Dock)
 				{
 					case wdDockStyle.Fill:
 						r.X = r.X + 2;
 						r.Width = r.Width - 2;
-						r.Y = r.Y + Math.Max(0, (r.Height - col.Control.Height) / 2);
+						r.Y = r.Y + Math.Max(0, (r.Height - ec.Control.Height) / 2);
 						r.Height = r.Height - 4;
 						break;
 					case wdDockStyle.Top:
-						r.Height = col.Control.Height;
+						r.Height = ec.Control.Height;
 						break;
 					case wdDockStyle.Left:
-						r.Width = Math.Min(r.Width - 2, col.Control.Width);
+						r.Width = Math.Min(r.Width - 2, ec.Control.Width);
 						break;
 					case wdDockStyle.Bottom:
-						r.Offset(0, r.Height - col.Control.Height);
-						r.Height = col.Control.Height;
+						r.Offset(0, r.Height - ec.Control.Height);
+						r.Height = ec.Control.Height;
 						break;
 					case wdDockStyle.Right:
-						r.Offset(r.Width - 2 - col.Control.Width, 0);
-						r.Width = Math.Min(r.Width - 2, col.Control.Width);
+						r.Offset(r.Width - 2 - ec.Control.Width, 0);
+						r.Width = Math.Min(r.Width - 2, ec.Control.Width);
 						break;
 					case wdDockStyle.VCentre:
-						r.Y = r.Y + Math.Max(0, (r.Height - col.Control.Height) / 2);
+						r.Y = r.Y + Math.Max(0, (r.Height - ec.Control.Height) / 2);
 						r.Height = r.Height - 4;
 						break;
 					case wdDockStyle.None:
-						r.Offset(0, (itemHeight - col.Control.Height) / 2);
-						r.Size = col.Control.Size;
+						r.Offset(0, (itemHeight - ec.Control.Height) / 2);
+						r.Size = ec.Control.Size;
 						break;
 					case wdDockStyle.HCentre: break;
 					case wdDockStyle.Center: break;
@@ -1023,27 +1023,27 @@ namespace torveTec.wdListingCtrl
 				if (this.GridLinesVertical)
 					r.Width -= 2;
 
-				col.Control.Bounds = r;
+				ec.Control.Bounds = r;
 
-				if (!col.SelfColor)
+				if (!ec.SelfColor)
 				{
 					// The control's background follows the row's state: highlight when selected,
 					// otherwise RowColor2 for even rows and RowColor1 for odd rows.
-					if (this.List.SelectedIndices.Contains(col.Row))
-						col.Control.BackColor = highlightColor;
+					if (this.List.SelectedIndices.Contains(ec.Row))
+						ec.Control.BackColor = highlightColor;
 					else
-						if (col.Row % 2 == 0)
-							col.Control.BackColor = this.List.RowColor2;
+						if (ec.Row % 2 == 0)
+							ec.Control.BackColor = this.List.RowColor2;
 						else
-							col.Control.BackColor = this.List.RowColor1;
+							ec.Control.BackColor = this.List.RowColor1;
 				}
 				else
-					if(!(col.Control is ComboBox || col.Control is TextBox))
+					if(!(ec.Control is ComboBox || ec.Control is TextBox))
 					{
-						if (this.List.SelectedIndices.Contains(col.Row))
-							col.Control.BackColor = System.Drawing.SystemColors.Highlight;
+						if (this.List.SelectedIndices.Contains(ec.Row))
+							ec.Control.BackColor = System.Drawing.SystemColors.Highlight;
 						else
-							col.Control.BackColor = System.Drawing.SystemColors.Window;
+							ec.Control.BackColor = System.Drawing.SystemColors.Window;
 					}
 				
 			}
