@@ -1118,7 +1118,7 @@ namespace torveTec.wdListingCtrl
 			{
 				// The focus first jumps over any skip rows above. If none is found, it stays put
 				// and the code below reselects the same row.
-				FindSkippedItemIndex1(itemIndex);//change itemindex to the previous if skip flag is true
+				FindSkippedItemIndexUp(itemIndex);//change itemindex to the previous if skip flag is true
 				if (this.List.SelectionMode == ListSelectionMode.Multiple)
 				{
 					if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
@@ -1216,7 +1216,7 @@ namespace torveTec.wdListingCtrl
 		}
 
 		//same as above, goes up
-		private void FindSkippedItemIndex1(int cItemIndex)
+		private void FindSkippedItemIndexUp(int cItemIndex)
 		{
 			int i =cItemIndex;
 			// The post-decrement leaves i at -1 when no selectable row is found above.
