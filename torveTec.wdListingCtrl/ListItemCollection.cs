@@ -16,7 +16,7 @@ namespace torveTec.wdListingCtrl
 			// The same item can be added more than once, because CollectionBase does not reject
 			// duplicates.
 			List.Add(value);
-			return (ListItem)value;
+			return value;
 		}
 
 		public void AddRange(ListItem[] values)

@@ -38,7 +38,7 @@ namespace torveTec.wdListingCtrl
 			// The sender passed to the handler is the added column itself.
 			if(_columnAdded != null)
 				_columnAdded(value, new EventArgs());
-			return (lvColumn)value;
+			return value;
 		}
 
 		public void AddRange(lvColumn[] values)

@@ -339,7 +339,7 @@ namespace torveTec.wdListingCtrl
 				rc.Location = new Point(AutoScrollPosition.X, (index - topRow) * itemHeight);
 				rc.Size = new Size(this.DisplayRectangle.Width, itemHeight);
 
-				DrawItemState state = (DrawItemState)(SelectStack.Contains(index) ? DrawItemState.Selected : DrawItemState.Default);
+				DrawItemState state = SelectStack.Contains(index) ? DrawItemState.Selected : DrawItemState.Default;
 				if (index == itemIndex)
 				{
 					state |= DrawItemState.Focus;
@@ -855,7 +855,7 @@ namespace torveTec.wdListingCtrl
 			if (itemIndex != -1 && (Items[itemIndex].Flags & ItemFlag.Special) == ItemFlag.Special)
 				return;
 
-			if ((int)List.SelectionMode == (int)ListSelectionMode.Single)
+			if (List.SelectionMode == ListSelectionMode.Single)
 			{
 				DoRowSelect(itemIndex);
 			}

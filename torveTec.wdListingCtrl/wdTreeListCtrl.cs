@@ -795,7 +795,7 @@ namespace torveTec.wdListingCtrl
 
 			for (i = 0; i < node.ParentNode.SubItems.Count; i++)
 			{
-				iNode = node.ParentNode.SubItems [i] as wdTreeNode;
+				iNode = node.ParentNode.SubItems [i];
 				if (iNode.Text.CompareTo (node.Text) > 0)
 				{
 					targetIndex = i;
