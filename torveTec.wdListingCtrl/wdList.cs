@@ -409,11 +409,9 @@ namespace torveTec.wdListingCtrl
 					break;
 
 				case (int)Win32.WM.WM_VSCROLL:
-					IntPtr WParam = m.WParam;
-					uint wParam = (uint)WParam.ToInt32();
 					// The low word of wParam holds the scroll request code, and the thumb position
 					// is read from SIF_TRACKPOS instead of the high word.
-					ScrollEventType scrollCode = (ScrollEventType)LoWord((int)wParam);
+					ScrollEventType scrollCode = (ScrollEventType)LoWord(m.WParam.ToInt32());
 
 					Win32.SCROLLINFO si = new Win32.SCROLLINFO();
 					si.cbSize = Marshal.SizeOf(si);

@@ -338,8 +338,7 @@ namespace torveTec.wdListingCtrl
 			sf.LineAlignment = System.Drawing.StringAlignment.Center;
 			// Set a default rectangle on our text
 			Rectangle tb = GetColumnRectangle (0, e.Bounds);
-			int LeftExX = GetLeftExtent (node); 
-			tb.X = LeftExX;
+			tb.X = GetLeftExtent (node);
 
 			if ( (e.State & DrawItemState.Selected) == DrawItemState.Selected )
 			{
