@@ -40,8 +40,6 @@ namespace torveTec.wdListingCtrl
 		internal Color _RowColor1 = Color.White;
 		internal Color _RowColor2 = Color.White;
 
-		private const int WM_HSCROLL = 0x0114;
-
 		#region properties
 
 		public int AutoScrollVPos
@@ -424,7 +422,7 @@ namespace torveTec.wdListingCtrl
 					m.Result = (IntPtr)0;
 					break;
 
-				case WM_HSCROLL:
+				case (int)Win32.WM.WM_HSCROLL:
 					base.WndProc(ref m);
 					// Horizontal scrolling moves the columns, so the footer is redrawn to match,
 					// and so is the focused row's rectangle.
