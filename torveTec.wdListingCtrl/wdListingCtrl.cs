@@ -477,14 +477,13 @@ using System.Runtime.CompilerServices;
 		/// <summary>
 		/// Selects all items.
 		/// </summary>
-		/// <remarks>This method is only available for ListSelectionMode's MultiSimple and MultiExtended.</remarks>
 		public void SelectAll() {
 			m_wdList.SelectAllRows();
 		}
 		/// <summary>
 		/// Selects an item.
 		/// </summary>
-		/// <remarks>For MultiSimple and MultiExtended, this deselects all but defined item.</remarks>
+		/// <remarks>For Multiple, this deselects all but defined item.</remarks>
 		public void SelectItem(int index) {
 			m_wdList.DoRowSelect(index);
 		}

@@ -3,9 +3,6 @@ namespace torveTec.wdListingCtrl
 	public class wdTreeNode
 	{
 		private object _tag;					// contained data
-		/// <summary>
-		/// The shown code never sets this automatically. Callers keep it in sync with SubItems.
-		/// </summary>
 		private wdTreeNode _parentNode;	// for tree hierarchy tracking
 		private string _text;				// display text
 		private bool _expanded = false;
