@@ -31,7 +31,7 @@ namespace torveTec.wdListingCtrl
 		private int itemIndex = -1;
 		private int wheelScrollLines = 3;
 		private bool _FullRowSelect = true;
-		internal bool _DrawItemSelection = true;
+		internal bool _DrawFocusRect = true;
 		internal Color gridColor = Color.Gainsboro;
 		internal Color highlightColor = Color.LightSteelBlue;
 		internal Color selectionTextColor = SystemColors.HighlightText;
@@ -345,7 +345,7 @@ namespace torveTec.wdListingCtrl
 				List.OnDrawItem(e.Graphics, this.Font, rc, index, state, this.ForeColor, this.BackColor);
 
 				//paint the focus rectangle
-				if (this.Focused && index == itemIndex && _DrawItemSelection)
+				if (this.Focused && index == itemIndex && _DrawFocusRect)
 				{
 					rc.Inflate(-1, -1);
 					ControlPaint.DrawFocusRectangle(e.Graphics, rc);

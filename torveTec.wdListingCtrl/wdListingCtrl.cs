@@ -165,8 +165,8 @@ using System.Runtime.CompilerServices;
 	
 		[Category("List"), DefaultValue(true), Description ("True for the control to draw the focus rectangle, fasle for OwnerDraw")]		
 		public bool DrawFocusRect  { 
-			get { return m_wdList._DrawItemSelection; }
-			set { m_wdList._DrawItemSelection = value; }
+			get { return m_wdList._DrawFocusRect; }
+			set { m_wdList._DrawFocusRect = value; }
 		}
 
 		[Category("List"), DefaultValue(false)]	
