@@ -22,7 +22,7 @@ namespace torveTec.wdListingCtrl
 		private Boolean resize = false;
 		private Boolean tracking = false;
 		private int xpos;
-		private int width;
+		private int startWidth;
 
 		private SolidBrush brushtext = null;
 		private SolidBrush brushback = null;
@@ -365,7 +365,7 @@ namespace torveTec.wdListingCtrl
 			{
 				// trigger resize-tracking
 				xpos = mevent.X;
-				width = this.Width;
+				startWidth = this.Width;
 				Ctrl.Header.HeaderResizing = this;
 
 				this.Capture = tracking = true;
@@ -578,7 +578,7 @@ namespace torveTec.wdListingCtrl
 		{
 			Point lCursorLocationCtrl = this.PointToClient( Cursor.Position );
 
-			int lNewWidth = width+(lCursorLocationCtrl.X-xpos);
+			int lNewWidth = startWidth+(lCursorLocationCtrl.X-xpos);
 			if( lNewWidth > colWidthMin )
 			{	// readjust column
 				this.Width = lNewWidth;
