@@ -550,7 +550,7 @@ namespace torveTec.wdListingCtrl
 		/// Builds a triangle from the top middle to the bottom corners. The path is cached and
 		/// reset on each call, so the returned path is only valid until the next call.
 		/// </summary>
-		private GraphicsPath RoundedShadowPath( Rectangle r )
+		private GraphicsPath TrianglePath( Rectangle r )
 		{
 			if (this.path == null)
 				this.path = new GraphicsPath();
@@ -564,7 +564,7 @@ namespace torveTec.wdListingCtrl
 			this.path.AddLine( r.Left, r.Bottom - 1, mid, r.Top );
 
 			return this.path;
-		}		// RoundedShadowPath()
+		}		// TrianglePath()
 		#endregion
 
 
