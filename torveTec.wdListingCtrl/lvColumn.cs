@@ -22,7 +22,7 @@ namespace torveTec.wdListingCtrl
 		private Boolean resize = false;
 		private Boolean tracking = false;
 		private int xpos;
-		private int width;
+		private int startWidth;
 
 		private SolidBrush brushtext = null;
 		private SolidBrush brushback = null;
@@ -273,7 +273,7 @@ namespace torveTec.wdListingCtrl
 		/// <summary>
 		/// One pen is reused for every border. Its color is set on each paint before drawing.
 		/// </summary>
-		private Pen PieT
+		private Pen GfxPen
 		{
 			get
 			{
@@ -365,7 +365,7 @@ namespace torveTec.wdListingCtrl
 			{
 				// trigger resize-tracking
 				xpos = mevent.X;
-				width = this.Width;
+				startWidth = this.Width;
 				Ctrl.Header.HeaderResizing = this;
 
 				this.Capture = tracking = true;
@@ -424,7 +424,7 @@ namespace torveTec.wdListingCtrl
 		{
 			base.OnSizeChanged( e );
 			if( Parent != null && Visible )
-				Ctrl.OnColumnVisibleChanged( this.Index+1, this.Right );
+				Ctrl.MoveColumnsFrom( this.Index+1, this.Right );
 		}		// OnSizeChanged()
 
 
@@ -463,7 +463,7 @@ namespace torveTec.wdListingCtrl
 				Color cGradientEnd = ( Hot && Active ) ? this.ForeColor : this.ForeColor;
 
 				// line color
-				this.PieT.Color = cGradientStart;
+				this.GfxPen.Color = cGradientStart;
 
 				// Hot Rectangle
 				Rectangle myClientRectangle = this.ClientRectangle;
@@ -525,17 +525,17 @@ namespace torveTec.wdListingCtrl
 				GraphicsPath lQuadBorder = RoundedRect.CreatePath( myClientRectangle, 4 );
 				// Sort highlight takes priority over hover highlight.
 				if( Ctrl.SortColumn == this.Index ) {
-					this.PieT.Color = LineSortedColor;
+					this.GfxPen.Color = LineSortedColor;
 				}
 				else if( Hot && Active )
 				{
 					// but not sorting by this
-					this.PieT.Color = LineHotColor;
+					this.GfxPen.Color = LineHotColor;
 				} else {
 					// Set right-pen color
-					this.PieT.Color = LineColor;
+					this.GfxPen.Color = LineColor;
 				}
-				g.DrawPath( PieT, lQuadBorder );
+				g.DrawPath( GfxPen, lQuadBorder );
 
 				// Clean up path
 				lQuadBorder.Dispose();
@@ -550,7 +550,7 @@ namespace torveTec.wdListingCtrl
 		/// Builds a triangle from the top middle to the bottom corners. The path is cached and
 		/// reset on each call, so the returned path is only valid until the next call.
 		/// </summary>
-		private GraphicsPath RoundedShadowPath( Rectangle r )
+		private GraphicsPath TrianglePath( Rectangle r )
 		{
 			if (this.path == null)
 				this.path = new GraphicsPath();
@@ -564,7 +564,7 @@ namespace torveTec.wdListingCtrl
 			this.path.AddLine( r.Left, r.Bottom - 1, mid, r.Top );
 
 			return this.path;
-		}		// RoundedShadowPath()
+		}		// TrianglePath()
 		#endregion
 
 
@@ -578,14 +578,14 @@ namespace torveTec.wdListingCtrl
 		{
 			Point lCursorLocationCtrl = this.PointToClient( Cursor.Position );
 
-			int lNewWidth = width+(lCursorLocationCtrl.X-xpos);
+			int lNewWidth = startWidth+(lCursorLocationCtrl.X-xpos);
 			if( lNewWidth > colWidthMin )
 			{	// readjust column
 				this.Width = lNewWidth;
 				this.Update();
 
 				// Update DividerOffset / readjust DragRegions on header
-				Ctrl.OnColumnVisibleChanged( this.Index+1, lCursorLocationCtrl.X+this.Location.X );
+				Ctrl.MoveColumnsFrom( this.Index+1, lCursorLocationCtrl.X+this.Location.X );
 			}
 		}		// EnforceWidth()
 
@@ -604,7 +604,7 @@ namespace torveTec.wdListingCtrl
 				GfxBrushBack = null;
 				GfxBrushFore = null;
 				GdiStringForm = null;
-				PieT = null;
+				GfxPen = null;
 				if( this.path != null )
 					this.path.Dispose();
 			}

@@ -14,7 +14,7 @@ namespace torveTec.wdListingCtrl
 		private wdListingCtrl _List;
 		private int topRow;
 		private int SelectHitStart;
-		private bool _BorderSelect;
+		private bool gridLinesVertical;
 		private bool gridLinesHorizontal;
 		internal bool _DebugOn;
 		private Pen _DotPen;
@@ -29,9 +29,9 @@ namespace torveTec.wdListingCtrl
 
 		internal int itemHeight = 18;
 		private int itemIndex = -1;
-		private int dropLine = 3;
+		private int wheelScrollLines = 3;
 		private bool _FullRowSelect = true;
-		internal bool _DrawItemSelection = true;
+		internal bool _DrawFocusRect = true;
 		internal Color gridColor = Color.Gainsboro;
 		internal Color highlightColor = Color.LightSteelBlue;
 		internal Color selectionTextColor = SystemColors.HighlightText;
@@ -39,8 +39,6 @@ namespace torveTec.wdListingCtrl
 		internal Color gridColor2 = Color.White;
 		internal Color _RowColor1 = Color.White;
 		internal Color _RowColor2 = Color.White;
-
-		private const int WM_HSCROLL = 0x0114;
 
 		#region properties
 
@@ -174,15 +172,15 @@ namespace torveTec.wdListingCtrl
 			get {return this.VisibleRowCount * itemHeight;}
 		}
 
-		internal bool BorderSelect
+		internal bool GridLinesVertical
 		{
 			get
 			{
-				return _BorderSelect;
+				return gridLinesVertical;
 			}
 			set
 			{
-				_BorderSelect = value;
+				gridLinesVertical = value;
 			}
 		}
 
@@ -237,10 +235,10 @@ namespace torveTec.wdListingCtrl
 			}
 		}
 
-		internal int DropLine
+		internal int WheelScrollLines
 		{
-			get {return dropLine;}
-			set {dropLine = value;}
+			get {return wheelScrollLines;}
+			set {wheelScrollLines = value;}
 		}
 
 		internal bool AllowRowDragging
@@ -339,7 +337,7 @@ namespace torveTec.wdListingCtrl
 				rc.Location = new Point(AutoScrollPosition.X, (index - topRow) * itemHeight);
 				rc.Size = new Size(this.DisplayRectangle.Width, itemHeight);
 
-				DrawItemState state = (DrawItemState)(SelectStack.Contains(index) ? DrawItemState.Selected : DrawItemState.Default);
+				DrawItemState state = SelectStack.Contains(index) ? DrawItemState.Selected : DrawItemState.Default;
 				if (index == itemIndex)
 				{
 					state |= DrawItemState.Focus;
@@ -347,7 +345,7 @@ namespace torveTec.wdListingCtrl
 				List.OnDrawItem(e.Graphics, this.Font, rc, index, state, this.ForeColor, this.BackColor);
 
 				//paint the focus rectangle
-				if (this.Focused && index == itemIndex && _DrawItemSelection)
+				if (this.Focused && index == itemIndex && _DrawFocusRect)
 				{
 					rc.Inflate(-1, -1);
 					ControlPaint.DrawFocusRectangle(e.Graphics, rc);
@@ -369,13 +367,13 @@ namespace torveTec.wdListingCtrl
 				}
 			}
 
-			if (BorderSelect || gridLinesHorizontal)
+			if (GridLinesVertical || gridLinesHorizontal)
 				DrawGridLines(e.Graphics, this.ClientRectangle);
 		}
 
 		private void DrawGridLines(Graphics g, Rectangle r)
 		{
-			if (BorderSelect)
+			if (GridLinesVertical)
 			{
 				for (int i = 0; i < this.List.Columns.Count; i++)
 				{
@@ -409,11 +407,9 @@ namespace torveTec.wdListingCtrl
 					break;
 
 				case (int)Win32.WM.WM_VSCROLL:
-					IntPtr WParam = m.WParam;
-					uint wParam = (uint)WParam.ToInt32();
 					// The low word of wParam holds the scroll request code, and the thumb position
 					// is read from SIF_TRACKPOS instead of the high word.
-					ScrollEventType scrollCode = (ScrollEventType)LoWord((int)wParam);
+					ScrollEventType scrollCode = (ScrollEventType)LoWord(m.WParam.ToInt32());
 
 					Win32.SCROLLINFO si = new Win32.SCROLLINFO();
 					si.cbSize = Marshal.SizeOf(si);
@@ -426,7 +422,7 @@ namespace torveTec.wdListingCtrl
 					m.Result = (IntPtr)0;
 					break;
 
-				case WM_HSCROLL:
+				case (int)Win32.WM.WM_HSCROLL:
 					base.WndProc(ref m);
 					// Horizontal scrolling moves the columns, so the footer is redrawn to match,
 					// and so is the focused row's rectangle.
@@ -761,11 +757,11 @@ namespace torveTec.wdListingCtrl
 					return;
 			}
 
-			// One wheel notch reports a delta of 120, so a notch moves DropLine rows. With
-			// DropLine 3 and height 18, one notch up gives delta 54. AutoScrollPosition.Y is
+			// One wheel notch reports a delta of 120, so a notch moves WheelScrollLines rows. With
+			// WheelScrollLines 3 and height 18, one notch up gives delta 54. AutoScrollPosition.Y is
 			// negative, so -90 + 54 = -36 and the new position is 36, while topRow goes from 5 to
 			// 2.
-			int rows = e.Delta * DropLine / 120;
+			int rows = e.Delta * WheelScrollLines / 120;
 			int delta = rows * itemHeight;
 			int pos = AutoScrollPosition.Y + delta;
 			topRow = Math.Max(0, topRow - delta / itemHeight);
@@ -826,10 +822,10 @@ namespace torveTec.wdListingCtrl
 
 			// The row under the point is computed from topRow and the y offset. Points below the
 			// last item give -1.
-			int iColumn = topRow + y / this.ItemHeight;
-			if (iColumn >= itemCollection.Count)
-				iColumn = -1;
-			return iColumn;
+			int iRow = topRow + y / this.ItemHeight;
+			if (iRow >= itemCollection.Count)
+				iRow = -1;
+			return iRow;
 		}
 
 		internal int ListHitTest(Point p)
@@ -855,7 +851,7 @@ namespace torveTec.wdListingCtrl
 			if (itemIndex != -1 && (Items[itemIndex].Flags & ItemFlag.Special) == ItemFlag.Special)
 				return;
 
-			if ((int)List.SelectionMode == (int)ListSelectionMode.Single)
+			if (List.SelectionMode == ListSelectionMode.Single)
 			{
 				DoRowSelect(itemIndex);
 			}
@@ -971,79 +967,79 @@ namespace torveTec.wdListingCtrl
 				return;
 
 			this.SuspendLayout();
-			foreach (EmbeddedControl col in List.EmbeddedControls)
+			foreach (EmbeddedControl ec in List.EmbeddedControls)
 			{
-				Rectangle r = this.List.GetColumnRectangle(col.Column, GetItemRect(col.Row));
+				Rectangle r = this.List.GetColumnRectangle(ec.Column, GetItemRect(ec.Row));
 
 				// Controls in rows above or below the view, or in hidden columns, are hidden
 				// instead of moved.
-				if (r.Top < 0 || !this.List.Columns[col.Column].Visible || r.Top > this.ClientRectangle.Height)
+				if (r.Top < 0 || !this.List.Columns[ec.Column].Visible || r.Top > this.ClientRectangle.Height)
 				{
-					col.Control.Visible = false;
+					ec.Control.Visible = false;
 					continue;
 				}
 				else
-					col.Control.Visible = true;
+					ec.Control.Visible = true;
 
-				switch (col.Dock)
+				switch (ec.Dock)
 				{
 					case wdDockStyle.Fill:
 						r.X = r.X + 2;
 						r.Width = r.Width - 2;
-						r.Y = r.Y + Math.Max(0, (r.Height - col.Control.Height) / 2);
+						r.Y = r.Y + Math.Max(0, (r.Height - ec.Control.Height) / 2);
 						r.Height = r.Height - 4;
 						break;
 					case wdDockStyle.Top:
-						r.Height = col.Control.Height;
+						r.Height = ec.Control.Height;
 						break;
 					case wdDockStyle.Left:
-						r.Width = Math.Min(r.Width - 2, col.Control.Width);
+						r.Width = Math.Min(r.Width - 2, ec.Control.Width);
 						break;
 					case wdDockStyle.Bottom:
-						r.Offset(0, r.Height - col.Control.Height);
-						r.Height = col.Control.Height;
+						r.Offset(0, r.Height - ec.Control.Height);
+						r.Height = ec.Control.Height;
 						break;
 					case wdDockStyle.Right:
-						r.Offset(r.Width - 2 - col.Control.Width, 0);
-						r.Width = Math.Min(r.Width - 2, col.Control.Width);
+						r.Offset(r.Width - 2 - ec.Control.Width, 0);
+						r.Width = Math.Min(r.Width - 2, ec.Control.Width);
 						break;
 					case wdDockStyle.VCentre:
-						r.Y = r.Y + Math.Max(0, (r.Height - col.Control.Height) / 2);
+						r.Y = r.Y + Math.Max(0, (r.Height - ec.Control.Height) / 2);
 						r.Height = r.Height - 4;
 						break;
 					case wdDockStyle.None:
-						r.Offset(0, (itemHeight - col.Control.Height) / 2);
-						r.Size = col.Control.Size;
+						r.Offset(0, (itemHeight - ec.Control.Height) / 2);
+						r.Size = ec.Control.Size;
 						break;
 					case wdDockStyle.HCentre: break;
 					case wdDockStyle.Center: break;
 					case wdDockStyle.Centre: break;
 					default: break;	
 				}
-				if (this.BorderSelect)
+				if (this.GridLinesVertical)
 					r.Width -= 2;
 
-				col.Control.Bounds = r;
+				ec.Control.Bounds = r;
 
-				if (!col.SelfColor)
+				if (!ec.SelfColor)
 				{
 					// The control's background follows the row's state: highlight when selected,
 					// otherwise RowColor2 for even rows and RowColor1 for odd rows.
-					if (this.List.SelectedIndices.Contains(col.Row))
-						col.Control.BackColor = highlightColor;
+					if (this.List.SelectedIndices.Contains(ec.Row))
+						ec.Control.BackColor = highlightColor;
 					else
-						if (col.Row % 2 == 0)
-							col.Control.BackColor = this.List.RowColor2;
+						if (ec.Row % 2 == 0)
+							ec.Control.BackColor = this.List.RowColor2;
 						else
-							col.Control.BackColor = this.List.RowColor1;
+							ec.Control.BackColor = this.List.RowColor1;
 				}
 				else
-					if(!(col.Control is ComboBox || col.Control is TextBox))
+					if(!(ec.Control is ComboBox || ec.Control is TextBox))
 					{
-						if (this.List.SelectedIndices.Contains(col.Row))
-							col.Control.BackColor = System.Drawing.SystemColors.Highlight;
+						if (this.List.SelectedIndices.Contains(ec.Row))
+							ec.Control.BackColor = System.Drawing.SystemColors.Highlight;
 						else
-							col.Control.BackColor = System.Drawing.SystemColors.Window;
+							ec.Control.BackColor = System.Drawing.SystemColors.Window;
 					}
 				
 			}
@@ -1118,7 +1114,7 @@ namespace torveTec.wdListingCtrl
 			{
 				// The focus first jumps over any skip rows above. If none is found, it stays put
 				// and the code below reselects the same row.
-				FindSkippedItemIndex1(itemIndex);//change itemindex to the previous if skip flag is true
+				FindSkippedItemIndexUp(itemIndex);//change itemindex to the previous if skip flag is true
 				if (this.List.SelectionMode == ListSelectionMode.Multiple)
 				{
 					if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
@@ -1216,7 +1212,7 @@ namespace torveTec.wdListingCtrl
 		}
 
 		//same as above, goes up
-		private void FindSkippedItemIndex1(int cItemIndex)
+		private void FindSkippedItemIndexUp(int cItemIndex)
 		{
 			int i =cItemIndex;
 			// The post-decrement leaves i at -1 when no selectable row is found above.

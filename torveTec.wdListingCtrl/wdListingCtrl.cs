@@ -165,14 +165,14 @@ using System.Runtime.CompilerServices;
 	
 		[Category("List"), DefaultValue(true), Description ("True for the control to draw the focus rectangle, fasle for OwnerDraw")]		
 		public bool DrawFocusRect  { 
-			get { return m_wdList._DrawItemSelection; }
-			set { m_wdList._DrawItemSelection = value; }
+			get { return m_wdList._DrawFocusRect; }
+			set { m_wdList._DrawFocusRect = value; }
 		}
 
 		[Category("List"), DefaultValue(false)]	
 		public bool GridLinesVertical {
-			get {return m_wdList.BorderSelect;} 
-			set { m_wdList.BorderSelect = value;}
+			get {return m_wdList.GridLinesVertical;} 
+			set { m_wdList.GridLinesVertical = value;}
 		}
 
 		[Category("List"), DefaultValue(false)]		
@@ -351,7 +351,7 @@ using System.Runtime.CompilerServices;
 		/// Returns the column located at the given screen point. 
 		/// This method returns null if no column was found.
 		/// </summary>
-		private lvColumn xGetColumn(Point pt) {
+		private lvColumn GetColumnAt(Point pt) {
 			Point pt2;
 			foreach(lvColumn col in Columns) {
 				if (col.Visible) {
@@ -452,7 +452,7 @@ using System.Runtime.CompilerServices;
 		/// Only columns from nCol on are moved. Columns before it keep their locations, so nLeft
 		/// must be the left edge of column nCol.
 		/// </summary>
-		internal void OnColumnVisibleChanged(int nCol, int nLeft) {
+		internal void MoveColumnsFrom(int nCol, int nLeft) {
 			int nX = nLeft;
 			//Start with the modified column to recalculate locations
 			for(int i=nCol; i < Columns.Count; i++) {
@@ -477,14 +477,13 @@ using System.Runtime.CompilerServices;
 		/// <summary>
 		/// Selects all items.
 		/// </summary>
-		/// <remarks>This method is only available for ListSelectionMode's MultiSimple and MultiExtended.</remarks>
 		public void SelectAll() {
 			m_wdList.SelectAllRows();
 		}
 		/// <summary>
 		/// Selects an item.
 		/// </summary>
-		/// <remarks>For MultiSimple and MultiExtended, this deselects all but defined item.</remarks>
+		/// <remarks>For Multiple, this deselects all but defined item.</remarks>
 		public void SelectItem(int index) {
 			m_wdList.DoRowSelect(index);
 		}
@@ -701,9 +700,9 @@ using System.Runtime.CompilerServices;
 		
 		internal void OnListMouseMove(int x, int y, int nItem)
 		{
-			// The list point is turned into screen coordinates because xGetColumn compares against
+			// The list point is turned into screen coordinates because GetColumnAt compares against
 			// each column in that column's own client space.
-			lvColumn col =xGetColumn(m_wdList.PointToScreen(new Point(x, y)));
+			lvColumn col =GetColumnAt(m_wdList.PointToScreen(new Point(x, y)));
 			ListMouseRowColumnEventArgs e = new ListMouseRowColumnEventArgs(x, y, nItem, col, MouseButtons.None);
 			OnListMouseMove(e);
 		}
@@ -737,8 +736,8 @@ using System.Runtime.CompilerServices;
 			}
 		}
 		
-		internal void OnListDragOver(int x, DragEventArgs e) {
-			ListDragEventArgs re = new ListDragEventArgs(x, e);
+		internal void OnListDragOver(int index, DragEventArgs e) {
+			ListDragEventArgs re = new ListDragEventArgs(index, e);
 			// On drag-over, the overridable hook runs before the public event. On drop, the order
 			// is the other way round.
 			DoDragOver(re);
@@ -753,8 +752,8 @@ using System.Runtime.CompilerServices;
 			}
 		}
 		
-		internal void OnListDragDrop(int x, DragEventArgs e) {
-			ListDragEventArgs re = new ListDragEventArgs(x, e);
+		internal void OnListDragDrop(int index, DragEventArgs e) {
+			ListDragEventArgs re = new ListDragEventArgs(index, e);
 			// On drop, subscribers see the event before DoListDragDrop runs.
 			OnListDragDrop(re);
 			DoListDragDrop(re);

@@ -10,7 +10,7 @@ namespace torveTec.wdListingCtrl
 	public class wdTreeListCtrl : wdListingCtrl
 	{
 		private int lastTargetIndex = -1;
-		private Timer t = new Timer ();
+		private Timer dragHoverTimer = new Timer ();
 		private Pen linkPen;
 		private int glyphSize = 10;
 		private int subItemIndent = 20;
@@ -20,14 +20,14 @@ namespace torveTec.wdListingCtrl
 			InitializeComponent ();
 			SelectionMode = ListSelectionMode.Single;
 			_treeData = new wdTreeNode ();
-			al = new ArrayList ();
+			ancestors = new ArrayList ();
 			this.DrawItem += new DrawItem (this.wdTreeListCtrl_DrawItem);
 			ListMouseDown += new ListMouseDownEventHandler (this.wdTreeListCtrl_ListMouseDown);
 			ListControl.KeyDown += new KeyEventHandler (this.wdTreeListCtrl_KeyDown);
 			ListControl.DragLeave += new EventHandler (this.wdTreeListCtrl_DragLeave);
-			t.Tick += new EventHandler (this.t_Tick);
+			dragHoverTimer.Tick += new EventHandler (this.dragHoverTimer_Tick);
 			// The drag hover delay before auto-expanding is in milliseconds.
-			t.Interval = 500;
+			dragHoverTimer.Interval = 500;
 		}
 
 		[Category ("wdTreeListCtrl")]
@@ -68,7 +68,7 @@ namespace torveTec.wdListingCtrl
 				ItemDemoted(this, e);
 		}
 
-		ArrayList al;
+		ArrayList ancestors;
 		wdTreeNode _treeData;
 		wdTreeNode _dragNode = null;
 
@@ -338,8 +338,7 @@ namespace torveTec.wdListingCtrl
 			sf.LineAlignment = System.Drawing.StringAlignment.Center;
 			// Set a default rectangle on our text
 			Rectangle tb = GetColumnRectangle (0, e.Bounds);
-			int LeftExX = GetLeftExtent (node); 
-			tb.X = LeftExX;
+			tb.X = GetLeftExtent (node);
 
 			if ( (e.State & DrawItemState.Selected) == DrawItemState.Selected )
 			{
@@ -425,7 +424,7 @@ namespace torveTec.wdListingCtrl
 					components.Dispose();
 				}
 				LinkPen = null;
-				t.Dispose ();
+				dragHoverTimer.Dispose ();
 			}
 			base.Dispose( disposing );
 		}
@@ -495,7 +494,7 @@ namespace torveTec.wdListingCtrl
 			// Only targets with children start the timer that auto-expands them.
 			if (node.HasSubItems ())
 			{
-				t.Start ();
+				dragHoverTimer.Start ();
 			}
 			lastTargetIndex = e.Index;
 			this.ListControl.Refresh ();
@@ -520,7 +519,7 @@ namespace torveTec.wdListingCtrl
 			DoMoveNode (_dragNode, GetDropTargetNode ());
 			_dragNode = null;
 			DropTargetIndex = -1;
-			t.Stop ();
+			dragHoverTimer.Stop ();
 			this.ListControl.Refresh ();
 		}
 
@@ -745,10 +744,10 @@ namespace torveTec.wdListingCtrl
 			{
 				wdTreeNode parent = null;
 
-				// al only stores ancestors, not node
-				for (int i = 1; i < al.Count; i++)
+				// ancestors only stores ancestors, not node
+				for (int i = 1; i < ancestors.Count; i++)
 				{
-					parent = (wdTreeNode) al [i];
+					parent = (wdTreeNode) ancestors [i];
 					
 					index = GetNodeListIndex (parent);
 					ExpandTreeNode (parent, index);
@@ -756,7 +755,7 @@ namespace torveTec.wdListingCtrl
 				index = GetNodeListIndex (node);
 				SelectItem (index);
 			}
-			al.Clear ();
+			ancestors.Clear ();
 			return index;
 		}
 
@@ -795,7 +794,7 @@ namespace torveTec.wdListingCtrl
 
 			for (i = 0; i < node.ParentNode.SubItems.Count; i++)
 			{
-				iNode = node.ParentNode.SubItems [i] as wdTreeNode;
+				iNode = node.ParentNode.SubItems [i];
 				if (iNode.Text.CompareTo (node.Text) > 0)
 				{
 					targetIndex = i;
@@ -946,13 +945,13 @@ namespace torveTec.wdListingCtrl
 		}
 
 		//
-		// Recursive function to find a node by its tag.  al collects the ancestors of the match,
+		// Recursive function to find a node by its tag.  ancestors collects the ancestors of the match,
 		// starting with TreeData.  Returns null if no match found.
 		//
 		public wdTreeNode FindNode (wdTreeNode parentNode, object id)
 		{
 			wdTreeNode tmp = null;
-			al.Add (parentNode);
+			ancestors.Add (parentNode);
 			foreach (wdTreeNode node in parentNode.SubItems)
 			{
 				if (id.Equals (node.Tag))
@@ -969,7 +968,7 @@ namespace torveTec.wdListingCtrl
 			}
 			// There was no match on this node. back out.
 			if (tmp == null)
-				al.Remove (parentNode);
+				ancestors.Remove (parentNode);
 			return tmp;
 		}
 
@@ -1043,7 +1042,7 @@ namespace torveTec.wdListingCtrl
 		private wdTreeNode FindNode (wdTreeNode parentNode, string nodeText)
 		{
 			wdTreeNode tmp = null;
-			al.Add (parentNode);
+			ancestors.Add (parentNode);
 			foreach (wdTreeNode node in parentNode.SubItems)
 			{
 				// This matches on a prefix, so the first node in depth-first order whose Text
@@ -1062,7 +1061,7 @@ namespace torveTec.wdListingCtrl
 			}
 			// There was no match on this node. back out.
 			if (tmp == null)
-				al.Remove (parentNode);
+				ancestors.Remove (parentNode);
 			return tmp;
 		}
 
@@ -1110,13 +1109,13 @@ namespace torveTec.wdListingCtrl
 
 		private void wdTreeListCtrl_DragLeave (object sender, System.EventArgs e)
 		{
-			t.Stop ();
+			dragHoverTimer.Stop ();
 			lastTargetIndex = -1;
 			DropTargetIndex = -1;
 			this.ListControl.Refresh ();
 		}
 
-		private void t_Tick (object sender, System.EventArgs e)
+		private void dragHoverTimer_Tick (object sender, System.EventArgs e)
 		{
 			int i = DropTargetIndex;
 			// The hover timer expands a collapsed target only if the pointer is still over the
@@ -1130,7 +1129,7 @@ namespace torveTec.wdListingCtrl
 				}
 				this.ListControl.Refresh ();
 			}
-			t.Stop ();
+			dragHoverTimer.Stop ();
 		}
 
 		/// <summary>
