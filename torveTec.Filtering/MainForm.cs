@@ -34,7 +34,7 @@ namespace torveTec.Filtering
 		PrintPreviewer _printManager = new PrintPreviewer();
 		Timer _pauseTimer = new Timer();
 		HelpProvider _helpProvider = new HelpProvider();
-		int _systemId;
+		int _systemProviderId;
 		int _warrantyPolicyId;
 
 		IContainer components;
@@ -144,10 +144,10 @@ namespace torveTec.Filtering
 		{
 			get { return _helpProvider; }
 		}
-		public int ActiveTab
+		public int SystemProviderId
 		{
-			get { return _systemId; }
-			set { _systemId = value; }
+			get { return _systemProviderId; }
+			set { _systemProviderId = value; }
 		}
 		public int ActivePage
 		{
@@ -819,7 +819,7 @@ namespace torveTec.Filtering
 		}
 		private void CoreSection()
 		{
-			// Finds or creates the "#System#" provider and keeps its ID in ActiveTab for the
+			// Finds or creates the "#System#" provider and keeps its ID in SystemProviderId for the
 			// warranty policy.
 			DataRow[] rows = _dataset.ProviderTable.Select("Name = '#System#'");
 			if (rows.Length == 0)
@@ -830,12 +830,12 @@ namespace torveTec.Filtering
 				provider.EndEdit();
 				// The ID is read after EndEdit but before Rows.Add, so it relies on the table
 				// assigning the key when the row is created.
-				ActiveTab = (int)provider["ID"];
+				SystemProviderId = (int)provider["ID"];
 				_dataset.ProviderTable.Rows.Add(provider);
 			}
 			else
 			{
-				ActiveTab = (int)rows[0]["ID"];
+				SystemProviderId = (int)rows[0]["ID"];
 			}
 		}
 		private void ManufacturerWarranty()
@@ -853,7 +853,7 @@ namespace torveTec.Filtering
 				policy["Type"] = 1;
 				// The warranty policy is tied to the "#System#" provider, so CoreSection must run
 				// before this method.
-				policy["Provider_id"] = ActiveTab;
+				policy["Provider_id"] = SystemProviderId;
 				policy.EndEdit();
 				// ActivePage keeps this policy's id; GetWarrantyStatus uses it to tell warranties
 				// carrying their own expiry date from those covered by a policy.

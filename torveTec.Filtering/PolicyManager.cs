@@ -252,10 +252,10 @@ namespace torveTec.Filtering
 			// so the first row is made current before the filter.
 			bindingManager.Position=0;
 			PolicyView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActivePage);
-			dataSet.PolicyTable.Columns["PROVIDER_ID"].DefaultValue=(TopLevelControl as MainForm).ActiveTab;
+			dataSet.PolicyTable.Columns["PROVIDER_ID"].DefaultValue=(TopLevelControl as MainForm).SystemProviderId;
 			// With no provider to choose, Save writes the #System# one rather than none.
-			cbProvider.DataBindings[0].DataSourceNullValue=(TopLevelControl as MainForm).ActiveTab;
-			((DataView)cbProvider.DataSource).RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActiveTab);
+			cbProvider.DataBindings[0].DataSourceNullValue=(TopLevelControl as MainForm).SystemProviderId;
+			((DataView)cbProvider.DataSource).RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).SystemProviderId);
 			this.UpdateButtons();
 		}
 

@@ -438,8 +438,8 @@ namespace torveTec.Filtering
 		{
 			dataSet=parentR;
 			// Keeps the default provider out of this list, so it cannot be edited or deleted here.
-			// With ActiveTab 1 the filter is "ID <> 1".
-			string s=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActiveTab);
+			// With SystemProviderId 1 the filter is "ID <> 1".
+			string s=string.Format("ID <> {0}",(TopLevelControl as MainForm).SystemProviderId);
 			ProviderView=new DataView(dataSet.ProviderTable,s,"NAME",DataViewRowState.CurrentRows);
 
 			// Clearing first is needed because binding the same property twice throws when
@@ -463,7 +463,7 @@ namespace torveTec.Filtering
 
 		internal void ResetFilter()
 		{
-			ProviderView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActiveTab);
+			ProviderView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).SystemProviderId);
 			bindingManager.Position=0;
 			this.UpdateButtons();
 		}

@@ -161,8 +161,8 @@ namespace torveTec.Tests.App
                 var plaque = Field<wdPlaquePanel>(form, "plaqueExpiry");
                 var tip = Field<ToolTip>(form, "toolTip");
                 var policies = form.Data.PolicyTable;
-                policies.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddDays(-1), 0m, 0, form.ActiveTab);
-                policies.Rows.Add(null, "Car", "2", "", "", DateTime.Today.AddDays(5), 0m, 0, form.ActiveTab);
+                policies.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddDays(-1), 0m, 0, form.SystemProviderId);
+                policies.Rows.Add(null, "Car", "2", "", "", DateTime.Today.AddDays(5), 0m, 0, form.SystemProviderId);
                 form.UpdateStatusPanel();
                 Assert.True(plaque.Visible);
                 Assert.Equal(Color.LightSalmon, plaque.PanelColor);
@@ -190,8 +190,8 @@ namespace torveTec.Tests.App
                 form.NewFile();
                 var plaque = Field<wdPlaquePanel>(form, "plaqueExpiry");
                 var policies = form.Data.PolicyTable;
-                int home = (int)policies.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddDays(5), 0m, 0, form.ActiveTab)["ID"];
-                policies.Rows.Add(null, "Car", "2", "", "", DateTime.Today.AddYears(1), 0m, 0, form.ActiveTab);
+                int home = (int)policies.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddDays(5), 0m, 0, form.SystemProviderId)["ID"];
+                policies.Rows.Add(null, "Car", "2", "", "", DateTime.Today.AddYears(1), 0m, 0, form.SystemProviderId);
                 SaveAs(form, Path.Combine(dir, "policies.pio")); // the deleted row stays in its table until the next save
                 Assert.True(plaque.Visible);
                 PolicyManager manager = form.Detail.GetPolicyManager();
@@ -201,7 +201,7 @@ namespace torveTec.Tests.App
                 Field<Button>(manager, "btnDelete").PerformClick();
                 Assert.NotNull(asked());
                 Assert.False(plaque.Visible);
-                policies.Rows.Add(null, "Boat", "3", "", "", DateTime.Today.AddDays(1), 0m, 0, form.ActiveTab);
+                policies.Rows.Add(null, "Boat", "3", "", "", DateTime.Today.AddDays(1), 0m, 0, form.SystemProviderId);
                 Assert.Equal("Expires Soon", plaque.Caption);
                 Assert.True(plaque.Visible);
                 Field<Timer>(form.Detail.GetPout(), "_timer").Stop(); // the open pout's timer outlives the form

@@ -85,7 +85,7 @@ namespace torveTec.Tests.App
                 policy["NAME"] = "Home";
                 policy["TYPE"] = 0;
                 policy["EXPIRES"] = DateTime.Today.AddYears(1);
-                policy["PROVIDER_ID"] = main.ActiveTab;
+                policy["PROVIDER_ID"] = main.SystemProviderId;
                 ds.PolicyTable.Rows.Add(policy);
                 DataRow heir = ds.BeneficiaryTable.Rows.Add(null, "Ann", "", "Lee");
                 Add(main, "Kettle");

@@ -34,7 +34,7 @@ namespace torveTec.Tests.App
                 InventoryDataSet.ItemsRow[] rows = Rows(form);
                 rows[0]["LOCATION_ID"] = 2;
                 foreach (InventoryDataSet.ItemsRow row in rows) row.VALUE = 20;
-                int policy = (int)form.Data.PolicyTable.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddYears(1), 0m, 0, form.ActiveTab)["ID"];
+                int policy = (int)form.Data.PolicyTable.Rows.Add(null, "Home", "1", "", "", DateTime.Today.AddYears(1), 0m, 0, form.SystemProviderId)["ID"];
                 int heir = (int)form.Data.BeneficiaryTable.Rows.Add(null, "Ann", "", "Lee")["ID"];
                 Ui.Call(form, "OnShowReport", null, EventArgs.Empty);
                 form.Report.BaseFilter = "LOCATION_ID = 0";

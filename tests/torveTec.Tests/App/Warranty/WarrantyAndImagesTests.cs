@@ -29,7 +29,7 @@ namespace torveTec.Tests.App
             policy["NAME"] = "Extended";
             policy["TYPE"] = 1;
             policy["EXPIRES"] = DateTime.Today.AddDays(5);
-            policy["PROVIDER_ID"] = main.ActiveTab;
+            policy["PROVIDER_ID"] = main.SystemProviderId;
             ds.PolicyTable.Rows.Add(policy);
             WarrantyControl ctrl = Modal.Find<WarrantyControl>(main, "_warrantyCtrl");
             torveTec.wdListingCtrl.wdListingCtrl list = Modal.Find<torveTec.wdListingCtrl.wdListingCtrl>(ctrl, "listCtrl1");
