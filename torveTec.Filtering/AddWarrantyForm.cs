@@ -44,7 +44,7 @@ namespace torveTec.Filtering
 
 			// Warranty policies only; the system "Manufacturers Warranty" policy is offered by its
 			// own button instead.
-			string filter = string.Format("TYPE = {0} AND ID <> {1}", (int)CoverageType.Warranty, owner.ActivePage);
+			string filter = string.Format("TYPE = {0} AND ID <> {1}", (int)CoverageType.Warranty, owner.WarrantyPolicyId);
 			cbPolicy.DataSource = new DataView(owner.Data.PolicyTable, filter, "NAME", DataViewRowState.CurrentRows);
 			cbPolicy.DisplayMember = "NAME";
 			cbPolicy.ValueMember = "ID";

@@ -149,7 +149,7 @@ namespace torveTec.Filtering
 			get { return _systemProviderId; }
 			set { _systemProviderId = value; }
 		}
-		public int ActivePage
+		public int WarrantyPolicyId
 		{
 			get { return _warrantyPolicyId; }
 			set { _warrantyPolicyId = value; }
@@ -253,7 +253,7 @@ namespace torveTec.Filtering
 				// A warranty under any other policy takes that policy's expiry date. Only one
 				// under the manufacturer's warranty policy uses its own Expires field, and it is
 				// skipped when that field is null.
-				if (warranty.POLICY_ID != ActivePage)
+				if (warranty.POLICY_ID != WarrantyPolicyId)
 				{
 					InventoryDataSet.PolicyRow policy = (InventoryDataSet.PolicyRow)warranty.GetParentRow("FK_POLICY_WARRANTY");
 					expires = policy.EXPIRES;
@@ -855,14 +855,14 @@ namespace torveTec.Filtering
 				// before this method.
 				policy["Provider_id"] = SystemProviderId;
 				policy.EndEdit();
-				// ActivePage keeps this policy's id; GetWarrantyStatus uses it to tell warranties
+				// WarrantyPolicyId keeps this policy's id; GetWarrantyStatus uses it to tell warranties
 				// carrying their own expiry date from those covered by a policy.
-				ActivePage = (int)policy["id"];
+				WarrantyPolicyId = (int)policy["id"];
 				_dataset.PolicyTable.Rows.Add(policy);
 			}
 			else
 			{
-				ActivePage = (int)rows[0]["id"];
+				WarrantyPolicyId = (int)rows[0]["id"];
 			}
 		}
 		private void NewDataset()

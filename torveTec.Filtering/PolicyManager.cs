@@ -8,7 +8,7 @@ namespace torveTec.Filtering
 {
 	/// <summary>
 	/// PolicyManager lets the user browse, add, edit and delete policies. The manufacturer's
-	/// warranty policy (MainForm.ActivePage) is kept out of the list.
+	/// warranty policy (MainForm.WarrantyPolicyId) is kept out of the list.
 	/// </summary>
 	public class PolicyManager : UserControl
 	{
@@ -251,7 +251,7 @@ namespace torveTec.Filtering
 			// Mono's CurrencyManager keeps a position past the end when a filter hides rows,
 			// so the first row is made current before the filter.
 			bindingManager.Position=0;
-			PolicyView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActivePage);
+			PolicyView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).WarrantyPolicyId);
 			dataSet.PolicyTable.Columns["PROVIDER_ID"].DefaultValue=(TopLevelControl as MainForm).SystemProviderId;
 			// With no provider to choose, Save writes the #System# one rather than none.
 			cbProvider.DataBindings[0].DataSourceNullValue=(TopLevelControl as MainForm).SystemProviderId;

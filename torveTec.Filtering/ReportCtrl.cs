@@ -1358,7 +1358,7 @@ namespace torveTec.Filtering
                 DateTime dtx;
                 // A warranty tied to a policy takes that policy's expiry. A standalone warranty
                 // uses its own date, unless it has none.
-                if (item.POLICY_ID != mainForm.ActivePage)
+                if (item.POLICY_ID != mainForm.WarrantyPolicyId)
                 {
                     InventoryDataSet.PolicyRow pol = (InventoryDataSet.PolicyRow)item.GetParentRow("FK_POLICY_WARRANTY");
                     dtx = pol.EXPIRES;

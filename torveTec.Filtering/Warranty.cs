@@ -51,7 +51,7 @@ namespace torveTec.Filtering
         private int lvidWarranty
         {
             //fetch the non-changeable, ManufWarranty ID
-            get { return ((MainForm) this.TopLevelControl).ActivePage; }
+            get { return ((MainForm) this.TopLevelControl).WarrantyPolicyId; }
         }
         private bool IsManufWarranty
         {

@@ -170,7 +170,7 @@ namespace torveTec.Tests.App
                 Assert.Equal("Policy Expired  ", tip.GetToolTip(plaque));
 
                 AddItem(form, "Fridge");
-                form.Data.WarrantyTable.Rows.Add(null, 0, form.ActivePage, "1 year", DateTime.Today.AddDays(-1));
+                form.Data.WarrantyTable.Rows.Add(null, 0, form.WarrantyPolicyId, "1 year", DateTime.Today.AddDays(-1));
                 form.UpdateStatusPanel();
                 Assert.Equal(Color.Tomato, plaque.PanelColor);
                 Assert.Equal("Policy Expired Warranty Expired", tip.GetToolTip(plaque));

@@ -153,7 +153,7 @@ namespace torveTec.Tests.App
                 Assert.Equal("Desk lamp", ds.ItemsTable.Rows[1]["MODEL"]);
 
                 // deleting the lamp takes its warranty and its images with it
-                ds.WarrantyTable.Rows.Add(null, ds.ItemsTable.Rows[1]["ID"], main.ActivePage, "1 year", DateTime.Today);
+                ds.WarrantyTable.Rows.Add(null, ds.ItemsTable.Rows[1]["ID"], main.WarrantyPolicyId, "1 year", DateTime.Today);
                 ds.ImageTable.Rows.Add(null, ds.ItemsTable.Rows[1]["ID"], "lamp.jpg", "");
                 Func<string> asked = Message();
                 Press(items, "btnDelete");

@@ -64,13 +64,13 @@ namespace torveTec.Tests.App
                 Modal.Find<Button>(d, "btnOK").PerformClick();
             });
             Ui.Call(ctrl, "btnEdit_Click", null, EventArgs.Empty);
-            Assert.Equal("2 years", ds.WarrantyTable.Select("POLICY_ID = " + main.ActivePage)[0]["TERM"]);
+            Assert.Equal("2 years", ds.WarrantyTable.Select("POLICY_ID = " + main.WarrantyPolicyId)[0]["TERM"]);
             Assert.Equal(ItemFlag.None, list.Items[0].Flags);
 
             list.SelectItem(1);
             Modal.WhenShown<wdMsgBox>(m => Modal.Find<Button>(m, "button1").PerformClick());
             Ui.Call(ctrl, "btnRemove_Click", null, EventArgs.Empty);
-            Assert.Equal(new[] { main.ActivePage }, ds.WarrantyTable.Select().Select(r => (int)r["POLICY_ID"]));
+            Assert.Equal(new[] { main.WarrantyPolicyId }, ds.WarrantyTable.Select().Select(r => (int)r["POLICY_ID"]));
             Assert.Equal(1, list.Items.Count);
             // the removed row leaves nothing selected to edit, and a double-click on the blank list edits nothing
             Assert.False(Modal.Find<Button>(ctrl, "btnEdit").Enabled);
@@ -91,7 +91,7 @@ namespace torveTec.Tests.App
                 {
                     DataRow warranty = ds.WarrantyTable.NewRow();
                     warranty["ITEM_ID"] = items[i];
-                    warranty["POLICY_ID"] = main.ActivePage;
+                    warranty["POLICY_ID"] = main.WarrantyPolicyId;
                     warranty["TERM"] = (i + 1) + " years";
                     warranty["EXPIRES"] = DateTime.Today.AddYears(i + 1);
                     ds.WarrantyTable.Rows.Add(warranty);
