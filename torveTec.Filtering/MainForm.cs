@@ -329,11 +329,11 @@ namespace torveTec.Filtering
 			base.OnShown(e);
 			if(PIOSettings.FirstRunRecorded)
 			{
-				this.Try();
+				this.ShowWelcome();
 			}
 			if(PIOSettings.TipsAtStartup)
 			{
-				this.Today();
+				this.ShowTips();
 			}
 		}
 		/// <summary>
@@ -356,7 +356,7 @@ namespace torveTec.Filtering
 			}
 			_itemPanel.Startup();
 			_reportPanel.InitEvents();
-			this.Startup();
+			this.RestoreWindowPosition();
 			HelpSetup();
 			return true;
 		}
@@ -593,7 +593,7 @@ namespace torveTec.Filtering
 		}
 		void OnMenuTips(object sender, EventArgs e)
 		{
-            Today();
+            ShowTips();
 		}
 		void OnMenuRegister(object sender, EventArgs e)
 		{
@@ -764,17 +764,17 @@ namespace torveTec.Filtering
 		{
 			this.Text = string.Format("PIO 2 - {0}", Path.GetFileNameWithoutExtension(PIOSettings.DataFile));
 		}
-		void Today()
+		void ShowTips()
 		{
-			wdTips today = new wdTips();
-			today.Text = "PIO Tips";
-			today.AtStartUp = PIOSettings.TipsAtStartup;
-			today.ShowDialog(this);
-			PIOSettings.TipsAtStartup = today.AtStartUp;
+			wdTips tips = new wdTips();
+			tips.Text = "PIO Tips";
+			tips.AtStartUp = PIOSettings.TipsAtStartup;
+			tips.ShowDialog(this);
+			PIOSettings.TipsAtStartup = tips.AtStartUp;
 		}
 		#endregion
 		#region MANAGEMENT=====================================
-		void Try()
+		void ShowWelcome()
 		{
 			WelcomeDialog dialog = new WelcomeDialog(this);
 			dialog.ShowDialog();
@@ -784,7 +784,7 @@ namespace torveTec.Filtering
 			RegistrationForm registration = new RegistrationForm(this);
 			registration.ShowDialog();
 		}
-		private void Startup()
+		private void RestoreWindowPosition()
 		{
 			if (PIOSettings.WindowPos == null || PIOSettings.WindowPos == "")
 			{
@@ -811,7 +811,7 @@ namespace torveTec.Filtering
 			if (state == FormWindowState.Minimized)
 			{
 				PIOSettings.WindowPos = "";
-				// A minimized window's bounds are not kept; an empty string makes Startup fall
+				// A minimized window's bounds are not kept; an empty string makes RestoreWindowPosition fall
 				// back to 610x450 centred on screen.
 				return;
 			}
