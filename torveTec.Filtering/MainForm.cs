@@ -523,7 +523,7 @@ namespace torveTec.Filtering
 				_reportPanel.PrintPreview();
 			}
 		}
-		void OnMenuSummary(object sender, EventArgs e)
+		void OnMenuPrint(object sender, EventArgs e)
 		{
 			if(_itemPanel.Enabled)
 			{
@@ -630,7 +630,7 @@ namespace torveTec.Filtering
 			Workspace = new DataFileStore(this); // a new file starts without a password
 			StartFile();
 			NewDataset();
-			CoreSection();
+			EnsureSystemProvider();
 			ManufacturerWarranty();
 			_new = true;
 			Display(true);
@@ -649,10 +649,10 @@ namespace torveTec.Filtering
 			PIOSettings.DataFile = xmlFilePath;
 			StartFile();
 			// LoadDataFile returning false means the file was not read. Display then clears
-			// DataFile and hides the panels, and any rows added by CoreSection and
+			// DataFile and hides the panels, and any rows added by EnsureSystemProvider and
 			// ManufacturerWarranty are rejected.
 			bool fileExists = Workspace.LoadDataFile();
-			CoreSection();
+			EnsureSystemProvider();
 			ManufacturerWarranty();
 			Display(fileExists);
 			if(fileExists)
@@ -677,7 +677,7 @@ namespace torveTec.Filtering
 			StartFile();
 			if (import.Start())
 			{
-				CoreSection();
+				EnsureSystemProvider();
 				ManufacturerWarranty();
 				_new = true;
 				// The imported data must be saved under a new name before the import is completed;
@@ -817,7 +817,7 @@ namespace torveTec.Filtering
 			}
 			PIOSettings.WindowPos = string.Format("{0},{1},{2},{3},{4}", this.Left, this.Top, this.Width, this.Height, (int)state);
 		}
-		private void CoreSection()
+		private void EnsureSystemProvider()
 		{
 			// Finds or creates the "#System#" provider and keeps its ID in SystemProviderId for the
 			// warranty policy.
@@ -851,7 +851,7 @@ namespace torveTec.Filtering
 				policy["Expires"] = DateTime.Today;
 				policy["sum_insured"] = 0;
 				policy["Type"] = 1;
-				// The warranty policy is tied to the "#System#" provider, so CoreSection must run
+				// The warranty policy is tied to the "#System#" provider, so EnsureSystemProvider must run
 				// before this method.
 				policy["Provider_id"] = SystemProviderId;
 				policy.EndEdit();
@@ -1058,7 +1058,7 @@ namespace torveTec.Filtering
 			menuItemPrint.ShortcutKeys = Keys.Control | Keys.P;
 			menuItemPrint.Size = new Size(192, 22);
 			menuItemPrint.Text = "&Print";
-			menuItemPrint.Click += new EventHandler(OnMenuSummary);
+			menuItemPrint.Click += new EventHandler(OnMenuPrint);
 			// menuSeparator1
 			menuSeparator1.Name = "toolStripSeparator1";
 			menuSeparator1.Size = new Size(189, 6);

@@ -205,7 +205,7 @@ namespace torveTec.Tests.App
                 WhenDrawn(report, p => Field<Button>(p, "btnClose").PerformClick());
                 Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
                 AnswerPrint();
-                Ui.Call(form, "OnMenuSummary", null, EventArgs.Empty);
+                Ui.Call(form, "OnMenuPrint", null, EventArgs.Empty);
                 WhenDrawn(report, p => { AnswerPrint(); Field<Button>(p, "btnPrint").PerformClick(); Field<Button>(p, "btnClose").PerformClick(); });
                 Ui.Call(form, "OnPrintManager", null, EventArgs.Empty);
                 Assert.Equal(new[] { true, false, true, false }, printed);

@@ -256,7 +256,7 @@ namespace torveTec.Tests.App
                 app.Start();
                 app.Menu("OnFileSave");
                 app.Answer = f => f.Close();
-                app.Menu("OnMenuSummary");
+                app.Menu("OnMenuPrint");
                 app.Menu("OnExit");
                 Assert.True(app.Main.IsDisposed);
             }
