@@ -19,13 +19,13 @@ namespace torveTec.Filtering
 	/// </summary>
 	public class MainForm : Form
 	{
-		const string DataFile = "pio";
+		const string DataFileExtension = "pio";
 		const string DataFilter = "PIO Data files (*.pio)|*.pio";
 		const string licenceError = "Licence missing";
 		const string appError = "Application Error";
 		const string termError = "PIO cannot continue\nand will now exit";
 		string _licenceFileName = "PIO.Licence";
-		bool _refreshing = false;
+		bool _loading = false;
 		bool _new;
 		InventoryDataSet _dataset;
 		LicenceChecker _licence;
@@ -83,8 +83,8 @@ namespace torveTec.Filtering
 		//PROPERTIES***************************************************
 		internal bool IsLoading
 		{
-			get { return _refreshing; }
-			set { _refreshing = value; }
+			get { return _loading; }
+			set { _loading = value; }
 		}
 		internal InventoryDataSet Data
 		{
@@ -635,18 +635,18 @@ namespace torveTec.Filtering
 			_new = true;
 			Display(true);
 		}
-		void OpenFile(string xmlFilePath)
+		void OpenFile(string filePath)
 		{
 			// A wrong or cancelled password leaves the current dataset untouched and hides only
 			// the lower panel.
-			if (!Workspace.CheckArchivePassword(xmlFilePath))
+			if (!Workspace.CheckArchivePassword(filePath))
 			{
 				this.Text = "PIO 2";
 				lowerPanel.Visible = false;
 				return;
 			}
 			IsLoading = true;
-			PIOSettings.DataFile = xmlFilePath;
+			PIOSettings.DataFile = filePath;
 			StartFile();
 			// LoadDataFile returning false means the file was not read. Display then clears
 			// DataFile and hides the panels, and any rows added by EnsureSystemProvider and
@@ -728,7 +728,7 @@ namespace torveTec.Filtering
 					SaveFileDialog Browse = new SaveFileDialog();
 					Browse.InitialDirectory = PIOSettings.PioFolder;
 					Browse.AddExtension = true;
-					Browse.DefaultExt = DataFile;
+					Browse.DefaultExt = DataFileExtension;
 					Browse.Filter = DataFilter;
 					if (Browse.ShowDialog(this) == DialogResult.OK)
 					{
