@@ -20,7 +20,7 @@ namespace torveTec.Filtering {
 		/// <summary>
 		/// The valuation date written to VALUED when UseDate is set.
 		/// </summary>
-		public DateTime PurchaseDate {
+		public DateTime ValuationDate {
 			get { return this.dtpValued.Value.Date; }
 		}
 		public bool SetVType {

@@ -1480,7 +1480,7 @@ namespace torveTec.Filtering
                 Decimal vv = 0;
                 Decimal percent = cdf.Percent;
                 bool useDate = cdf.UseDate;
-                DateTime valued = cdf.PurchaseDate;
+                DateTime valued = cdf.ValuationDate;
                 bool setVT = cdf.SetVType;
                 int vtCode = cdf.VTCode;
 
