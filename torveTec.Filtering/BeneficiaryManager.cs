@@ -183,7 +183,7 @@ namespace torveTec.Filtering
 		/// TopLevelControl must already be a MainForm, so call this only after the control is
 		/// placed on it.
 		/// </summary>
-		internal void ShowHelp()
+		internal void InitializeHelp()
 		{
 			(TopLevelControl as MainForm).HelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
 			(TopLevelControl as MainForm).HelpProvider.SetHelpKeyword(this, @"Managers");

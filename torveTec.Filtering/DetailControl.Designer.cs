@@ -81,7 +81,7 @@ namespace torveTec.Filtering {
 			this.GetLocationManager().RegisterHelp();
 			this.GetProviderManager().InitializeHelp();
 			this.GetPolicyManager().ConfigureHelp();
-			this.GetBeneficiaryManager().ShowHelp();
+			this.GetBeneficiaryManager().InitializeHelp();
 		}
 
 		internal void SetDataSet(ref InventoryDataSet data) {
