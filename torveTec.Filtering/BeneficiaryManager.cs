@@ -121,17 +121,17 @@ namespace torveTec.Filtering
 			InitializeComponent();
 		}
 
-		private void OnButtonClick(object dto, EventArgs ea)
+		private void OnButtonClick(object sender, EventArgs ea)
 		{
-			if(dto.Equals(btnFirst))
+			if(sender.Equals(btnFirst))
 				bindingManager.Position=0;
-			else if(dto.Equals(btnLast))
+			else if(sender.Equals(btnLast))
 				bindingManager.Position=bindingManager.Count-1;
-			else if(dto.Equals(btnPrev))
+			else if(sender.Equals(btnPrev))
 				bindingManager.Position=Math.Max(0,bindingManager.Position-1);
-			else if(dto.Equals(btnNext))
+			else if(sender.Equals(btnNext))
 				bindingManager.Position=Math.Min(bindingManager.Count-1,bindingManager.Position+1);
-			else if(dto.Equals(btnNew))
+			else if(sender.Equals(btnNew))
 			{
 				bindingManager.AddNew();
 				isAdding=true;
@@ -139,7 +139,7 @@ namespace torveTec.Filtering
 				tbFirst.Focus();
 				return;
 			}
-			else if(dto.Equals(btnDelete))
+			else if(sender.Equals(btnDelete))
 			{
 				DataRowView heir=(DataRowView)bindingManager.Current;
 				string s=string.Format(
@@ -153,12 +153,12 @@ namespace torveTec.Filtering
 					bindingManager.RemoveAt(bindingManager.Position);
 				}
 			}
-			else if(dto.Equals(btnCancel))
+			else if(sender.Equals(btnCancel))
 			{
 				isAdding=false;
 				bindingManager.CancelCurrentEdit();
 			}
-			else if(dto.Equals(btnOK))
+			else if(sender.Equals(btnOK))
 			{
 				isAdding=false;
 				// Mono's EndCurrentEdit does not first pull the focused box's text into the row.
@@ -250,7 +250,7 @@ namespace torveTec.Filtering
 			return base.ProcessDialogKey (keyData);
 		}
 
-		private void OnFileRequired(object dto, EventArgs ea)
+		private void OnFileRequired(object sender, EventArgs ea)
 		{
 			if(bindingManager.Position==-1)
 				return;

@@ -337,17 +337,17 @@ namespace torveTec.Filtering
 			this.btnOK.Click+=new EventHandler(this.OnSaveClick);
 		}
 
-		private void OnButtonClick(object dto, EventArgs ea)
+		private void OnButtonClick(object sender, EventArgs ea)
 		{
-			if(dto.Equals(btnFirst))
+			if(sender.Equals(btnFirst))
 				bindingManager.Position=0;
-			else if(dto.Equals(btnLast))
+			else if(sender.Equals(btnLast))
 				bindingManager.Position=bindingManager.Count-1;
-			else if(dto.Equals(btnPrev))
+			else if(sender.Equals(btnPrev))
 				MovePrevious();
-			else if(dto.Equals(btnNext))
+			else if(sender.Equals(btnNext))
 				MoveNext();
-			else if(dto.Equals(btnNew))
+			else if(sender.Equals(btnNew))
 			{
 				// isAdding keeps navigation disabled and Save/Cancel shown until OnSaveClick or
 				// OnCancelClick ends the new row's edit.
@@ -357,7 +357,7 @@ namespace torveTec.Filtering
 				tbName.Focus();
 				return;
 			}
-			else if(dto.Equals(btnDelete))
+			else if(sender.Equals(btnDelete))
 			{
 				// Requires a current row. UpdateButtons disables Delete when Count is zero.
 				string s=string.Format(
@@ -434,9 +434,9 @@ namespace torveTec.Filtering
 		/// <summary>
 		/// Loads the provider data and binds the detail fields to it.
 		/// </summary>
-		internal void BindProviders(InventoryDataSet parentR)
+		internal void BindProviders(InventoryDataSet ds)
 		{
-			dataSet=parentR;
+			dataSet=ds;
 			// Keeps the default provider out of this list, so it cannot be edited or deleted here.
 			// With SystemProviderId 1 the filter is "ID <> 1".
 			string s=string.Format("ID <> {0}",(TopLevelControl as MainForm).SystemProviderId);
@@ -494,7 +494,7 @@ namespace torveTec.Filtering
 			return base.ProcessDialogKey (keyData);
 		}
 
-		private void OnFileRequired(object dto, EventArgs ea)
+		private void OnFileRequired(object sender, EventArgs ea)
 		{
 			// Position -1 means the list is empty, and reading Current would fail.
 			if(bindingManager.Position==-1)
