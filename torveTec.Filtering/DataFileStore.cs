@@ -48,22 +48,22 @@ namespace torveTec.Filtering {
 
     internal bool LoadDataFile() {
       if (!OpenDataArchive()) return false;
-      bool qq = true;
+      bool read = true;
 
       try {
         Stream s = OpenDataEntry(this.DataEntryName());
         if (s == null) {
-          qq = false;
+          read = false;
         } else {
           this.Owner.Data.ReadXml(s, XmlReadMode.IgnoreSchema);
         }
       } catch {
         wdMsgBox.ShowIt("Error reading datafile", "Error", wdMsgBoxButtons.OK, wdMsgBoxImage.Error);
-        qq = false;
+        read = false;
       } finally {
         this.CloseDataArchive();
       }
-      return qq;
+      return read;
     }
 
     internal void SaveDataFile() {
