@@ -185,7 +185,7 @@ namespace torveTec.Filtering
 			{
 				// Type 1 is the manufacturer's warranty policy created in ManufacturerWarranty;
 				// warranties are reported by GetWarrantyStatus instead.
-				if (policy.TYPE == 1)
+				if (policy.TYPE == (int)CoverageType.Warranty)
 				{
 					continue;
 				}
@@ -850,7 +850,7 @@ namespace torveTec.Filtering
 				policy["Number"] = policy["Term"] = policy["Located"] = "";
 				policy["Expires"] = DateTime.Today;
 				policy["sum_insured"] = 0;
-				policy["Type"] = 1;
+				policy["Type"] = (int)CoverageType.Warranty;
 				// The warranty policy is tied to the "#System#" provider, so EnsureSystemProvider must run
 				// before this method.
 				policy["Provider_id"] = SystemProviderId;
