@@ -39,29 +39,29 @@ namespace torveTec.Filtering {
 		/// the contents of this method with the code editor.
 		/// </summary>
 		private void InitializeComponent() {
-			this.grpIcon = new torveTec.wdCtrl.wdGroupBox();
+			this.grpInfo = new torveTec.wdCtrl.wdGroupBox();
 			this.txtEdit = new System.Windows.Forms.TextBox();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.btnOK = new System.Windows.Forms.Button();
-			this.grpIcon.SuspendLayout();
+			this.grpInfo.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// grpIcon
+			// grpInfo
 			// 
-			this.grpIcon.BorderColor = System.Drawing.Color.DarkGray;
-			this.grpIcon.Controls.Add(this.txtEdit);
-			this.grpIcon.CornerType = torveTec.wdUtils.CornerType.All;
-			this.grpIcon.ForeColor = System.Drawing.Color.MidnightBlue;
-			this.grpIcon.GradientAngle = 0F;
-			this.grpIcon.GradientColor1 = System.Drawing.Color.Empty;
-			this.grpIcon.GradientColor2 = System.Drawing.Color.Empty;
-			this.grpIcon.GradientFill = false;
-			this.grpIcon.Location = new System.Drawing.Point(15, 12);
-			this.grpIcon.Name = "wdGroupBox2";
-			this.grpIcon.Size = new System.Drawing.Size(262, 60);
-			this.grpIcon.TabIndex = 0;
-			this.grpIcon.TextAlignment = System.Windows.Forms.HorizontalAlignment.Left;
-			this.grpIcon.TextOnLine = false;
+			this.grpInfo.BorderColor = System.Drawing.Color.DarkGray;
+			this.grpInfo.Controls.Add(this.txtEdit);
+			this.grpInfo.CornerType = torveTec.wdUtils.CornerType.All;
+			this.grpInfo.ForeColor = System.Drawing.Color.MidnightBlue;
+			this.grpInfo.GradientAngle = 0F;
+			this.grpInfo.GradientColor1 = System.Drawing.Color.Empty;
+			this.grpInfo.GradientColor2 = System.Drawing.Color.Empty;
+			this.grpInfo.GradientFill = false;
+			this.grpInfo.Location = new System.Drawing.Point(15, 12);
+			this.grpInfo.Name = "wdGroupBox2";
+			this.grpInfo.Size = new System.Drawing.Size(262, 60);
+			this.grpInfo.TabIndex = 0;
+			this.grpInfo.TextAlignment = System.Windows.Forms.HorizontalAlignment.Left;
+			this.grpInfo.TextOnLine = false;
 			// 
 			// txtEdit
 			// 
@@ -97,7 +97,7 @@ namespace torveTec.Filtering {
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.btnCancel;
 			this.ClientSize = new System.Drawing.Size(292, 118);
-			this.Controls.Add(this.grpIcon);
+			this.Controls.Add(this.grpInfo);
 			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnOK);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -107,12 +107,12 @@ namespace torveTec.Filtering {
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Edit Image Info";
-			this.grpIcon.ResumeLayout(false);
-			this.grpIcon.PerformLayout();
+			this.grpInfo.ResumeLayout(false);
+			this.grpInfo.PerformLayout();
 			this.ResumeLayout(false);
 
 		}
-		private torveTec.wdCtrl.wdGroupBox grpIcon;
+		private torveTec.wdCtrl.wdGroupBox grpInfo;
 		private System.Windows.Forms.TextBox txtEdit;
 		private System.Windows.Forms.Button btnCancel;
 		private System.Windows.Forms.Button btnOK;
