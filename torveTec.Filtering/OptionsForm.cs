@@ -306,10 +306,10 @@ namespace torveTec.Filtering
 		}
 		#endregion
 
-		public OptionsForm(MainForm co)
+		public OptionsForm(MainForm owner)
 		{
 			InitializeComponent();
-			mainForm=co;
+			mainForm=owner;
 		}
 
 		#region Events
