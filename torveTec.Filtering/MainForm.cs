@@ -19,13 +19,13 @@ namespace torveTec.Filtering
 	/// </summary>
 	public class MainForm : Form
 	{
-		const string DataFile = "pio";
+		const string DataFileExtension = "pio";
 		const string DataFilter = "PIO Data files (*.pio)|*.pio";
 		const string licenceError = "Licence missing";
 		const string appError = "Application Error";
 		const string termError = "PIO cannot continue\nand will now exit";
 		string _licenceFileName = "PIO.Licence";
-		bool _refreshing = false;
+		bool _loading = false;
 		bool _new;
 		InventoryDataSet _dataset;
 		LicenceChecker _licence;
@@ -34,7 +34,7 @@ namespace torveTec.Filtering
 		PrintPreviewer _printManager = new PrintPreviewer();
 		Timer _pauseTimer = new Timer();
 		HelpProvider _helpProvider = new HelpProvider();
-		int _systemId;
+		int _systemProviderId;
 		int _warrantyPolicyId;
 
 		IContainer components;
@@ -83,8 +83,8 @@ namespace torveTec.Filtering
 		//PROPERTIES***************************************************
 		internal bool IsLoading
 		{
-			get { return _refreshing; }
-			set { _refreshing = value; }
+			get { return _loading; }
+			set { _loading = value; }
 		}
 		internal InventoryDataSet Data
 		{
@@ -144,12 +144,12 @@ namespace torveTec.Filtering
 		{
 			get { return _helpProvider; }
 		}
-		public int ActiveTab
+		public int SystemProviderId
 		{
-			get { return _systemId; }
-			set { _systemId = value; }
+			get { return _systemProviderId; }
+			set { _systemProviderId = value; }
 		}
-		public int ActivePage
+		public int WarrantyPolicyId
 		{
 			get { return _warrantyPolicyId; }
 			set { _warrantyPolicyId = value; }
@@ -185,7 +185,7 @@ namespace torveTec.Filtering
 			{
 				// Type 1 is the manufacturer's warranty policy created in ManufacturerWarranty;
 				// warranties are reported by GetWarrantyStatus instead.
-				if (policy.TYPE == 1)
+				if (policy.TYPE == (int)CoverageType.Warranty)
 				{
 					continue;
 				}
@@ -253,7 +253,7 @@ namespace torveTec.Filtering
 				// A warranty under any other policy takes that policy's expiry date. Only one
 				// under the manufacturer's warranty policy uses its own Expires field, and it is
 				// skipped when that field is null.
-				if (warranty.POLICY_ID != ActivePage)
+				if (warranty.POLICY_ID != WarrantyPolicyId)
 				{
 					InventoryDataSet.PolicyRow policy = (InventoryDataSet.PolicyRow)warranty.GetParentRow("FK_POLICY_WARRANTY");
 					expires = policy.EXPIRES;
@@ -329,11 +329,11 @@ namespace torveTec.Filtering
 			base.OnShown(e);
 			if(PIOSettings.FirstRunRecorded)
 			{
-				this.Try();
+				this.ShowWelcome();
 			}
 			if(PIOSettings.TipsAtStartup)
 			{
-				this.Today();
+				this.ShowTips();
 			}
 		}
 		/// <summary>
@@ -356,7 +356,7 @@ namespace torveTec.Filtering
 			}
 			_itemPanel.Startup();
 			_reportPanel.InitEvents();
-			this.Startup();
+			this.RestoreWindowPosition();
 			HelpSetup();
 			return true;
 		}
@@ -523,7 +523,7 @@ namespace torveTec.Filtering
 				_reportPanel.PrintPreview();
 			}
 		}
-		void OnMenuSummary(object sender, EventArgs e)
+		void OnMenuPrint(object sender, EventArgs e)
 		{
 			if(_itemPanel.Enabled)
 			{
@@ -593,7 +593,7 @@ namespace torveTec.Filtering
 		}
 		void OnMenuTips(object sender, EventArgs e)
 		{
-            Today();
+            ShowTips();
 		}
 		void OnMenuRegister(object sender, EventArgs e)
 		{
@@ -630,29 +630,29 @@ namespace torveTec.Filtering
 			Workspace = new DataFileStore(this); // a new file starts without a password
 			StartFile();
 			NewDataset();
-			CoreSection();
+			EnsureSystemProvider();
 			ManufacturerWarranty();
 			_new = true;
 			Display(true);
 		}
-		void OpenFile(string xmlFilePath)
+		void OpenFile(string filePath)
 		{
 			// A wrong or cancelled password leaves the current dataset untouched and hides only
 			// the lower panel.
-			if (!Workspace.CheckArchivePassword(xmlFilePath))
+			if (!Workspace.CheckArchivePassword(filePath))
 			{
 				this.Text = "PIO 2";
 				lowerPanel.Visible = false;
 				return;
 			}
 			IsLoading = true;
-			PIOSettings.DataFile = xmlFilePath;
+			PIOSettings.DataFile = filePath;
 			StartFile();
 			// LoadDataFile returning false means the file was not read. Display then clears
-			// DataFile and hides the panels, and any rows added by CoreSection and
+			// DataFile and hides the panels, and any rows added by EnsureSystemProvider and
 			// ManufacturerWarranty are rejected.
 			bool fileExists = Workspace.LoadDataFile();
-			CoreSection();
+			EnsureSystemProvider();
 			ManufacturerWarranty();
 			Display(fileExists);
 			if(fileExists)
@@ -677,7 +677,7 @@ namespace torveTec.Filtering
 			StartFile();
 			if (import.Start())
 			{
-				CoreSection();
+				EnsureSystemProvider();
 				ManufacturerWarranty();
 				_new = true;
 				// The imported data must be saved under a new name before the import is completed;
@@ -728,7 +728,7 @@ namespace torveTec.Filtering
 					SaveFileDialog Browse = new SaveFileDialog();
 					Browse.InitialDirectory = PIOSettings.PioFolder;
 					Browse.AddExtension = true;
-					Browse.DefaultExt = DataFile;
+					Browse.DefaultExt = DataFileExtension;
 					Browse.Filter = DataFilter;
 					if (Browse.ShowDialog(this) == DialogResult.OK)
 					{
@@ -764,17 +764,17 @@ namespace torveTec.Filtering
 		{
 			this.Text = string.Format("PIO 2 - {0}", Path.GetFileNameWithoutExtension(PIOSettings.DataFile));
 		}
-		void Today()
+		void ShowTips()
 		{
-			wdTips today = new wdTips();
-			today.Text = "PIO Tips";
-			today.AtStartUp = PIOSettings.TipsAtStartup;
-			today.ShowDialog(this);
-			PIOSettings.TipsAtStartup = today.AtStartUp;
+			wdTips tips = new wdTips();
+			tips.Text = "PIO Tips";
+			tips.AtStartUp = PIOSettings.TipsAtStartup;
+			tips.ShowDialog(this);
+			PIOSettings.TipsAtStartup = tips.AtStartUp;
 		}
 		#endregion
 		#region MANAGEMENT=====================================
-		void Try()
+		void ShowWelcome()
 		{
 			WelcomeDialog dialog = new WelcomeDialog(this);
 			dialog.ShowDialog();
@@ -784,7 +784,7 @@ namespace torveTec.Filtering
 			RegistrationForm registration = new RegistrationForm(this);
 			registration.ShowDialog();
 		}
-		private void Startup()
+		private void RestoreWindowPosition()
 		{
 			if (PIOSettings.WindowPos == null || PIOSettings.WindowPos == "")
 			{
@@ -811,15 +811,15 @@ namespace torveTec.Filtering
 			if (state == FormWindowState.Minimized)
 			{
 				PIOSettings.WindowPos = "";
-				// A minimized window's bounds are not kept; an empty string makes Startup fall
+				// A minimized window's bounds are not kept; an empty string makes RestoreWindowPosition fall
 				// back to 610x450 centred on screen.
 				return;
 			}
 			PIOSettings.WindowPos = string.Format("{0},{1},{2},{3},{4}", this.Left, this.Top, this.Width, this.Height, (int)state);
 		}
-		private void CoreSection()
+		private void EnsureSystemProvider()
 		{
-			// Finds or creates the "#System#" provider and keeps its ID in ActiveTab for the
+			// Finds or creates the "#System#" provider and keeps its ID in SystemProviderId for the
 			// warranty policy.
 			DataRow[] rows = _dataset.ProviderTable.Select("Name = '#System#'");
 			if (rows.Length == 0)
@@ -830,12 +830,12 @@ namespace torveTec.Filtering
 				provider.EndEdit();
 				// The ID is read after EndEdit but before Rows.Add, so it relies on the table
 				// assigning the key when the row is created.
-				ActiveTab = (int)provider["ID"];
+				SystemProviderId = (int)provider["ID"];
 				_dataset.ProviderTable.Rows.Add(provider);
 			}
 			else
 			{
-				ActiveTab = (int)rows[0]["ID"];
+				SystemProviderId = (int)rows[0]["ID"];
 			}
 		}
 		private void ManufacturerWarranty()
@@ -850,19 +850,19 @@ namespace torveTec.Filtering
 				policy["Number"] = policy["Term"] = policy["Located"] = "";
 				policy["Expires"] = DateTime.Today;
 				policy["sum_insured"] = 0;
-				policy["Type"] = 1;
-				// The warranty policy is tied to the "#System#" provider, so CoreSection must run
+				policy["Type"] = (int)CoverageType.Warranty;
+				// The warranty policy is tied to the "#System#" provider, so EnsureSystemProvider must run
 				// before this method.
-				policy["Provider_id"] = ActiveTab;
+				policy["Provider_id"] = SystemProviderId;
 				policy.EndEdit();
-				// ActivePage keeps this policy's id; GetWarrantyStatus uses it to tell warranties
+				// WarrantyPolicyId keeps this policy's id; GetWarrantyStatus uses it to tell warranties
 				// carrying their own expiry date from those covered by a policy.
-				ActivePage = (int)policy["id"];
+				WarrantyPolicyId = (int)policy["id"];
 				_dataset.PolicyTable.Rows.Add(policy);
 			}
 			else
 			{
-				ActivePage = (int)rows[0]["id"];
+				WarrantyPolicyId = (int)rows[0]["id"];
 			}
 		}
 		private void NewDataset()
@@ -1058,7 +1058,7 @@ namespace torveTec.Filtering
 			menuItemPrint.ShortcutKeys = Keys.Control | Keys.P;
 			menuItemPrint.Size = new Size(192, 22);
 			menuItemPrint.Text = "&Print";
-			menuItemPrint.Click += new EventHandler(OnMenuSummary);
+			menuItemPrint.Click += new EventHandler(OnMenuPrint);
 			// menuSeparator1
 			menuSeparator1.Name = "toolStripSeparator1";
 			menuSeparator1.Size = new Size(189, 6);

@@ -8,7 +8,7 @@ namespace torveTec.Filtering
 {
 	/// <summary>
 	/// PolicyManager lets the user browse, add, edit and delete policies. The manufacturer's
-	/// warranty policy (MainForm.ActivePage) is kept out of the list.
+	/// warranty policy (MainForm.WarrantyPolicyId) is kept out of the list.
 	/// </summary>
 	public class PolicyManager : UserControl
 	{
@@ -137,17 +137,17 @@ namespace torveTec.Filtering
 			InitializeComponent();
 		}
 
-		private void OnButtonClick(object dto, EventArgs ea)
+		private void OnButtonClick(object sender, EventArgs ea)
 		{
-			if(dto.Equals(btnFirst))
+			if(sender.Equals(btnFirst))
 				bindingManager.Position=0;
-			else if(dto.Equals(btnLast))
+			else if(sender.Equals(btnLast))
 				bindingManager.Position=bindingManager.Count-1;
-			else if(dto.Equals(btnPrev))
+			else if(sender.Equals(btnPrev))
 				bindingManager.Position=Math.Max(0,bindingManager.Position-1);
-			else if(dto.Equals(btnNext))
+			else if(sender.Equals(btnNext))
 				bindingManager.Position=Math.Min(bindingManager.Count-1,bindingManager.Position+1);
-			else if(dto.Equals(btnNew))
+			else if(sender.Equals(btnNew))
 			{
 				bindingManager.AddNew();
 				isAdding=true;
@@ -159,7 +159,7 @@ namespace torveTec.Filtering
 				tbName.Focus();
 				return;
 			}
-			else if(dto.Equals(btnDelete))
+			else if(sender.Equals(btnDelete))
 			{
 				DataRowView policy=(DataRowView)bindingManager.Current;
 				string s=string.Format(
@@ -173,12 +173,12 @@ namespace torveTec.Filtering
 					bindingManager.RemoveAt(bindingManager.Position);
 				}
 			}
-			else if(dto.Equals(btnCancel))
+			else if(sender.Equals(btnCancel))
 			{
 				isAdding=false;
 				bindingManager.CancelCurrentEdit();
 			}
-			else if(dto.Equals(btnOK))
+			else if(sender.Equals(btnOK))
 			{
 				isAdding=false;
 				// Mono's EndCurrentEdit does not first pull the focused box's text into the row.
@@ -251,11 +251,11 @@ namespace torveTec.Filtering
 			// Mono's CurrencyManager keeps a position past the end when a filter hides rows,
 			// so the first row is made current before the filter.
 			bindingManager.Position=0;
-			PolicyView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActivePage);
-			dataSet.PolicyTable.Columns["PROVIDER_ID"].DefaultValue=(TopLevelControl as MainForm).ActiveTab;
+			PolicyView.RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).WarrantyPolicyId);
+			dataSet.PolicyTable.Columns["PROVIDER_ID"].DefaultValue=(TopLevelControl as MainForm).SystemProviderId;
 			// With no provider to choose, Save writes the #System# one rather than none.
-			cbProvider.DataBindings[0].DataSourceNullValue=(TopLevelControl as MainForm).ActiveTab;
-			((DataView)cbProvider.DataSource).RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).ActiveTab);
+			cbProvider.DataBindings[0].DataSourceNullValue=(TopLevelControl as MainForm).SystemProviderId;
+			((DataView)cbProvider.DataSource).RowFilter=string.Format("ID <> {0}",(TopLevelControl as MainForm).SystemProviderId);
 			this.UpdateButtons();
 		}
 
@@ -294,7 +294,7 @@ namespace torveTec.Filtering
 			return base.ProcessDialogKey (keyData);
 		}
 
-		private void OnFileRequired(object dto, EventArgs ea)
+		private void OnFileRequired(object sender, EventArgs ea)
 		{
 			if(bindingManager.Position==-1)
 				return;
