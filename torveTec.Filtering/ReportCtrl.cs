@@ -65,7 +65,7 @@ namespace torveTec.Filtering
 
         /// <summary>
         /// Summary row added after each group's item rows. Its Special and Summary flags make
-        /// DrawItem__ paint the group totals instead of an item, and UpdateChart reads its Value as
+        /// DrawReportItem paint the group totals instead of an item, and UpdateChart reads its Value as
         /// the slice size.
         /// </summary>
         private class GroupTotalItem : GridItem
@@ -1092,10 +1092,10 @@ namespace torveTec.Filtering
 
         private void wdListingCtrlReport_DrawItem(object sender, DrawItemEventArgs e)
         {
-            DrawItem__(e);
+            DrawReportItem(e);
         }
 
-        private void DrawItem__(DrawItemEventArgs e)
+        private void DrawReportItem(DrawItemEventArgs e)
         {
             string valueStr;
             int count;
@@ -1442,7 +1442,7 @@ namespace torveTec.Filtering
                     str = LineTotal(item, (decimal)item[field]);
                     break;
                 default:
-                    // Values are formatted the same way DrawItem__ formats them, so the measured
+                    // Values are formatted the same way DrawReportItem formats them, so the measured
                     // width matches the drawn text.
                     if (valueType.Equals(typeof(DateTime)))
                         str = ((DateTime)item[field]).ToShortDateString();
@@ -2069,7 +2069,7 @@ namespace torveTec.Filtering
 
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            // Set around each page so DrawItem__ skips screen-only rendering, then cleared so
+            // Set around each page so DrawReportItem skips screen-only rendering, then cleared so
             // screen painting returns to normal.
             IsPrinting = true;
             if (wdTabCtrl1.SelectedPageIndex == 0)
@@ -2140,7 +2140,7 @@ namespace torveTec.Filtering
                 y = top + row * height;
                 rc = new Rectangle(e.MarginBounds.Left, y, e.MarginBounds.Width, height);
                 DrawItemEventArgs ev = new DrawItemEventArgs(e.Graphics, Font, rc, rowPrintingIndex, DrawItemState.Default, ForeColor, Color.White);
-                DrawItem__(ev);
+                DrawReportItem(ev);
                 ++row;
                 ++rowPrintingIndex;
             }
