@@ -585,11 +585,11 @@ namespace torveTec.Filtering
 		}
 		void OnMenuSetReceiptLocation(object sender, EventArgs e)
 		{
-			_reportPanel.ShowCategoryDialog();
+			_reportPanel.ShowReceiptLocationDialog();
 		}
 		void OnMenuSetValuationType(object sender, EventArgs e)
 		{
-			_reportPanel.ShowWarrantyDialog();
+			_reportPanel.ShowValuationTypeDialog();
 		}
 		void OnMenuTips(object sender, EventArgs e)
 		{

@@ -1512,7 +1512,7 @@ namespace torveTec.Filtering
             }
         }
         
-        internal void ShowCategoryDialog()
+        internal void ShowReceiptLocationDialog()
         {
             CategoryDialog cdf = new CategoryDialog();
 
@@ -2194,7 +2194,7 @@ namespace torveTec.Filtering
             e.HasMorePages = false;
         }
 
-        internal void ShowWarrantyDialog()
+        internal void ShowValuationTypeDialog()
         {
             WarrantyDialog cdf = new WarrantyDialog();
 
