@@ -788,7 +788,7 @@ namespace torveTec.Filtering
 		{
 			PrintPreviewer previewer = ((MainForm)TopLevelControl).Previewer;
 			// PageCount is read before the first page is printed, which counts the images.
-			_imageCount = ((MainForm)TopLevelControl).Report.CountByItem(((InventoryDataSet.ItemsRow)((DataRowView)mItemMgr.Current).Row).ID);
+			_imageCount = ((MainForm)TopLevelControl).Report.CountImageRows(((InventoryDataSet.ItemsRow)((DataRowView)mItemMgr.Current).Row).ID);
 			previewer.ShowPreview(_printDocument, _countSource);
 		}
 
@@ -898,7 +898,7 @@ namespace torveTec.Filtering
 				}
 
 				detailLines = 17;
-				_imageCount = mainForm.Report.CountByItem(item.ID);
+				_imageCount = mainForm.Report.CountImageRows(item.ID);
 				// Images start below the details and the taller of the note and warranty blocks.
 				// With 3 warranties the note's 5 lines win: 20 * (17 + 5) = 440 pixels below the
 				// top margin.

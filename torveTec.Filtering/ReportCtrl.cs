@@ -1211,7 +1211,7 @@ namespace torveTec.Filtering
                 // previous cell is used.
                 if (item.IPOLICY != -1)
                 {
-                    int expired = GetItemExpiryState(item.IPOLICY);
+                    int expired = GetPolicyExpiryState(item.IPOLICY);
                     // -1 means expired and is drawn red. 1 means within the warning window and is
                     // drawn orange.
                     if (expired == -1)          // expired
@@ -1247,7 +1247,7 @@ namespace torveTec.Filtering
             {
                 // Reuses count, which already held the quantity, for the image count. Zero leaves
                 // the cell blank.
-                count = CountByItem(item.ID);
+                count = CountImageRows(item.ID);
                 if (count > 0)
                 {
                     e.Graphics.DrawString(count.ToString(), Font, TextBrush, ItemListing.GetColumnRectangle(17, e.Bounds), ItemStringFormat);
@@ -1296,7 +1296,7 @@ namespace torveTec.Filtering
             return result != null ? result.NAME : "";
         }
         
-        internal int GetItemExpiryState(int ID)
+        internal int GetPolicyExpiryState(int ID)
         {
             MainForm mainForm = (MainForm)TopLevelControl;
             // A WarningLimit of -1 turns off all policy status coloring.
@@ -1330,7 +1330,7 @@ namespace torveTec.Filtering
             return dvBeneficiary[index]["Display"].ToString();
         }
 
-        internal int CountByItem(int itemID)
+        internal int CountImageRows(int itemID)
         {
             // Changes the shared view's filter on every call. This happens per drawn row, so the
             // count reflects only the most recent item.
@@ -1716,7 +1716,7 @@ namespace torveTec.Filtering
                         arList.Add(new GridItem(-1, ID, ItemFlag.None, CountWarrantyRows(item.ID) > 0 ? "y" : "z"));
                         break;
                     case "+IMAGES":
-                        arList.Add(new GridItem(-1, ID, ItemFlag.None, CountByItem(item.ID).ToString()));
+                        arList.Add(new GridItem(-1, ID, ItemFlag.None, CountImageRows(item.ID).ToString()));
                         break;
                 }
                 sum.Value += item.VALUE * (decimal)item.QTY;
