@@ -800,8 +800,8 @@ namespace torveTec.Filtering
 
         public bool IsDrilledDown
         {
-            get {return fAllowDrill;}
-            set {fAllowDrill = value;}
+            get {return drilledDown;}
+            set {drilledDown = value;}
         }
 
         #endregion
@@ -1100,8 +1100,8 @@ namespace torveTec.Filtering
             string valueStr;
             int count;
             decimal cost, value;
-            Color no = Color.Red;
-            Color rep = Color.Orange;
+            Color expiredColor = Color.Red;
+            Color dueColor = Color.Orange;
             
             // Also called from PrintReport with the print index, so nothing here may assume screen
             // coordinates or a selected state.
@@ -1215,9 +1215,9 @@ namespace torveTec.Filtering
                     // -1 means expired and is drawn red. 1 means within the warning window and is
                     // drawn orange.
                     if (expired == -1)          // expired
-                        TextBrush.Color = no;
+                        TextBrush.Color = expiredColor;
                     else if (expired == 1)      // due
-                        TextBrush.Color = rep;
+                        TextBrush.Color = dueColor;
                     else
                         TextBrush.Color = ForeColor;
                 }
@@ -1234,9 +1234,9 @@ namespace torveTec.Filtering
                 // When several warranty rows exist, an expired one outranks one that is due.
                 int warranty = WarrantyStatus(item.ID);
                 if (warranty == -1)
-                    TextBrush.Color = no;
+                    TextBrush.Color = expiredColor;
                 else if (warranty == 1)
-                    TextBrush.Color = rep;
+                    TextBrush.Color = dueColor;
                 else
                     TextBrush.Color = ForeColor;
 
@@ -2041,7 +2041,7 @@ namespace torveTec.Filtering
         private bool printing = false;
         private EntryCountSource entryCountSource;
         private string strDesc;
-        private bool fAllowDrill;
+        private bool drilledDown;
 
         internal void PrintPreview()
         {
