@@ -48,7 +48,7 @@ namespace torveTec.Filtering
         /// Reads from the top-level MainForm, so this control works only while hosted directly in
         /// one; elsewhere the cast throws.
         /// </summary>
-        private int lvidWarranty
+        private int ManufWarrantyId
         {
             //fetch the non-changeable, ManufWarranty ID
             get { return ((MainForm) this.TopLevelControl).ActivePage; }
@@ -63,10 +63,10 @@ namespace torveTec.Filtering
                 // LoadItems fills the list in view order.
                 int nIndex = (int) listCtrl1.SelectedIndices[0];
                 
-                return ((int) (m_dvWarranty[nIndex]["policy_id"]) == lvidWarranty);
+                return ((int) (m_dvWarranty[nIndex]["policy_id"]) == ManufWarrantyId);
             }
         }
-        private int SelectedWarrantyID
+        private int SelectedPolicyId
         {
             get
             {
@@ -108,7 +108,7 @@ namespace torveTec.Filtering
             {
                 nId = (int) drvWarranty["POLICY_ID"];
 
-                if (nId == lvidWarranty)
+                if (nId == ManufWarrantyId)
                     AddManufWarranty();
                 else
                     AddWarranty (nId);
@@ -130,13 +130,13 @@ namespace torveTec.Filtering
 		    DateTime        dtToday;
             ListItem        tmpItem;
 
-            InventoryDataSet.PolicyRow krWarranty = m_Rec.PolicyTable.FindByID(nWarrId);
+            InventoryDataSet.PolicyRow policy = m_Rec.PolicyTable.FindByID(nWarrId);
  		
-            dtExpires  = krWarranty.EXPIRES;
+            dtExpires  = policy.EXPIRES;
   		
             string[] x = {
-                                    krWarranty["NAME"].ToString(), 
-                                    krWarranty["TERM"].ToString(),
+                                    policy["NAME"].ToString(), 
+                                    policy["TERM"].ToString(),
                                     dtExpires.ToShortDateString()
                                         };
             sListText = x;
@@ -167,7 +167,7 @@ namespace torveTec.Filtering
             // Records that this item already carries the manufacturer warranty; the Add dialog
             // receives the flag.
             m_bManufWarranty = true;
-            strColumn = string.Format("ITEM_ID = {0} AND POLICY_ID = {1}", m_nItemId, lvidWarranty);
+            strColumn = string.Format("ITEM_ID = {0} AND POLICY_ID = {1}", m_nItemId, ManufWarrantyId);
             drManuf = m_Rec.WarrantyTable.Select(strColumn);
 
             // Assumes this item has a row with the manufacturer policy id; an empty Select result
@@ -214,7 +214,7 @@ namespace torveTec.Filtering
                 // stores its own TERM and EXPIRES instead of taking them from a policy record.
                 if (nWarrId == -1)
                 {
-                    nWarrId = lvidWarranty;
+                    nWarrId = ManufWarrantyId;
                     drWarranty["POLICY_ID"] = nWarrId;
                     drWarranty["TERM"] = kw.Term;
                     drWarranty["EXPIRES"] = kw.Expires;
@@ -227,7 +227,7 @@ namespace torveTec.Filtering
 
                 // The new item is appended directly rather than by reloading, so it lands at the
                 // end of the list; the view's row filter keeps it in the same position.
-                if (nWarrId == lvidWarranty)
+                if (nWarrId == ManufWarrantyId)
                     AddManufWarranty();
                 else
                     AddWarranty(nWarrId);
@@ -258,7 +258,7 @@ namespace torveTec.Filtering
             else
             {
                 ((MainForm)this.TopLevelControl).Detail.GetPout().SetActivePage(3);
-                ((MainForm)this.TopLevelControl).Detail.GetPolicyManager().SelectPolicy(this.SelectedWarrantyID);
+                ((MainForm)this.TopLevelControl).Detail.GetPolicyManager().SelectPolicy(this.SelectedPolicyId);
             }
         }
         /// <summary>
