@@ -146,7 +146,7 @@ namespace torveTec.Filtering
 		/// Opens the viewer on the pane's picture; it pages through the item's other pictures whose
 		/// files are there.
 		/// </summary>
-		public void LocateImage(ImagePane pane)
+		public void ViewImage(ImagePane pane)
 		{
 			if (!File.Exists(pane.FilePath))
 				return;
@@ -192,7 +192,7 @@ namespace torveTec.Filtering
 		/// Lets the user locate a missing file and takes it into the image folder. Returns false
 		/// if the user cancels.
 		/// </summary>
-		public bool ClearImage(ImagePane pane)
+		public bool LocateImageFile(ImagePane pane)
 		{
 			OpenFileDialog browse = new OpenFileDialog();
 			browse.Filter = ImageFilter;

@@ -21,7 +21,7 @@ namespace torveTec.Filtering {
       bool _selected;
       Image _image;
       string _unreadable;
-      Button btnClear;
+      Button btnLocate;
 
       GraphicsPath _gpOuter;
       GraphicsPath _gpInner;
@@ -142,21 +142,21 @@ namespace torveTec.Filtering {
          // Created on first read and added to Controls, so merely reading this property makes the
          // button appear.
          get {
-            if(btnClear == null) {
-               btnClear = new Button();
-               btnClear.Text = "Locate File";
-               btnClear.AutoSize = true;
-               btnClear.Click += new EventHandler(btnClear_Click);
-               Controls.Add(btnClear);
+            if(btnLocate == null) {
+               btnLocate = new Button();
+               btnLocate.Text = "Locate File";
+               btnLocate.AutoSize = true;
+               btnLocate.Click += new EventHandler(btnLocate_Click);
+               Controls.Add(btnLocate);
             }
-            return btnClear;
+            return btnLocate;
          }
          set {
             // Only a null assignment takes effect; it disposes the button, which also removes it
             // from Controls, and clears the field so a later read builds a new one.
-            if(btnClear != null && value == null) {
-               btnClear.Dispose();
-               btnClear = value;
+            if(btnLocate != null && value == null) {
+               btnLocate.Dispose();
+               btnLocate = value;
             }
          }
       }
@@ -352,7 +352,7 @@ namespace torveTec.Filtering {
          // The image area is tested first. The label starts adj pixels below it, so the two areas
          // never overlap.
          if(_rectOuter.Contains(p))
-            _parent.LocateImage(this);
+            _parent.ViewImage(this);
          else if(_rectLabel.Contains(p))
             _parent.LabelEdit();
       }
@@ -405,17 +405,17 @@ namespace torveTec.Filtering {
       }
 
       void adjustLocateButton() {
-         // The LocateButton read comes first and creates the button if needed, so btnClear is
+         // The LocateButton read comes first and creates the button if needed, so btnLocate is
          // non-null when it is used in the same line. The button is centred 2 px above the image
          // area's bottom edge.
-         LocateButton.Location = new Point((_rectOuter.Width - btnClear.Width) / 2, (_rectOuter.Bottom - btnClear.Height - 2));
+         LocateButton.Location = new Point((_rectOuter.Width - btnLocate.Width) / 2, (_rectOuter.Bottom - btnLocate.Height - 2));
       }
 
-      // remove the file references to files that no longer exist
-      void btnClear_Click(object sender, EventArgs e) {
-         // The local state is reset only when the parent confirms the clear. Nulling Image forces
+      // point the reference of a file that no longer exists at the file the user locates
+      void btnLocate_Click(object sender, EventArgs e) {
+         // The local state is reset only when the parent takes the located file. Nulling Image forces
          // a reload on the next paint.
-         if(_parent.ClearImage(this)) {
+         if(_parent.LocateImageFile(this)) {
             LocateButton = null;
             _parent.wdToolTip.SetToolTip(this, "");
             Image = null;

@@ -159,7 +159,7 @@ namespace torveTec.Tests.App
             ArrayList captions = null;
             string title = null;
             Modal.WhenShown<wdImageViewer>(v => { captions = v.InfoText; title = v.Text; });
-            ctrl.LocateImage(panes[1]);
+            ctrl.ViewImage(panes[1]);
             Assert.Equal(new object[] { "front", "Back view" }, captions.ToArray());
             Assert.Equal("back.png", title);
 
@@ -167,7 +167,7 @@ namespace torveTec.Tests.App
             File.Delete(Path.Combine(folder, "front.png"));
             File.Move(Path.Combine(src, "front.png"), Path.Combine(src, "found.png"));
             PickFile(Path.Combine(src, "found.png"));
-            Ui.Call(panes[0], "btnClear_Click", null, EventArgs.Empty);
+            Ui.Call(panes[0], "btnLocate_Click", null, EventArgs.Empty);
             Assert.Equal("found.png", main.Data.ImageTable.Select("INFO = 'front'")[0]["FILENAME"]);
             Assert.Equal(Path.Combine(folder, "found.png"), panes[0].FilePath);
             Assert.True(File.Exists(panes[0].FilePath));
