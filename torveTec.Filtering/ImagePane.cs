@@ -24,7 +24,7 @@ namespace torveTec.Filtering {
       Button btnLocate;
 
       GraphicsPath _gpOuter;
-      GraphicsPath _gpInner;
+      GraphicsPath _gpOuterShadow;
       GraphicsPath _gpLabel;
       GraphicsPath _gpLabelShadow;
 
@@ -175,7 +175,7 @@ namespace torveTec.Filtering {
       }
 
       /// <summary>
-      /// Built from _rectOuter on first access, so ptUpdate must have run before. After that the
+      /// Built from _rectOuter on first access, so UpdateRectangles must have run before. After that the
       /// path keeps that geometry until it is set to null.
       /// </summary>
       GraphicsPath GpOuter {
@@ -197,17 +197,17 @@ namespace torveTec.Filtering {
       /// </summary>
       GraphicsPath GpOuterShadow {
          get {
-            if(_gpInner == null) {
+            if(_gpOuterShadow == null) {
                Rectangle rect = _rectOuter;
                rect.Offset(_shadowOffset - 1, _shadowOffset - 1);
-               _gpInner = RoundedRect.CreatePath(rect, _roundRadius, 0, CornerType.TopLeft | CornerType.TopRight);
+               _gpOuterShadow = RoundedRect.CreatePath(rect, _roundRadius, 0, CornerType.TopLeft | CornerType.TopRight);
             }
-            return _gpInner;
+            return _gpOuterShadow;
          }
          set {
-            if(_gpInner != null && value == null) {
-               _gpInner.Dispose();
-               _gpInner = value;
+            if(_gpOuterShadow != null && value == null) {
+               _gpOuterShadow.Dispose();
+               _gpOuterShadow = value;
             }
          }
       }
@@ -394,7 +394,7 @@ namespace torveTec.Filtering {
       /// Worked example at 116x150: adj = 6 and outer = 108x106. The label starts at y=112 and is
       /// 30 high. The text area is 102x24 at (3,115). The inner area is 88x86 at (10,10).
       /// </summary>
-      void ptUpdate() {
+      void UpdateRectangles() {
          int adj = _shadowOffset - 2;
          int margin = 10;
          int innerPadding = 3;
@@ -480,7 +480,7 @@ namespace torveTec.Filtering {
       #region OnPaint
       protected override void OnPaint(PaintEventArgs e) {
          // The rectangles are recomputed first, because the lazy paths and GetImage read them.
-         ptUpdate();
+         UpdateRectangles();
 
          e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
