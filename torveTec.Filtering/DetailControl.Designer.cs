@@ -76,7 +76,7 @@ namespace torveTec.Filtering {
 
 		internal void Startup() {
 			((MainForm)this.TopLevelControl).FileRequired += new EventHandler(On_MainForm_FileRequired);
-			this._itemCtrl.SubscribeToMainRefresh();
+			this._itemCtrl.SubscribeToFileRequired();
 			this.GetCategoryManager().RegisterHelp();
 			this.GetLocationManager().RegisterHelp();
 			this.GetProviderManager().InitializeHelp();

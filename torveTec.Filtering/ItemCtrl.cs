@@ -376,9 +376,9 @@ namespace torveTec.Filtering
 		/// The main form raises FileRequired before it needs the data, so a pending edit of the
 		/// current item is committed first.
 		/// </summary>
-		internal void SubscribeToMainRefresh()
+		internal void SubscribeToFileRequired()
 		{
-			((MainForm)TopLevelControl).FileRequired += new EventHandler(onMemoEditLost);
+			((MainForm)TopLevelControl).FileRequired += new EventHandler(onFileRequired);
 		}
 
 		internal void BindDataSet(ref InventoryDataSet ds)
@@ -663,7 +663,7 @@ namespace torveTec.Filtering
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void onMemoEditLost(object sender, EventArgs e)
+		void onFileRequired(object sender, EventArgs e)
 		{
 			// With no current row there is nothing to commit.
 			if (mItemMgr.Position == -1)
