@@ -50,7 +50,7 @@ namespace torveTec.Filtering
 			this.printPreviewControl.Document = m_document;
 			// The preview is rendered with the page settings kept in the private setup document,
 			// so page setup edits show up in it.
-			this.printPreviewControl.Document.DefaultPageSettings = this.Document.DefaultPageSettings;
+			this.printPreviewControl.Document.DefaultPageSettings = this.SetupDocument.DefaultPageSettings;
 			this.printPreviewControl.InvalidatePreview();
 			this.updateButtons();
 		}
@@ -223,14 +223,14 @@ namespace torveTec.Filtering
 		{
 			PageSetupDialog setup = new PageSetupDialog();
 			// Saves the current margins so they can be restored if the dialog is cancelled.
-			Margins m = this.Document.DefaultPageSettings.Margins;
-			setup.Document = this.Document;
+			Margins m = this.SetupDocument.DefaultPageSettings.Margins;
+			setup.Document = this.SetupDocument;
 			// Margins are held in hundredths of an inch; in a metric region the dialog converts them
 			// to and from millimetres itself (Mono's dialog always does, .NET's with EnableMetric).
 			setup.EnableMetric = true;
 			if(setup.ShowDialog(this) != DialogResult.OK)
 			{
-   				this.Document.DefaultPageSettings.Margins = m;
+   				this.SetupDocument.DefaultPageSettings.Margins = m;
 			}
 			else
 			{
@@ -532,7 +532,7 @@ namespace torveTec.Filtering
 			}
 		}
 		private System.Drawing.Printing.PrintDocument m_setupDocument = new System.Drawing.Printing.PrintDocument();
-		private System.Drawing.Printing.PrintDocument Document {
+		private System.Drawing.Printing.PrintDocument SetupDocument {
 			get {
 				return m_setupDocument;
 			}

@@ -139,7 +139,7 @@ namespace torveTec.Tests.App
                 Ui.Call(form, "OnShowReport", null, EventArgs.Empty);
                 form.Report.ResetAndRefresh();
                 PrintDocument report = Field<PrintDocument>(form.Report, "printDocument");
-                ((PrintDocument)Ui.Call(form.Previewer, "get_Document")).DefaultPageSettings.Margins = new Margins(98, 98, 570, 570); // 145 mm top and bottom, which Page Setup takes
+                ((PrintDocument)Ui.Call(form.Previewer, "get_SetupDocument")).DefaultPageSettings.Margins = new Margins(98, 98, 570, 570); // 145 mm top and bottom, which Page Setup takes
                 int printed = 0, counted = 0;
                 report.PrintPage += (s, e) => printed++;
                 WhenDrawn(report, p =>
@@ -165,7 +165,7 @@ namespace torveTec.Tests.App
                     form.Data.ImageTable.Rows.Add(null, Rows(form)[0].ID, "photo" + i + ".jpg", "");
                 form.IsLoading = false;
                 PrintDocument sheet = Field<PrintDocument>(form.Controls.Find("_itemCtrl", true)[0], "_printDocument");
-                PrintDocument setup = (PrintDocument)Ui.Call(form.Previewer, "get_Document");
+                PrintDocument setup = (PrintDocument)Ui.Call(form.Previewer, "get_SetupDocument");
                 int printed = 0, counted = 0;
                 bool next = true;
                 sheet.BeginPrint += (s, e) => printed = 0;

@@ -185,7 +185,7 @@ namespace torveTec.Tests.App
             {
                 ReportCtrl report = Fill(form);
                 Ui.Call(Field<torveTec.wdTabs.wdTabCtrl>(report, "wdTabCtrl1"), "SelectTab", 1, false);
-                ((PrintDocument)Ui.Call(form.Previewer, "get_Document")).DefaultPageSettings.Landscape = true;
+                ((PrintDocument)Ui.Call(form.Previewer, "get_SetupDocument")).DefaultPageSettings.Landscape = true;
                 PrintDocument chart = Field<PrintDocument>(report, "printDocument");
                 PrintController preview = null;
                 Rectangle margins = Rectangle.Empty;
