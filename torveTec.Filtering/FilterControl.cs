@@ -65,7 +65,7 @@ namespace torveTec.Filtering
 
             SetStyle(ControlStyles.UserPaint | ControlStyles.ResizeRedraw
                 | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
-            ((Control)FilterList.Footer).Visible = false;
+            FilterList.Footer.Visible = false;
 
             _filterList.ItemHeight = 23;
 
@@ -91,7 +91,7 @@ namespace torveTec.Filtering
             // their own rows after the loop, so filter row i matches report column i.
             for (int i = 0; i < this.Report.ItemListing.Columns.Count - 2; i++)
             {
-                _filterList.Items.Add(new ListItem(((Control)this.Report.ItemListing.Columns[i]).Text));
+                _filterList.Items.Add(new ListItem(this.Report.ItemListing.Columns[i].Text));
                 
                 ComboBox cb = new ComboBox();
                 cb.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -148,11 +148,11 @@ namespace torveTec.Filtering
 
                 CheckBox chk = new CheckBox();
                 // Width follows the "Show" column so the checkbox centres in its cell.
-                chk.Width = ((Control)_filterList.Columns[3]).Width;
+                chk.Width = _filterList.Columns[3].Width;
                 chk.CheckAlign = ContentAlignment.MiddleCenter;
                 // Starts from the report column's current visibility so Apply leaves visibility
                 // unchanged unless the user edits it.
-                chk.Checked = ((Control)_report.ItemListing.Columns[i]).Visible;
+                chk.Checked = _report.ItemListing.Columns[i].Visible;
                 _filterList.AddEmbeddedControl(chk, i, 3, wdDockStyle.Fill, true, true);
             }
 
@@ -191,9 +191,9 @@ namespace torveTec.Filtering
             _filterList.AddEmbeddedControl(cb, baseRow, 2, wdDockStyle.Fill, true, false);
 
             CheckBox chk = new CheckBox();
-            chk.Width = ((Control)_filterList.Columns[3]).Width;
+            chk.Width = _filterList.Columns[3].Width;
             chk.CheckAlign = ContentAlignment.MiddleCenter;
-            chk.Checked = ((Control)_report.ItemListing.Columns[baseRow]).Visible;
+            chk.Checked = _report.ItemListing.Columns[baseRow].Visible;
             _filterList.AddEmbeddedControl(chk, baseRow, 3, wdDockStyle.Fill, true, true);
         }
         private void AddImagesRow()
@@ -211,9 +211,9 @@ namespace torveTec.Filtering
             _filterList.AddEmbeddedControl(tb, baseRow, 2, wdDockStyle.Fill, true, false);
 
             CheckBox chk = new CheckBox();
-            chk.Width = ((Control)_filterList.Columns[3]).Width;
+            chk.Width = _filterList.Columns[3].Width;
             chk.CheckAlign = ContentAlignment.MiddleCenter;
-            chk.Checked = ((Control)_report.ItemListing.Columns[baseRow]).Visible;
+            chk.Checked = _report.ItemListing.Columns[baseRow].Visible;
             _filterList.AddEmbeddedControl(chk, baseRow, 3, wdDockStyle.Fill, true, true);
         }
 
@@ -335,7 +335,7 @@ namespace torveTec.Filtering
 
         private void OnColumnVisibleChanged(object sender, ItemClickedEventArgs e)
         {
-            ((CheckBox)_filterList.GetEmbeddedControl(e.Index, 3)).Checked = ((Control)this.Report.ItemListing.Columns[e.Index]).Visible;
+            ((CheckBox)_filterList.GetEmbeddedControl(e.Index, 3)).Checked = this.Report.ItemListing.Columns[e.Index].Visible;
         }
 
         private void ApplyFilter()
@@ -345,7 +345,7 @@ namespace torveTec.Filtering
             for (int i = 0; i < this.Report.ItemListing.Columns.Count; i++)
             {
                 CheckBox chk = (CheckBox)_filterList.GetEmbeddedControl(i, 3);
-                ((Control)this.Report.ItemListing.Columns[i]).Visible = chk.Checked;
+                this.Report.ItemListing.Columns[i].Visible = chk.Checked;
             }
 
             int nGroup = cbGroup.SelectedIndex;
