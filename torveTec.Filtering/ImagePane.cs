@@ -451,10 +451,10 @@ namespace torveTec.Filtering {
 
          if(div >= 1) {
             width = Math.Min(img.Width, _rectInner.Width);
-            height = (int)((decimal)width / div);
+            height = (int)(width / div);
          } else {
             height = Math.Min(img.Height, _rectInner.Height);
-            width = (int)((decimal)height * div);
+            width = (int)(height * div);
          }
 
          // The full image is disposed right after the thumbnail is made, so only the small copy

@@ -855,7 +855,7 @@ namespace torveTec.Filtering
 				DrawCell(3, 8, 0, _lineHeight, "Cost", format, e);
 				DrawCell(4, 8, 0, _lineHeight, item.COST.ToString("N"), format, e);
 				// Totals are worked in decimal; QTY 2 and COST 19.99 print 39.98.
-				decimal total = (decimal)item.QTY * item.COST;
+				decimal total = item.QTY * item.COST;
 				DrawCell(5, 8, 0, _lineHeight, total.ToString("N"), format, e);
 
 				format.Alignment = StringAlignment.Near;
@@ -864,7 +864,7 @@ namespace torveTec.Filtering
 				format.Alignment = StringAlignment.Far;
 				DrawCell(3, 10, 0, _lineHeight, "Value", format, e);
 				DrawCell(4, 10, 0, _lineHeight, item.VALUE.ToString("N"), format, e);
-				total = (decimal)item.QTY * item.VALUE;
+				total = item.QTY * item.VALUE;
 				DrawCell(5, 10, 0, _lineHeight, total.ToString("N"), format, e);
 
 				format.Alignment = StringAlignment.Near;

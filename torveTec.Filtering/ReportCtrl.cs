@@ -1392,7 +1392,7 @@ namespace torveTec.Filtering
         /// </summary>
         static string LineTotal(InventoryDataSet.ItemsRow item, decimal amount)
         {
-            return string.Format("{0:N}", (decimal)item.QTY * amount);
+            return string.Format("{0:N}", item.QTY * amount);
         }
 
         private void wdListingCtrlReport_ListMouseMove(object sender, ListMouseRowColumnEventArgs e)
@@ -1719,8 +1719,8 @@ namespace torveTec.Filtering
                         arList.Add(new GridItem(-1, ID, ItemFlag.None, CountImageRows(item.ID).ToString()));
                         break;
                 }
-                sum.Value += item.VALUE * (decimal)item.QTY;
-                sum.Cost += item.COST * (decimal)item.QTY;
+                sum.Value += item.VALUE * item.QTY;
+                sum.Cost += item.COST * item.QTY;
             }
             TextComparer nil = new TextComparer();
             arList.Sort(nil);
@@ -1924,7 +1924,7 @@ namespace torveTec.Filtering
                 InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(li.GetColumn());
                 if (item != null)
                 {
-                    wdDataPair dp = new wdDataPair(item.DESCRIPTION, (double)((decimal)item.QTY * item.VALUE));
+                    wdDataPair dp = new wdDataPair(item.DESCRIPTION, (double)(item.QTY * item.VALUE));
                     pd.Add(dp);
                 }
             }
@@ -2112,8 +2112,8 @@ namespace torveTec.Filtering
             {
                 if (ItemListing.Columns[col].Visible)
                 {
-                    RectangleF rc = (RectangleF)ItemListing.GetColumnRectangle(col, e.MarginBounds);
-                    rc.Y = (float)y;
+                    RectangleF rc = ItemListing.GetColumnRectangle(col, e.MarginBounds);
+                    rc.Y = y;
                     rc.Height = ItemListing.ItemHeight;
 
                     ItemStringFormat.Alignment = ItemListing.Columns[col].TextAlign;
