@@ -118,8 +118,7 @@ namespace torveTec.Filtering
 			// No row means no ID to load images for.
 			if (mItemMgr.Position != -1)
 			{
-				int itemId = (int)((DataRowView)mItemMgr.Current)["ID"];
-				_imageCtrl.LoadImages(itemId);
+				_imageCtrl.LoadImages((int)((DataRowView)mItemMgr.Current)["ID"]);
 			}
 		}
 
@@ -142,14 +141,12 @@ namespace torveTec.Filtering
 			tbSerial.DataBindings.Add(new Binding("TEXT", mDS, "items.serial"));
 			tbNote.DataBindings.Add(new Binding("TEXT", mDS, "items.note"));
 
-			DataView dvCat = new DataView(mDS.CategoryTable, "", "NAME", DataViewRowState.CurrentRows);
-			cbCategory.DataSource = dvCat;
+			cbCategory.DataSource = new DataView(mDS.CategoryTable, "", "NAME", DataViewRowState.CurrentRows);
 			cbCategory.DisplayMember = "NAME";
 			cbCategory.ValueMember = "ID";
 			cbCategory.DataBindings.Add("SelectedValue", mDS, "items.CAT_ID");
 
-			DataView dvLoc = new DataView(mDS.LocationTable, "", "Name", DataViewRowState.CurrentRows);
-			cbLocation.DataSource = dvLoc;
+			cbLocation.DataSource = new DataView(mDS.LocationTable, "", "Name", DataViewRowState.CurrentRows);
 			cbLocation.DisplayMember = "Name";
 			cbLocation.ValueMember = "ID";
 			cbLocation.DataBindings.Add("SelectedValue", mDS, "items.location_id");
@@ -160,8 +157,7 @@ namespace torveTec.Filtering
 			tbPFrom.DataBindings.Add("TEXT", mDS, "items.pfrom");
 			tbReceiptLoc.DataBindings.Add("TEXT", mDS, "items.receipt_location");
 
-			DataView dv = new DataView(mDS.BeneficiaryTable, "", "SURNAME", DataViewRowState.CurrentRows);
-			cbBeneficiary.DataSource = dv;
+			cbBeneficiary.DataSource = new DataView(mDS.BeneficiaryTable, "", "SURNAME", DataViewRowState.CurrentRows);
 			cbBeneficiary.DisplayMember = "DISPLAY";
 			cbBeneficiary.ValueMember = "ID";
 			cbBeneficiary.DataBindings.Add("SelectedValue", mDS, "items.beneficiary");
@@ -258,14 +254,12 @@ namespace torveTec.Filtering
 			// Condition and valuation type are stored through SelectedIndex, so the list position
 			// is the stored number; Enum.GetNames orders by value, and indices match values only
 			// while the enum values run 0, 1, 2 without gaps.
-			Type valuationKinds = typeof(ValuationKind);
-            foreach (String name in Enum.GetNames(valuationKinds))
+            foreach (String name in Enum.GetNames(typeof(ValuationKind)))
             {
 				cbVType.Items.Add(name);
 			}
 
-			Type conditions = typeof(ItemCondition);
-			foreach (String name in Enum.GetNames(conditions))
+			foreach (String name in Enum.GetNames(typeof(ItemCondition)))
             {
 				cbCondition.Items.Add(name);
 			}
@@ -614,8 +608,7 @@ namespace torveTec.Filtering
 
 			RefreshPolicyCtrl();
 
-			int itemId = (int)view["ID"];
-			_warrantyCtrl.LoadItems(itemId);
+			_warrantyCtrl.LoadItems((int)view["ID"]);
 
 			int beneficiaryID = -1;
 			if (!view.Row.IsNull("BENEFICIARY"))
@@ -641,9 +634,7 @@ namespace torveTec.Filtering
 					lblIExpires.Text = ((DateTime)row["EXPIRES"]).ToShortDateString();
 
 					// The provider name comes from the insurer row whose ID matches PROVIDER_ID.
-					DataRow insurerRow = mDS.ProviderTable.FindByID((int)row["PROVIDER_ID"]);
-
-					lblProvider.Text = insurerRow["NAME"].ToString();
+					lblProvider.Text = mDS.ProviderTable.FindByID((int)row["PROVIDER_ID"])["NAME"].ToString();
 				}
 				catch (VersionNotFoundException)
 				{
@@ -754,9 +745,7 @@ namespace torveTec.Filtering
 			// Find needs the view sorted on ID; this sort stays in place, so later navigation also
 			// follows ID order.
 			itemView.Sort = "ID";
-			int index = itemView.Find(id);
-
-			mItemMgr.Position = index;
+			mItemMgr.Position = itemView.Find(id);
 			EnableButtons();
 		}
 		#endregion
@@ -933,8 +922,7 @@ namespace torveTec.Filtering
 
 			for (int index = 0; index < warranties.Length; index++)
 			{
-				int top = firstTop + index * _lineHeight;
-				bounds.Y = top;
+				bounds.Y = firstTop + index * _lineHeight;
 				// Each warranty is printed on its own line under its parent policy's name.
 				e.Graphics.DrawString(((InventoryDataSet.PolicyRow)warranties[index].GetParentRow("FK_POLICY_WARRANTY")).NAME, this.Font, Brushes.Black, bounds);
 			}
@@ -942,8 +930,7 @@ namespace torveTec.Filtering
 
 		void DrawCell(int column, int row, int width, int height, string text, StringFormat format, PrintPageEventArgs e)
 		{
-			Rectangle bounds = GetCellBounds(column, row, width, height, e);
-			e.Graphics.DrawString(text, this.Font, Brushes.Black, bounds, format);
+			e.Graphics.DrawString(text, this.Font, Brushes.Black, GetCellBounds(column, row, width, height, e), format);
 		}
 
 		void DrawImages(int imageBoxTop, PrintPageEventArgs e, InventoryDataSet.ItemsRow item)
