@@ -994,8 +994,7 @@ namespace torveTec.Filtering
             // The config holds "" until the columns are first saved.
             if (string.IsNullOrEmpty(mainForm.PIOSettings.RptColumnState))
                 return;
-            string columns = mainForm.PIOSettings.RptColumnState;
-            string[] parts = columns.Split(new char[] { ',' });
+            string[] parts = mainForm.PIOSettings.RptColumnState.Split(new char[] { ',' });
             // Bounded by both counts, so a saved string from a different column count neither
             // throws nor hides extra columns.
             for (int c = 0; c < ItemListing.Columns.Count && c < parts.Length; c++)
@@ -1360,8 +1359,7 @@ namespace torveTec.Filtering
                 // uses its own date, unless it has none.
                 if (item.POLICY_ID != mainForm.ActivePage)
                 {
-                    InventoryDataSet.PolicyRow pol = (InventoryDataSet.PolicyRow)item.GetParentRow("FK_POLICY_WARRANTY");
-                    dtx = pol.EXPIRES;
+                    dtx = ((InventoryDataSet.PolicyRow)item.GetParentRow("FK_POLICY_WARRANTY")).EXPIRES;
                 }
                 else
                 {
@@ -1499,8 +1497,7 @@ namespace torveTec.Filtering
                     InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
-                        decimal newValue = item.VALUE * vv;
-                        item.VALUE = newValue;
+                        item.VALUE = item.VALUE * vv;
                         if (setVT)
                             item.VTYPE = (short)vtCode;
                         if (useDate)
@@ -1665,13 +1662,11 @@ namespace torveTec.Filtering
                 composite = byCost ? cost : value;
                 arList.Add(new ValueEntry(ID, composite));
             }
-            CostComparer val = new CostComparer();
             // Ascending, so the cheapest item is listed first within the group.
-            arList.Sort(val);
+            arList.Sort(new CostComparer());
             foreach (ValueEntry entry in arList)
             {
-                GridItem li = new GridItem(-1, entry.Id, ItemFlag.None, "");
-                ItemListing.Items.Add(li);
+                ItemListing.Items.Add(new GridItem(-1, entry.Id, ItemFlag.None, ""));
             }
             arList.Clear();
             return total;
@@ -1722,8 +1717,7 @@ namespace torveTec.Filtering
                 sum.Value += item.VALUE * item.QTY;
                 sum.Cost += item.COST * item.QTY;
             }
-            TextComparer nil = new TextComparer();
-            arList.Sort(nil);
+            arList.Sort(new TextComparer());
             foreach (ListItem li in arList)
             {
                 // The sort key is cleared so data rows cannot match a group name in FindGroup, and
@@ -1750,8 +1744,7 @@ namespace torveTec.Filtering
                 for (int c = 0; c < dv.Count; c++)
                 {
                     // Rows are in the DataView's own sort order under the current RowFilter.
-                    GridItem li = new GridItem(c, (int)dv[c]["ID"], ItemFlag.None, "");
-                    ItemListing.Items.Add(li);
+                    ItemListing.Items.Add(new GridItem(c, (int)dv[c]["ID"], ItemFlag.None, ""));
                     s.Value += (decimal)dv[c]["VALUE"] * (int)dv[c]["QTY"];
                     s.Cost += (decimal)dv[c]["COST"] * (int)dv[c]["QTY"];
                 }
@@ -1778,8 +1771,7 @@ namespace torveTec.Filtering
                 dv.RowFilter = string.Format("CAT_ID = {0} {1} {2}", row["ID"], (BaseFilter.Length > 0) ? "AND" : "", BaseFilter);
                 if (dv.Count == 0)
                     continue;
-                string sect = row["NAME"].ToString();
-                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, sect));
+                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, row["NAME"].ToString()));
                 Totals s = AddGroupRows();
                 ItemListing.Items.Add(new GroupTotalItem(s));
                 qTotalValue += s.Value;
@@ -1796,8 +1788,7 @@ namespace torveTec.Filtering
                 dv.RowFilter = string.Format("LOCATION_ID = {0} {1} {2}", row["ID"], (BaseFilter.Length > 0) ? "AND " : "", BaseFilter);
                 if (dv.Count == 0)
                     continue;
-                string sect = row["NAME"].ToString();
-                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, sect));
+                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, row["NAME"].ToString()));
                 Totals s = AddGroupRows();
                 ItemListing.Items.Add(new GroupTotalItem(s));
                 qTotalValue += s.Value;
@@ -1889,8 +1880,7 @@ namespace torveTec.Filtering
                     key = li.Text;
                 if (li is GroupTotalItem)
                 {
-                    wdDataPair dp = new wdDataPair(key, (double)((GroupTotalItem)li).Summary.Value);
-                    pd.Add(dp);
+                    pd.Add(new wdDataPair(key, (double)((GroupTotalItem)li).Summary.Value));
                 }
             }
             wdPieChart2D1.SetData(pd);
@@ -1924,8 +1914,7 @@ namespace torveTec.Filtering
                 InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(li.GetColumn());
                 if (item != null)
                 {
-                    wdDataPair dp = new wdDataPair(item.DESCRIPTION, (double)(item.QTY * item.VALUE));
-                    pd.Add(dp);
+                    pd.Add(new wdDataPair(item.DESCRIPTION, (double)(item.QTY * item.VALUE)));
                 }
             }
             GroupCaption = lblGroup.Text = text;
@@ -2045,8 +2034,7 @@ namespace torveTec.Filtering
 
         internal void PrintPreview()
         {
-            PrintPreviewer previewer = ((MainForm)TopLevelControl).Previewer;
-            previewer.ShowPreview(printDocument, entryCountSource);
+            ((MainForm)TopLevelControl).Previewer.ShowPreview(printDocument, entryCountSource);
         }
 
         internal void ShowPrintDialog()
@@ -2086,8 +2074,7 @@ namespace torveTec.Filtering
             rc.Y -= ItemListing.ItemHeight * 2;
             rc.Height = ItemListing.ItemHeight;
             ItemStringFormat.Alignment = StringAlignment.Center;
-            string str = string.Format("Inventory - \tGrouping: {0}", Grouping.ToString());
-            e.Graphics.DrawString(str, Font, Brushes.Black, rc, ItemStringFormat);
+            e.Graphics.DrawString(string.Format("Inventory - \tGrouping: {0}", Grouping.ToString()), Font, Brushes.Black, rc, ItemStringFormat);
         }
 
         private void DrawFooter(PrintPageEventArgs e)
