@@ -42,8 +42,7 @@ namespace torveTec.Filtering
 		//
 		public int Add(ImagePane value)
 		{
-			int i = List.Add(value);
-			return i;
+			return List.Add(value);
 		}
 
 		public void AddRange(ImagePane[] r_ImagePanes)

@@ -244,8 +244,7 @@ namespace torveTec.Filtering
 		{
 			PrintDialog printDlg = new PrintDialog();
 			printDlg.Document = this.PreviewDocument;
-			DialogResult result = printDlg.ShowDialog(this);
-			if (result == DialogResult.OK)
+			if (printDlg.ShowDialog(this) == DialogResult.OK)
 			{
 				this.PreviewDocument.PrintController = new StandardPrintController();
 				this.PreviewDocument.Print();

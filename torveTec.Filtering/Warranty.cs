@@ -90,7 +90,6 @@ namespace torveTec.Filtering
 
         internal void LoadItems (int ItemId)
         {
-            string     strColumn;
             int         nId;
 
             // Reset here and set again by AddManufWarranty, so after the load it is true only if
@@ -99,8 +98,7 @@ namespace torveTec.Filtering
             m_nItemId = ItemId;
             // ItemId is an int, so formatting it into the filter expression cannot inject other
             // expression text.
-            strColumn = string.Format("ITEM_ID = {0}", ItemId);
-            m_dvWarranty.RowFilter = strColumn;
+            m_dvWarranty.RowFilter = string.Format("ITEM_ID = {0}", ItemId);
 
             listCtrl1.Reset();
 
@@ -134,12 +132,11 @@ namespace torveTec.Filtering
  		
             dtExpires  = policy.EXPIRES;
   		
-            string[] x = {
+            sListText = new string[] {
                                     policy["NAME"].ToString(), 
                                     policy["TERM"].ToString(),
                                     dtExpires.ToShortDateString()
                                         };
-            sListText = x;
 		
 			
 		    tmpItem = new WarrantyListItem(sListText);
@@ -160,25 +157,22 @@ namespace torveTec.Filtering
 		    DateTime    dtExpires;
 		    DateTime    dtToday;
             ListItem    tmpItem;
-            string      strColumn;
             DataRow[]   drManuf;
 
 
             // Records that this item already carries the manufacturer warranty; the Add dialog
             // receives the flag.
             m_bManufWarranty = true;
-            strColumn = string.Format("ITEM_ID = {0} AND POLICY_ID = {1}", m_nItemId, ManufWarrantyId);
-            drManuf = m_Rec.WarrantyTable.Select(strColumn);
+            drManuf = m_Rec.WarrantyTable.Select(string.Format("ITEM_ID = {0} AND POLICY_ID = {1}", m_nItemId, ManufWarrantyId));
 
             // Assumes this item has a row with the manufacturer policy id; an empty Select result
             // throws.
             dtExpires  = (System.DateTime) drManuf[0]["EXPIRES"];
   		
 
-            string[] x = {"Manufacturers Warranty", 
+            sListText = new string[] {"Manufacturers Warranty", 
                                     drManuf[0]["TERM"].ToString(), 
                                     dtExpires.ToShortDateString() };
-            sListText = x;
 		
 			
 		    tmpItem = new WarrantyListItem(sListText);
