@@ -1272,7 +1272,7 @@ namespace torveTec.Filtering
 			stringFormat.Trimming = StringTrimming.EllipsisCharacter;
 			_reportPanel.ItemStringFormat = stringFormat;
 			_reportPanel.IsDrilledDown = false;
-			_reportPanel.TextColor = Color.Empty;
+			_reportPanel.HeaderRowColor = Color.Empty;
 			_reportPanel.BackColor = Color.FromArgb(250, 250, 250);
 			_reportPanel.Location = new Point(361, 18);
 			_reportPanel.Name = "_reportCtrl";

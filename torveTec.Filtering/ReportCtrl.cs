@@ -689,10 +689,10 @@ namespace torveTec.Filtering
         /// <summary>
         /// Gets and sets the color of the group header rows
         /// </summary>
-        public Color TextColor
+        public Color HeaderRowColor
         {
-            get {return _textColor;}
-            set {_textColor = value;}
+            get {return _headerRowColor;}
+            set {_headerRowColor = value;}
         }
 
         /// <summary>
@@ -1038,20 +1038,20 @@ namespace torveTec.Filtering
                     GroupNone();
                     break;
                 case RelatedEntity.Beneficiary:
-                    // TextColor is the header-row fill color, one tint per grouping.
-                    TextColor = Color.MintCream;
+                    // HeaderRowColor is the header-row fill color, one tint per grouping.
+                    HeaderRowColor = Color.MintCream;
                     GroupByBeneficiary();
                     break;
                 case RelatedEntity.Category:
-                    TextColor = Color.GhostWhite;
+                    HeaderRowColor = Color.GhostWhite;
                     GroupByCategory();
                     break;
                 case RelatedEntity.Location:
-                    TextColor = Color.Snow;
+                    HeaderRowColor = Color.Snow;
                     GroupByLocation();
                     break;
                 case RelatedEntity.Policy:
-                    TextColor = Color.Ivory;
+                    HeaderRowColor = Color.Ivory;
                     GroupByPolicy();
                     break;
             }
@@ -1256,7 +1256,7 @@ namespace torveTec.Filtering
 
         private void FullWideDrawItem(DrawItemEventArgs e, ListItem li)
         {
-            RowBrush.Color = TextColor;
+            RowBrush.Color = HeaderRowColor;
             TextBrush.Color = ForeColor;
             e.Graphics.FillRectangle(RowBrush, e.Bounds);
             if (!IsPrinting)
@@ -2015,7 +2015,7 @@ namespace torveTec.Filtering
         private decimal qTotalValue;
         private decimal qTotalCost;
         private bool sortSpecial;
-        private Color _textColor;
+        private Color _headerRowColor;
         private Color _backColor = Color.FromArgb(250,250,250);
         /// <summary>
         /// The report starts grouped by location.
