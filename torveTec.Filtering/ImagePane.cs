@@ -459,12 +459,12 @@ namespace torveTec.Filtering {
 
          // The full image is disposed right after the thumbnail is made, so only the small copy
          // stays in memory.
-         Image thIm = img.GetThumbnailImage(width, height, abort, IntPtr.Zero);
+         Image thumbnail = img.GetThumbnailImage(width, height, abort, IntPtr.Zero);
 
          img.Dispose();
 
          _rectImageSize = new Rectangle((_rectOuter.Width - width) / 2, (_rectOuter.Height - height) / 2, width, height);
-         return thIm;
+         return thumbnail;
       }
 
       /// <summary>

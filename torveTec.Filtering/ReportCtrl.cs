@@ -1347,7 +1347,7 @@ namespace torveTec.Filtering
         {
             DateTime today = DateTime.Today;
             bool expired = false;
-            bool warranty = false;
+            bool due = false;
             MainForm mainForm = (MainForm)TopLevelControl;
 
             dvWarranty.RowFilter = string.Format("ITEM_ID = {0}", itemID);
@@ -1374,11 +1374,11 @@ namespace torveTec.Filtering
                 if (dtx < today)
                     expired = true;
                 else if (today >= dtx.AddDays(-mainForm.PIOSettings.ExpiryDaysWarning))
-                    warranty = true;
+                    due = true;
             }
             if (expired)
                 return -1;
-            if (warranty)
+            if (due)
                 return 1;
                 
             return 0;
@@ -1475,7 +1475,7 @@ namespace torveTec.Filtering
 
             if (cdf.ShowDialog() == DialogResult.OK)
             {
-                Decimal vv = 0;
+                Decimal multiplier = 0;
                 Decimal percent = cdf.Percent;
                 bool useDate = cdf.UseDate;
                 DateTime valued = cdf.PurchaseDate;
@@ -1486,7 +1486,7 @@ namespace torveTec.Filtering
                 if (percent == 0)
                     return;
                 // calculate multiplier...
-                vv = (100 + percent) / 100;
+                multiplier = (100 + percent) / 100;
                 ArrayList al = new ArrayList();
                 // Only the items currently listed are changed, that is, those that pass the
                 // current filter and grouping.
@@ -1497,7 +1497,7 @@ namespace torveTec.Filtering
                     InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
-                        item.VALUE = item.VALUE * vv;
+                        item.VALUE = item.VALUE * multiplier;
                         if (setVT)
                             item.VTYPE = (short)vtCode;
                         if (useDate)
@@ -2187,7 +2187,7 @@ namespace torveTec.Filtering
 
             if (cdf.ShowDialog() == DialogResult.OK)
             {
-                int vv = cdf.SelectedType;
+                int valuationType = cdf.SelectedType;
                 ArrayList al = new ArrayList();
                 PopulateItemIDList(al);
                 ((MainForm)TopLevelControl).IsLoading = true;
@@ -2196,7 +2196,7 @@ namespace torveTec.Filtering
                     InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
-                        item.VTYPE = (short)vv;
+                        item.VTYPE = (short)valuationType;
                     }
                 }
                 ((MainForm)TopLevelControl).IsLoading = false;

@@ -192,11 +192,11 @@ namespace torveTec.Filtering
         private void btnAdd_Click(object sender, EventArgs e)
         {
             DataRow drWarranty;
-            AddWarrantyForm kw = new AddWarrantyForm((MainForm)this.TopLevelControl, m_bManufWarranty);
+            AddWarrantyForm dialog = new AddWarrantyForm((MainForm)this.TopLevelControl, m_bManufWarranty);
 		    
-		    if (kw.ShowDialog(this) == DialogResult.OK)
+		    if (dialog.ShowDialog(this) == DialogResult.OK)
 		    {
-                int nWarrId = kw.PolicyId;
+                int nWarrId = dialog.PolicyId;
 
                 // A new item is committed first: its warranties need its row in the table.
                 ((MainForm)this.TopLevelControl).RaiseFileRequired();
@@ -210,8 +210,8 @@ namespace torveTec.Filtering
                 {
                     nWarrId = ManufWarrantyId;
                     drWarranty["POLICY_ID"] = nWarrId;
-                    drWarranty["TERM"] = kw.Term;
-                    drWarranty["EXPIRES"] = kw.Expires;
+                    drWarranty["TERM"] = dialog.Term;
+                    drWarranty["EXPIRES"] = dialog.Expires;
                 }
 
                 // The row must be complete before Rows.Add so the ColumnChanged handler does not
@@ -234,16 +234,16 @@ namespace torveTec.Filtering
         {
             if (IsManufWarranty)
             {
-                TermEditDialog kw = new TermEditDialog();
+                TermEditDialog dialog = new TermEditDialog();
                 int nIndex = (int) listCtrl1.SelectedIndices[0];
 
-                kw.Term = m_dvWarranty[nIndex]["TERM"].ToString();
-                kw.Expires = (System.DateTime) m_dvWarranty[nIndex]["EXPIRES"];
+                dialog.Term = m_dvWarranty[nIndex]["TERM"].ToString();
+                dialog.Expires = (System.DateTime) m_dvWarranty[nIndex]["EXPIRES"];
 
-                if (kw.ShowDialog(this) == DialogResult.OK)
+                if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    m_dvWarranty[nIndex]["TERM"] = kw.Term;
-                    m_dvWarranty[nIndex]["EXPIRES"] = kw.Expires;
+                    m_dvWarranty[nIndex]["TERM"] = dialog.Term;
+                    m_dvWarranty[nIndex]["EXPIRES"] = dialog.Expires;
                     // Setting TERM and EXPIRES already fires OnWarrantyColumnChanged, so the list
                     // is rebuilt up to three times here; each rebuild clears the selection.
                     this.LoadItems(this.m_nItemId);
@@ -310,7 +310,7 @@ namespace torveTec.Filtering
         }
         private void  listCtrl1_DrawItem(Object sender, System.Windows.Forms.DrawItemEventArgs e)
         {
-            WarrantyListItem lviDefault = (WarrantyListItem)listCtrl1.Items[e.Index];
+            WarrantyListItem item = (WarrantyListItem)listCtrl1.Items[e.Index];
 
             StringFormat  strFormat = new StringFormat();
             // Set the text description to be centered vertically
@@ -325,17 +325,17 @@ namespace torveTec.Filtering
 
             DrawBrush.Color = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? listCtrl1.SelectionTextColor : listCtrl1.ForeColor;
 
-            e.Graphics.DrawString(lviDefault.Cells[0], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(0, e.Bounds), strFormat);		
-            e.Graphics.DrawString(lviDefault.Cells[1], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(1, e.Bounds), strFormat);		
+            e.Graphics.DrawString(item.Cells[0], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(0, e.Bounds), strFormat);		
+            e.Graphics.DrawString(item.Cells[1], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(1, e.Bounds), strFormat);		
 
             // With no expiry flag the brush keeps the text colour just set, so the third cell
             // draws like the others.
-            if (((int)lviDefault.Flags & (int)ItemFlag.BOLD_TEXT) == (int)ItemFlag.BOLD_TEXT)
+            if (((int)item.Flags & (int)ItemFlag.BOLD_TEXT) == (int)ItemFlag.BOLD_TEXT)
                 DrawBrush.Color = System.Drawing.Color.Red;
-            else if (((int)lviDefault.Flags & (int)ItemFlag.BOLD_YELLOW) == (int)ItemFlag.BOLD_YELLOW)
+            else if (((int)item.Flags & (int)ItemFlag.BOLD_YELLOW) == (int)ItemFlag.BOLD_YELLOW)
                 DrawBrush.Color = System.Drawing.Color.Orange;
 
-            e.Graphics.DrawString(lviDefault.Cells[2], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(2, e.Bounds), strFormat);		
+            e.Graphics.DrawString(item.Cells[2], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(2, e.Bounds), strFormat);		
 
             strFormat.Dispose();
         }	
