@@ -21,10 +21,10 @@ namespace torveTec.Filtering {
       bool _selected;
       Image _image;
       string _unreadable;
-      Button btnClear;
+      Button btnLocate;
 
       GraphicsPath _gpOuter;
-      GraphicsPath _gpInner;
+      GraphicsPath _gpOuterShadow;
       GraphicsPath _gpLabel;
       GraphicsPath _gpLabelShadow;
 
@@ -142,21 +142,21 @@ namespace torveTec.Filtering {
          // Created on first read and added to Controls, so merely reading this property makes the
          // button appear.
          get {
-            if(btnClear == null) {
-               btnClear = new Button();
-               btnClear.Text = "Locate File";
-               btnClear.AutoSize = true;
-               btnClear.Click += new EventHandler(btnClear_Click);
-               Controls.Add(btnClear);
+            if(btnLocate == null) {
+               btnLocate = new Button();
+               btnLocate.Text = "Locate File";
+               btnLocate.AutoSize = true;
+               btnLocate.Click += new EventHandler(btnLocate_Click);
+               Controls.Add(btnLocate);
             }
-            return btnClear;
+            return btnLocate;
          }
          set {
             // Only a null assignment takes effect; it disposes the button, which also removes it
             // from Controls, and clears the field so a later read builds a new one.
-            if(btnClear != null && value == null) {
-               btnClear.Dispose();
-               btnClear = value;
+            if(btnLocate != null && value == null) {
+               btnLocate.Dispose();
+               btnLocate = value;
             }
          }
       }
@@ -175,7 +175,7 @@ namespace torveTec.Filtering {
       }
 
       /// <summary>
-      /// Built from _rectOuter on first access, so ptUpdate must have run before. After that the
+      /// Built from _rectOuter on first access, so UpdateRectangles must have run before. After that the
       /// path keeps that geometry until it is set to null.
       /// </summary>
       GraphicsPath GpOuter {
@@ -197,17 +197,17 @@ namespace torveTec.Filtering {
       /// </summary>
       GraphicsPath GpOuterShadow {
          get {
-            if(_gpInner == null) {
+            if(_gpOuterShadow == null) {
                Rectangle rect = _rectOuter;
                rect.Offset(_shadowOffset - 1, _shadowOffset - 1);
-               _gpInner = RoundedRect.CreatePath(rect, _roundRadius, 0, CornerType.TopLeft | CornerType.TopRight);
+               _gpOuterShadow = RoundedRect.CreatePath(rect, _roundRadius, 0, CornerType.TopLeft | CornerType.TopRight);
             }
-            return _gpInner;
+            return _gpOuterShadow;
          }
          set {
-            if(_gpInner != null && value == null) {
-               _gpInner.Dispose();
-               _gpInner = value;
+            if(_gpOuterShadow != null && value == null) {
+               _gpOuterShadow.Dispose();
+               _gpOuterShadow = value;
             }
          }
       }
@@ -352,7 +352,7 @@ namespace torveTec.Filtering {
          // The image area is tested first. The label starts adj pixels below it, so the two areas
          // never overlap.
          if(_rectOuter.Contains(p))
-            _parent.LocateImage(this);
+            _parent.ViewImage(this);
          else if(_rectLabel.Contains(p))
             _parent.LabelEdit();
       }
@@ -394,7 +394,7 @@ namespace torveTec.Filtering {
       /// Worked example at 116x150: adj = 6 and outer = 108x106. The label starts at y=112 and is
       /// 30 high. The text area is 102x24 at (3,115). The inner area is 88x86 at (10,10).
       /// </summary>
-      void ptUpdate() {
+      void UpdateRectangles() {
          int adj = _shadowOffset - 2;
          int margin = 10;
          int innerPadding = 3;
@@ -405,17 +405,17 @@ namespace torveTec.Filtering {
       }
 
       void adjustLocateButton() {
-         // The LocateButton read comes first and creates the button if needed, so btnClear is
+         // The LocateButton read comes first and creates the button if needed, so btnLocate is
          // non-null when it is used in the same line. The button is centred 2 px above the image
          // area's bottom edge.
-         LocateButton.Location = new Point((_rectOuter.Width - btnClear.Width) / 2, (_rectOuter.Bottom - btnClear.Height - 2));
+         LocateButton.Location = new Point((_rectOuter.Width - btnLocate.Width) / 2, (_rectOuter.Bottom - btnLocate.Height - 2));
       }
 
-      // remove the file references to files that no longer exist
-      void btnClear_Click(object sender, EventArgs e) {
-         // The local state is reset only when the parent confirms the clear. Nulling Image forces
+      // point the reference of a file that no longer exists at the file the user locates
+      void btnLocate_Click(object sender, EventArgs e) {
+         // The local state is reset only when the parent takes the located file. Nulling Image forces
          // a reload on the next paint.
-         if(_parent.ClearImage(this)) {
+         if(_parent.LocateImageFile(this)) {
             LocateButton = null;
             _parent.wdToolTip.SetToolTip(this, "");
             Image = null;
@@ -451,20 +451,20 @@ namespace torveTec.Filtering {
 
          if(div >= 1) {
             width = Math.Min(img.Width, _rectInner.Width);
-            height = (int)((decimal)width / div);
+            height = (int)(width / div);
          } else {
             height = Math.Min(img.Height, _rectInner.Height);
-            width = (int)((decimal)height * div);
+            width = (int)(height * div);
          }
 
          // The full image is disposed right after the thumbnail is made, so only the small copy
          // stays in memory.
-         Image thIm = img.GetThumbnailImage(width, height, abort, IntPtr.Zero);
+         Image thumbnail = img.GetThumbnailImage(width, height, abort, IntPtr.Zero);
 
          img.Dispose();
 
          _rectImageSize = new Rectangle((_rectOuter.Width - width) / 2, (_rectOuter.Height - height) / 2, width, height);
-         return thIm;
+         return thumbnail;
       }
 
       /// <summary>
@@ -480,7 +480,7 @@ namespace torveTec.Filtering {
       #region OnPaint
       protected override void OnPaint(PaintEventArgs e) {
          // The rectangles are recomputed first, because the lazy paths and GetImage read them.
-         ptUpdate();
+         UpdateRectangles();
 
          e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 

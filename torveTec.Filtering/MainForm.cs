@@ -585,11 +585,11 @@ namespace torveTec.Filtering
 		}
 		void OnMenuSetReceiptLocation(object sender, EventArgs e)
 		{
-			_reportPanel.ShowCategoryDialog();
+			_reportPanel.ShowReceiptLocationDialog();
 		}
 		void OnMenuSetValuationType(object sender, EventArgs e)
 		{
-			_reportPanel.ShowWarrantyDialog();
+			_reportPanel.ShowValuationTypeDialog();
 		}
 		void OnMenuTips(object sender, EventArgs e)
 		{
@@ -1272,7 +1272,7 @@ namespace torveTec.Filtering
 			stringFormat.Trimming = StringTrimming.EllipsisCharacter;
 			_reportPanel.ItemStringFormat = stringFormat;
 			_reportPanel.IsDrilledDown = false;
-			_reportPanel.TextColor = Color.Empty;
+			_reportPanel.HeaderRowColor = Color.Empty;
 			_reportPanel.BackColor = Color.FromArgb(250, 250, 250);
 			_reportPanel.Location = new Point(361, 18);
 			_reportPanel.Name = "_reportCtrl";

@@ -65,7 +65,7 @@ namespace torveTec.Filtering
 
         /// <summary>
         /// Summary row added after each group's item rows. Its Special and Summary flags make
-        /// DrawItem__ paint the group totals instead of an item, and UpdateChart reads its Value as
+        /// DrawReportItem paint the group totals instead of an item, and UpdateChart reads its Value as
         /// the slice size.
         /// </summary>
         private class GroupTotalItem : GridItem
@@ -689,10 +689,10 @@ namespace torveTec.Filtering
         /// <summary>
         /// Gets and sets the color of the group header rows
         /// </summary>
-        public Color TextColor
+        public Color HeaderRowColor
         {
-            get {return _textColor;}
-            set {_textColor = value;}
+            get {return _headerRowColor;}
+            set {_headerRowColor = value;}
         }
 
         /// <summary>
@@ -800,8 +800,8 @@ namespace torveTec.Filtering
 
         public bool IsDrilledDown
         {
-            get {return fAllowDrill;}
-            set {fAllowDrill = value;}
+            get {return drilledDown;}
+            set {drilledDown = value;}
         }
 
         #endregion
@@ -994,8 +994,7 @@ namespace torveTec.Filtering
             // The config holds "" until the columns are first saved.
             if (string.IsNullOrEmpty(mainForm.PIOSettings.RptColumnState))
                 return;
-            string columns = mainForm.PIOSettings.RptColumnState;
-            string[] parts = columns.Split(new char[] { ',' });
+            string[] parts = mainForm.PIOSettings.RptColumnState.Split(new char[] { ',' });
             // Bounded by both counts, so a saved string from a different column count neither
             // throws nor hides extra columns.
             for (int c = 0; c < ItemListing.Columns.Count && c < parts.Length; c++)
@@ -1039,20 +1038,20 @@ namespace torveTec.Filtering
                     GroupNone();
                     break;
                 case RelatedEntity.Beneficiary:
-                    // TextColor is the header-row fill color, one tint per grouping.
-                    TextColor = Color.MintCream;
+                    // HeaderRowColor is the header-row fill color, one tint per grouping.
+                    HeaderRowColor = Color.MintCream;
                     GroupByBeneficiary();
                     break;
                 case RelatedEntity.Category:
-                    TextColor = Color.GhostWhite;
+                    HeaderRowColor = Color.GhostWhite;
                     GroupByCategory();
                     break;
                 case RelatedEntity.Location:
-                    TextColor = Color.Snow;
+                    HeaderRowColor = Color.Snow;
                     GroupByLocation();
                     break;
                 case RelatedEntity.Policy:
-                    TextColor = Color.Ivory;
+                    HeaderRowColor = Color.Ivory;
                     GroupByPolicy();
                     break;
             }
@@ -1092,16 +1091,16 @@ namespace torveTec.Filtering
 
         private void wdListingCtrlReport_DrawItem(object sender, DrawItemEventArgs e)
         {
-            DrawItem__(e);
+            DrawReportItem(e);
         }
 
-        private void DrawItem__(DrawItemEventArgs e)
+        private void DrawReportItem(DrawItemEventArgs e)
         {
             string valueStr;
             int count;
             decimal cost, value;
-            Color no = Color.Red;
-            Color rep = Color.Orange;
+            Color expiredColor = Color.Red;
+            Color dueColor = Color.Orange;
             
             // Also called from PrintReport with the print index, so nothing here may assume screen
             // coordinates or a selected state.
@@ -1211,13 +1210,13 @@ namespace torveTec.Filtering
                 // previous cell is used.
                 if (item.IPOLICY != -1)
                 {
-                    int expired = GetItemExpiryState(item.IPOLICY);
+                    int expired = GetPolicyExpiryState(item.IPOLICY);
                     // -1 means expired and is drawn red. 1 means within the warning window and is
                     // drawn orange.
                     if (expired == -1)          // expired
-                        TextBrush.Color = no;
+                        TextBrush.Color = expiredColor;
                     else if (expired == 1)      // due
-                        TextBrush.Color = rep;
+                        TextBrush.Color = dueColor;
                     else
                         TextBrush.Color = ForeColor;
                 }
@@ -1234,9 +1233,9 @@ namespace torveTec.Filtering
                 // When several warranty rows exist, an expired one outranks one that is due.
                 int warranty = WarrantyStatus(item.ID);
                 if (warranty == -1)
-                    TextBrush.Color = no;
+                    TextBrush.Color = expiredColor;
                 else if (warranty == 1)
-                    TextBrush.Color = rep;
+                    TextBrush.Color = dueColor;
                 else
                     TextBrush.Color = ForeColor;
 
@@ -1247,7 +1246,7 @@ namespace torveTec.Filtering
             {
                 // Reuses count, which already held the quantity, for the image count. Zero leaves
                 // the cell blank.
-                count = CountByItem(item.ID);
+                count = CountImageRows(item.ID);
                 if (count > 0)
                 {
                     e.Graphics.DrawString(count.ToString(), Font, TextBrush, ItemListing.GetColumnRectangle(17, e.Bounds), ItemStringFormat);
@@ -1257,7 +1256,7 @@ namespace torveTec.Filtering
 
         private void FullWideDrawItem(DrawItemEventArgs e, ListItem li)
         {
-            RowBrush.Color = TextColor;
+            RowBrush.Color = HeaderRowColor;
             TextBrush.Color = ForeColor;
             e.Graphics.FillRectangle(RowBrush, e.Bounds);
             if (!IsPrinting)
@@ -1296,7 +1295,7 @@ namespace torveTec.Filtering
             return result != null ? result.NAME : "";
         }
         
-        internal int GetItemExpiryState(int ID)
+        internal int GetPolicyExpiryState(int ID)
         {
             MainForm mainForm = (MainForm)TopLevelControl;
             // A WarningLimit of -1 turns off all policy status coloring.
@@ -1330,7 +1329,7 @@ namespace torveTec.Filtering
             return dvBeneficiary[index]["Display"].ToString();
         }
 
-        internal int CountByItem(int itemID)
+        internal int CountImageRows(int itemID)
         {
             // Changes the shared view's filter on every call. This happens per drawn row, so the
             // count reflects only the most recent item.
@@ -1348,7 +1347,7 @@ namespace torveTec.Filtering
         {
             DateTime today = DateTime.Today;
             bool expired = false;
-            bool warranty = false;
+            bool due = false;
             MainForm mainForm = (MainForm)TopLevelControl;
 
             dvWarranty.RowFilter = string.Format("ITEM_ID = {0}", itemID);
@@ -1360,8 +1359,7 @@ namespace torveTec.Filtering
                 // uses its own date, unless it has none.
                 if (item.POLICY_ID != mainForm.WarrantyPolicyId)
                 {
-                    InventoryDataSet.PolicyRow pol = (InventoryDataSet.PolicyRow)item.GetParentRow("FK_POLICY_WARRANTY");
-                    dtx = pol.EXPIRES;
+                    dtx = ((InventoryDataSet.PolicyRow)item.GetParentRow("FK_POLICY_WARRANTY")).EXPIRES;
                 }
                 else
                 {
@@ -1376,11 +1374,11 @@ namespace torveTec.Filtering
                 if (dtx < today)
                     expired = true;
                 else if (today >= dtx.AddDays(-mainForm.PIOSettings.ExpiryDaysWarning))
-                    warranty = true;
+                    due = true;
             }
             if (expired)
                 return -1;
-            if (warranty)
+            if (due)
                 return 1;
                 
             return 0;
@@ -1392,7 +1390,7 @@ namespace torveTec.Filtering
         /// </summary>
         static string LineTotal(InventoryDataSet.ItemsRow item, decimal amount)
         {
-            return string.Format("{0:N}", (decimal)item.QTY * amount);
+            return string.Format("{0:N}", item.QTY * amount);
         }
 
         private void wdListingCtrlReport_ListMouseMove(object sender, ListMouseRowColumnEventArgs e)
@@ -1442,7 +1440,7 @@ namespace torveTec.Filtering
                     str = LineTotal(item, (decimal)item[field]);
                     break;
                 default:
-                    // Values are formatted the same way DrawItem__ formats them, so the measured
+                    // Values are formatted the same way DrawReportItem formats them, so the measured
                     // width matches the drawn text.
                     if (valueType.Equals(typeof(DateTime)))
                         str = ((DateTime)item[field]).ToShortDateString();
@@ -1477,7 +1475,7 @@ namespace torveTec.Filtering
 
             if (cdf.ShowDialog() == DialogResult.OK)
             {
-                Decimal vv = 0;
+                Decimal multiplier = 0;
                 Decimal percent = cdf.Percent;
                 bool useDate = cdf.UseDate;
                 DateTime valued = cdf.ValuationDate;
@@ -1488,7 +1486,7 @@ namespace torveTec.Filtering
                 if (percent == 0)
                     return;
                 // calculate multiplier...
-                vv = (100 + percent) / 100;
+                multiplier = (100 + percent) / 100;
                 ArrayList al = new ArrayList();
                 // Only the items currently listed are changed, that is, those that pass the
                 // current filter and grouping.
@@ -1499,8 +1497,7 @@ namespace torveTec.Filtering
                     InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
-                        decimal newValue = item.VALUE * vv;
-                        item.VALUE = newValue;
+                        item.VALUE = item.VALUE * multiplier;
                         if (setVT)
                             item.VTYPE = (short)vtCode;
                         if (useDate)
@@ -1512,7 +1509,7 @@ namespace torveTec.Filtering
             }
         }
         
-        internal void ShowCategoryDialog()
+        internal void ShowReceiptLocationDialog()
         {
             CategoryDialog cdf = new CategoryDialog();
 
@@ -1665,13 +1662,11 @@ namespace torveTec.Filtering
                 composite = byCost ? cost : value;
                 arList.Add(new ValueEntry(ID, composite));
             }
-            CostComparer val = new CostComparer();
             // Ascending, so the cheapest item is listed first within the group.
-            arList.Sort(val);
+            arList.Sort(new CostComparer());
             foreach (ValueEntry entry in arList)
             {
-                GridItem li = new GridItem(-1, entry.Id, ItemFlag.None, "");
-                ItemListing.Items.Add(li);
+                ItemListing.Items.Add(new GridItem(-1, entry.Id, ItemFlag.None, ""));
             }
             arList.Clear();
             return total;
@@ -1716,14 +1711,13 @@ namespace torveTec.Filtering
                         arList.Add(new GridItem(-1, ID, ItemFlag.None, CountWarrantyRows(item.ID) > 0 ? "y" : "z"));
                         break;
                     case "+IMAGES":
-                        arList.Add(new GridItem(-1, ID, ItemFlag.None, CountByItem(item.ID).ToString()));
+                        arList.Add(new GridItem(-1, ID, ItemFlag.None, CountImageRows(item.ID).ToString()));
                         break;
                 }
-                sum.Value += item.VALUE * (decimal)item.QTY;
-                sum.Cost += item.COST * (decimal)item.QTY;
+                sum.Value += item.VALUE * item.QTY;
+                sum.Cost += item.COST * item.QTY;
             }
-            TextComparer nil = new TextComparer();
-            arList.Sort(nil);
+            arList.Sort(new TextComparer());
             foreach (ListItem li in arList)
             {
                 // The sort key is cleared so data rows cannot match a group name in FindGroup, and
@@ -1750,8 +1744,7 @@ namespace torveTec.Filtering
                 for (int c = 0; c < dv.Count; c++)
                 {
                     // Rows are in the DataView's own sort order under the current RowFilter.
-                    GridItem li = new GridItem(c, (int)dv[c]["ID"], ItemFlag.None, "");
-                    ItemListing.Items.Add(li);
+                    ItemListing.Items.Add(new GridItem(c, (int)dv[c]["ID"], ItemFlag.None, ""));
                     s.Value += (decimal)dv[c]["VALUE"] * (int)dv[c]["QTY"];
                     s.Cost += (decimal)dv[c]["COST"] * (int)dv[c]["QTY"];
                 }
@@ -1778,8 +1771,7 @@ namespace torveTec.Filtering
                 dv.RowFilter = string.Format("CAT_ID = {0} {1} {2}", row["ID"], (BaseFilter.Length > 0) ? "AND" : "", BaseFilter);
                 if (dv.Count == 0)
                     continue;
-                string sect = row["NAME"].ToString();
-                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, sect));
+                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, row["NAME"].ToString()));
                 Totals s = AddGroupRows();
                 ItemListing.Items.Add(new GroupTotalItem(s));
                 qTotalValue += s.Value;
@@ -1796,8 +1788,7 @@ namespace torveTec.Filtering
                 dv.RowFilter = string.Format("LOCATION_ID = {0} {1} {2}", row["ID"], (BaseFilter.Length > 0) ? "AND " : "", BaseFilter);
                 if (dv.Count == 0)
                     continue;
-                string sect = row["NAME"].ToString();
-                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, sect));
+                ItemListing.Items.Add(new GridItem(-1, -1, ItemFlag.Special | ItemFlag.GroupHeader, row["NAME"].ToString()));
                 Totals s = AddGroupRows();
                 ItemListing.Items.Add(new GroupTotalItem(s));
                 qTotalValue += s.Value;
@@ -1889,8 +1880,7 @@ namespace torveTec.Filtering
                     key = li.Text;
                 if (li is GroupTotalItem)
                 {
-                    wdDataPair dp = new wdDataPair(key, (double)((GroupTotalItem)li).Summary.Value);
-                    pd.Add(dp);
+                    pd.Add(new wdDataPair(key, (double)((GroupTotalItem)li).Summary.Value));
                 }
             }
             wdPieChart2D1.SetData(pd);
@@ -1924,8 +1914,7 @@ namespace torveTec.Filtering
                 InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(li.GetColumn());
                 if (item != null)
                 {
-                    wdDataPair dp = new wdDataPair(item.DESCRIPTION, (double)((decimal)item.QTY * item.VALUE));
-                    pd.Add(dp);
+                    pd.Add(new wdDataPair(item.DESCRIPTION, (double)(item.QTY * item.VALUE)));
                 }
             }
             GroupCaption = lblGroup.Text = text;
@@ -2026,7 +2015,7 @@ namespace torveTec.Filtering
         private decimal qTotalValue;
         private decimal qTotalCost;
         private bool sortSpecial;
-        private Color _textColor;
+        private Color _headerRowColor;
         private Color _backColor = Color.FromArgb(250,250,250);
         /// <summary>
         /// The report starts grouped by location.
@@ -2041,12 +2030,11 @@ namespace torveTec.Filtering
         private bool printing = false;
         private EntryCountSource entryCountSource;
         private string strDesc;
-        private bool fAllowDrill;
+        private bool drilledDown;
 
         internal void PrintPreview()
         {
-            PrintPreviewer previewer = ((MainForm)TopLevelControl).Previewer;
-            previewer.ShowPreview(printDocument, entryCountSource);
+            ((MainForm)TopLevelControl).Previewer.ShowPreview(printDocument, entryCountSource);
         }
 
         internal void ShowPrintDialog()
@@ -2069,7 +2057,7 @@ namespace torveTec.Filtering
 
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            // Set around each page so DrawItem__ skips screen-only rendering, then cleared so
+            // Set around each page so DrawReportItem skips screen-only rendering, then cleared so
             // screen painting returns to normal.
             IsPrinting = true;
             if (wdTabCtrl1.SelectedPageIndex == 0)
@@ -2086,8 +2074,7 @@ namespace torveTec.Filtering
             rc.Y -= ItemListing.ItemHeight * 2;
             rc.Height = ItemListing.ItemHeight;
             ItemStringFormat.Alignment = StringAlignment.Center;
-            string str = string.Format("Inventory - \tGrouping: {0}", Grouping.ToString());
-            e.Graphics.DrawString(str, Font, Brushes.Black, rc, ItemStringFormat);
+            e.Graphics.DrawString(string.Format("Inventory - \tGrouping: {0}", Grouping.ToString()), Font, Brushes.Black, rc, ItemStringFormat);
         }
 
         private void DrawFooter(PrintPageEventArgs e)
@@ -2112,8 +2099,8 @@ namespace torveTec.Filtering
             {
                 if (ItemListing.Columns[col].Visible)
                 {
-                    RectangleF rc = (RectangleF)ItemListing.GetColumnRectangle(col, e.MarginBounds);
-                    rc.Y = (float)y;
+                    RectangleF rc = ItemListing.GetColumnRectangle(col, e.MarginBounds);
+                    rc.Y = y;
                     rc.Height = ItemListing.ItemHeight;
 
                     ItemStringFormat.Alignment = ItemListing.Columns[col].TextAlign;
@@ -2140,7 +2127,7 @@ namespace torveTec.Filtering
                 y = top + row * height;
                 rc = new Rectangle(e.MarginBounds.Left, y, e.MarginBounds.Width, height);
                 DrawItemEventArgs ev = new DrawItemEventArgs(e.Graphics, Font, rc, rowPrintingIndex, DrawItemState.Default, ForeColor, Color.White);
-                DrawItem__(ev);
+                DrawReportItem(ev);
                 ++row;
                 ++rowPrintingIndex;
             }
@@ -2194,13 +2181,13 @@ namespace torveTec.Filtering
             e.HasMorePages = false;
         }
 
-        internal void ShowWarrantyDialog()
+        internal void ShowValuationTypeDialog()
         {
             WarrantyDialog cdf = new WarrantyDialog();
 
             if (cdf.ShowDialog() == DialogResult.OK)
             {
-                int vv = cdf.SelectedType;
+                int valuationType = cdf.SelectedType;
                 ArrayList al = new ArrayList();
                 PopulateItemIDList(al);
                 ((MainForm)TopLevelControl).IsLoading = true;
@@ -2209,7 +2196,7 @@ namespace torveTec.Filtering
                     InventoryDataSet.ItemsRow item = _DB.ItemsTable.FindByID(id);
                     if (item != null)
                     {
-                        item.VTYPE = (short)vv;
+                        item.VTYPE = (short)valuationType;
                     }
                 }
                 ((MainForm)TopLevelControl).IsLoading = false;

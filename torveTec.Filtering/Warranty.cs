@@ -48,7 +48,7 @@ namespace torveTec.Filtering
         /// Reads from the top-level MainForm, so this control works only while hosted directly in
         /// one; elsewhere the cast throws.
         /// </summary>
-        private int lvidWarranty
+        private int ManufWarrantyId
         {
             //fetch the non-changeable, ManufWarranty ID
             get { return ((MainForm) this.TopLevelControl).WarrantyPolicyId; }
@@ -63,10 +63,10 @@ namespace torveTec.Filtering
                 // LoadItems fills the list in view order.
                 int nIndex = (int) listCtrl1.SelectedIndices[0];
                 
-                return ((int) (m_dvWarranty[nIndex]["policy_id"]) == lvidWarranty);
+                return ((int) (m_dvWarranty[nIndex]["policy_id"]) == ManufWarrantyId);
             }
         }
-        private int SelectedWarrantyID
+        private int SelectedPolicyId
         {
             get
             {
@@ -90,7 +90,6 @@ namespace torveTec.Filtering
 
         internal void LoadItems (int ItemId)
         {
-            string     strColumn;
             int         nId;
 
             // Reset here and set again by AddManufWarranty, so after the load it is true only if
@@ -99,8 +98,7 @@ namespace torveTec.Filtering
             m_nItemId = ItemId;
             // ItemId is an int, so formatting it into the filter expression cannot inject other
             // expression text.
-            strColumn = string.Format("ITEM_ID = {0}", ItemId);
-            m_dvWarranty.RowFilter = strColumn;
+            m_dvWarranty.RowFilter = string.Format("ITEM_ID = {0}", ItemId);
 
             listCtrl1.Reset();
 
@@ -108,7 +106,7 @@ namespace torveTec.Filtering
             {
                 nId = (int) drvWarranty["POLICY_ID"];
 
-                if (nId == lvidWarranty)
+                if (nId == ManufWarrantyId)
                     AddManufWarranty();
                 else
                     AddWarranty (nId);
@@ -130,16 +128,15 @@ namespace torveTec.Filtering
 		    DateTime        dtToday;
             ListItem        tmpItem;
 
-            InventoryDataSet.PolicyRow krWarranty = m_Rec.PolicyTable.FindByID(nWarrId);
+            InventoryDataSet.PolicyRow policy = m_Rec.PolicyTable.FindByID(nWarrId);
  		
-            dtExpires  = krWarranty.EXPIRES;
+            dtExpires  = policy.EXPIRES;
   		
-            string[] x = {
-                                    krWarranty["NAME"].ToString(), 
-                                    krWarranty["TERM"].ToString(),
+            sListText = new string[] {
+                                    policy["NAME"].ToString(), 
+                                    policy["TERM"].ToString(),
                                     dtExpires.ToShortDateString()
                                         };
-            sListText = x;
 		
 			
 		    tmpItem = new WarrantyListItem(sListText);
@@ -160,25 +157,22 @@ namespace torveTec.Filtering
 		    DateTime    dtExpires;
 		    DateTime    dtToday;
             ListItem    tmpItem;
-            string      strColumn;
             DataRow[]   drManuf;
 
 
             // Records that this item already carries the manufacturer warranty; the Add dialog
             // receives the flag.
             m_bManufWarranty = true;
-            strColumn = string.Format("ITEM_ID = {0} AND POLICY_ID = {1}", m_nItemId, lvidWarranty);
-            drManuf = m_Rec.WarrantyTable.Select(strColumn);
+            drManuf = m_Rec.WarrantyTable.Select(string.Format("ITEM_ID = {0} AND POLICY_ID = {1}", m_nItemId, ManufWarrantyId));
 
             // Assumes this item has a row with the manufacturer policy id; an empty Select result
             // throws.
             dtExpires  = (System.DateTime) drManuf[0]["EXPIRES"];
   		
 
-            string[] x = {"Manufacturers Warranty", 
+            sListText = new string[] {"Manufacturers Warranty", 
                                     drManuf[0]["TERM"].ToString(), 
                                     dtExpires.ToShortDateString() };
-            sListText = x;
 		
 			
 		    tmpItem = new WarrantyListItem(sListText);
@@ -198,11 +192,11 @@ namespace torveTec.Filtering
         private void btnAdd_Click(object sender, EventArgs e)
         {
             DataRow drWarranty;
-            AddWarrantyForm kw = new AddWarrantyForm((MainForm)this.TopLevelControl, m_bManufWarranty);
+            AddWarrantyForm dialog = new AddWarrantyForm((MainForm)this.TopLevelControl, m_bManufWarranty);
 		    
-		    if (kw.ShowDialog(this) == DialogResult.OK)
+		    if (dialog.ShowDialog(this) == DialogResult.OK)
 		    {
-                int nWarrId = kw.PolicyId;
+                int nWarrId = dialog.PolicyId;
 
                 // A new item is committed first: its warranties need its row in the table.
                 ((MainForm)this.TopLevelControl).RaiseFileRequired();
@@ -214,10 +208,10 @@ namespace torveTec.Filtering
                 // stores its own TERM and EXPIRES instead of taking them from a policy record.
                 if (nWarrId == -1)
                 {
-                    nWarrId = lvidWarranty;
+                    nWarrId = ManufWarrantyId;
                     drWarranty["POLICY_ID"] = nWarrId;
-                    drWarranty["TERM"] = kw.Term;
-                    drWarranty["EXPIRES"] = kw.Expires;
+                    drWarranty["TERM"] = dialog.Term;
+                    drWarranty["EXPIRES"] = dialog.Expires;
                 }
 
                 // The row must be complete before Rows.Add so the ColumnChanged handler does not
@@ -227,7 +221,7 @@ namespace torveTec.Filtering
 
                 // The new item is appended directly rather than by reloading, so it lands at the
                 // end of the list; the view's row filter keeps it in the same position.
-                if (nWarrId == lvidWarranty)
+                if (nWarrId == ManufWarrantyId)
                     AddManufWarranty();
                 else
                     AddWarranty(nWarrId);
@@ -240,16 +234,16 @@ namespace torveTec.Filtering
         {
             if (IsManufWarranty)
             {
-                TermEditDialog kw = new TermEditDialog();
+                TermEditDialog dialog = new TermEditDialog();
                 int nIndex = (int) listCtrl1.SelectedIndices[0];
 
-                kw.Term = m_dvWarranty[nIndex]["TERM"].ToString();
-                kw.Expires = (System.DateTime) m_dvWarranty[nIndex]["EXPIRES"];
+                dialog.Term = m_dvWarranty[nIndex]["TERM"].ToString();
+                dialog.Expires = (System.DateTime) m_dvWarranty[nIndex]["EXPIRES"];
 
-                if (kw.ShowDialog(this) == DialogResult.OK)
+                if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    m_dvWarranty[nIndex]["TERM"] = kw.Term;
-                    m_dvWarranty[nIndex]["EXPIRES"] = kw.Expires;
+                    m_dvWarranty[nIndex]["TERM"] = dialog.Term;
+                    m_dvWarranty[nIndex]["EXPIRES"] = dialog.Expires;
                     // Setting TERM and EXPIRES already fires OnWarrantyColumnChanged, so the list
                     // is rebuilt up to three times here; each rebuild clears the selection.
                     this.LoadItems(this.m_nItemId);
@@ -258,7 +252,7 @@ namespace torveTec.Filtering
             else
             {
                 ((MainForm)this.TopLevelControl).Detail.GetPout().SetActivePage(3);
-                ((MainForm)this.TopLevelControl).Detail.GetPolicyManager().SelectPolicy(this.SelectedWarrantyID);
+                ((MainForm)this.TopLevelControl).Detail.GetPolicyManager().SelectPolicy(this.SelectedPolicyId);
             }
         }
         /// <summary>
@@ -316,7 +310,7 @@ namespace torveTec.Filtering
         }
         private void  listCtrl1_DrawItem(Object sender, System.Windows.Forms.DrawItemEventArgs e)
         {
-            WarrantyListItem lviDefault = (WarrantyListItem)listCtrl1.Items[e.Index];
+            WarrantyListItem item = (WarrantyListItem)listCtrl1.Items[e.Index];
 
             StringFormat  strFormat = new StringFormat();
             // Set the text description to be centered vertically
@@ -331,17 +325,17 @@ namespace torveTec.Filtering
 
             DrawBrush.Color = (e.State & DrawItemState.Selected) == DrawItemState.Selected ? listCtrl1.SelectionTextColor : listCtrl1.ForeColor;
 
-            e.Graphics.DrawString(lviDefault.Cells[0], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(0, e.Bounds), strFormat);		
-            e.Graphics.DrawString(lviDefault.Cells[1], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(1, e.Bounds), strFormat);		
+            e.Graphics.DrawString(item.Cells[0], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(0, e.Bounds), strFormat);		
+            e.Graphics.DrawString(item.Cells[1], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(1, e.Bounds), strFormat);		
 
             // With no expiry flag the brush keeps the text colour just set, so the third cell
             // draws like the others.
-            if (((int)lviDefault.Flags & (int)ItemFlag.BOLD_TEXT) == (int)ItemFlag.BOLD_TEXT)
+            if (((int)item.Flags & (int)ItemFlag.BOLD_TEXT) == (int)ItemFlag.BOLD_TEXT)
                 DrawBrush.Color = System.Drawing.Color.Red;
-            else if (((int)lviDefault.Flags & (int)ItemFlag.BOLD_YELLOW) == (int)ItemFlag.BOLD_YELLOW)
+            else if (((int)item.Flags & (int)ItemFlag.BOLD_YELLOW) == (int)ItemFlag.BOLD_YELLOW)
                 DrawBrush.Color = System.Drawing.Color.Orange;
 
-            e.Graphics.DrawString(lviDefault.Cells[2], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(2, e.Bounds), strFormat);		
+            e.Graphics.DrawString(item.Cells[2], this.Font, DrawBrush, listCtrl1.GetColumnRectangle(2, e.Bounds), strFormat);		
 
             strFormat.Dispose();
         }	
