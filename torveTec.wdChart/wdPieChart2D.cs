@@ -518,17 +518,17 @@ namespace torveTec.wdChart {
 
 			// Measuring needs a device context, so this creates the control's window handle if it
 			// does not exist yet.
-			Graphics Gg = Graphics.FromHwnd(this.Handle);
+			Graphics graphics = Graphics.FromHwnd(this.Handle);
 			try {
-				SizeF SizeX;
-				SizeX = Gg.MeasureString(Legend.Columns[0].Text, this.Font);
-				LenStrfNames = LenStrfNames > SizeX.Width ? LenStrfNames : SizeX.Width;
+				SizeF size;
+				size = graphics.MeasureString(Legend.Columns[0].Text, this.Font);
+				LenStrfNames = LenStrfNames > size.Width ? LenStrfNames : size.Width;
 
-				SizeX = Gg.MeasureString(Legend.Columns[1].Text, this.Font);
-				LenStrfPercent = LenStrfPercent > SizeX.Width ? LenStrfPercent : SizeX.Width;
+				size = graphics.MeasureString(Legend.Columns[1].Text, this.Font);
+				LenStrfPercent = LenStrfPercent > size.Width ? LenStrfPercent : size.Width;
 
-				SizeX = Gg.MeasureString(Legend.Columns[2].Text, this.Font);
-				LenStrfValue = LenStrfValue > SizeX.Width ? LenStrfValue : SizeX.Width;
+				size = graphics.MeasureString(Legend.Columns[2].Text, this.Font);
+				LenStrfValue = LenStrfValue > size.Width ? LenStrfValue : size.Width;
 
 				foreach (wdPieSlice Sp in Slices) {
 					// A zero total leaves every percent as NaN or infinity; DoSums also does
@@ -536,27 +536,27 @@ namespace torveTec.wdChart {
 					Sp.Percent = (float)(Sp.Value / total);
 
 					// Legend name
-					SizeX = Gg.MeasureString(Sp.Name, Font);
-					Sp.LenName = SizeX.Width;
-					HeightLines = SizeX.Height;
-					LenStrfNames = LenStrfNames > SizeX.Width ? LenStrfNames : SizeX.Width;
+					size = graphics.MeasureString(Sp.Name, Font);
+					Sp.LenName = size.Width;
+					HeightLines = size.Height;
+					LenStrfNames = LenStrfNames > size.Width ? LenStrfNames : size.Width;
 
 					// Value
 
 					string s1 = String.Format("{0:N}", Sp.Value);
 
-					SizeX = Gg.MeasureString( s1, this.Font );
+					size = graphics.MeasureString( s1, this.Font );
 				
-					Sp.LenValue = SizeX.Width;
-					LenStrfValue = LenStrfValue > SizeX.Width ? LenStrfValue : SizeX.Width;
+					Sp.LenValue = size.Width;
+					LenStrfValue = LenStrfValue > size.Width ? LenStrfValue : size.Width;
 				
 					// Percent
 					string s = String.Format("{0:P}", Sp.Percent);
-					SizeX = Gg.MeasureString( s, this.Font );
-					LenStrfPercent = LenStrfPercent > SizeX.Width ? LenStrfPercent : SizeX.Width;
+					size = graphics.MeasureString( s, this.Font );
+					LenStrfPercent = LenStrfPercent > size.Width ? LenStrfPercent : size.Width;
 				}
 			} finally {
-				if (Gg != null) Gg.Dispose();
+				if (graphics != null) graphics.Dispose();
 			}
 		}
 
@@ -613,15 +613,15 @@ namespace torveTec.wdChart {
 		
 		private void DisplaceSlice(wdPieSlice TheSlice) {
 
-			Matrix Vdm = new Matrix();
+			Matrix matrix = new Matrix();
 			
 			// The second argument only gates the offset against zero; the distance moved is always
 			// Displacement along the split angle.
-			SizeF Dsf = SliceOffset(TheSlice.SplitAngle, (float)0.1);
+			SizeF offset = SliceOffset(TheSlice.SplitAngle, (float)0.1);
 			
-			Vdm.Translate(Dsf.Width, Dsf.Height);
-			TheSlice.GetPath().Transform(Vdm);
-			Vdm.Dispose();
+			matrix.Translate(offset.Width, offset.Height);
+			TheSlice.GetPath().Transform(matrix);
+			matrix.Dispose();
 		}
 		
 		private SizeF SliceOffset(float splitAngle, float dPaths) {
@@ -663,10 +663,10 @@ namespace torveTec.wdChart {
 			if (NewSize || DisplaceSlices)	// Control may be resized to show/hide legend
 			{
 				ChartPanel.Location = new Point(this.Padding.Left, this.Padding.Top);
-				int wq;
-				wq = ClientSize.Height - this.Padding.Vertical;
+				int side;
+				side = ClientSize.Height - this.Padding.Vertical;
 
-				ChartPanel.Size = new Size(wq, wq);
+				ChartPanel.Size = new Size(side, side);
 				NewSize = false;
 			}
 
@@ -765,31 +765,31 @@ namespace torveTec.wdChart {
 			}
 		}
 
-		private void PieSliceWHiglight(wdPieSlice myCls) {
+		private void PieSliceWHiglight(wdPieSlice slice) {
 			if (Slices.Count > 1) {
-				SizeF Shsf = SliceOffset(myCls.SplitAngle, 1);
+				SizeF offset = SliceOffset(slice.SplitAngle, 1);
 				// Offsetting the gradient by the same amount as the path keeps the shading centred
 				// on the lifted slice.
-				mGradientRect.Offset((int)Shsf.Width, (int)Shsf.Height);
+				mGradientRect.Offset((int)offset.Width, (int)offset.Height);
 				
 				// keeping a larger shadow path gives the illusion that it is being lifted
 				mGradientRect.Inflate(1, 1);
 			}
 		}
 
-		private void PieSliceShadow(Graphics G, wdPieSlice myCls, int myIndex) {
+		private void PieSliceShadow(Graphics G, wdPieSlice slice, int myIndex) {
 			mGradientRect = ChartBounds;
 
-			if (myCls.GetPath() == null) return;
+			if (slice.GetPath() == null) return;
 
-			GraphicsPath SdGp = (GraphicsPath)myCls.GetPath().Clone();
+			GraphicsPath shadowPath = (GraphicsPath)slice.GetPath().Clone();
 
 			// The shadow offset is 3% of the chart width, e.g. 6 pixels for a 200 pixel wide
 			// chart, applied to both x and y.
-			int sdOf = (int)(ChartBounds.Width * 0.03);
+			int shadowOffset = (int)(ChartBounds.Width * 0.03);
 			Matrix mShMatrix = new Matrix();
-			mShMatrix.Translate(sdOf, sdOf);
-			SdGp.Transform(mShMatrix);
+			mShMatrix.Translate(shadowOffset, shadowOffset);
+			shadowPath.Transform(mShMatrix);
 			mShMatrix.Dispose();
 
 			
@@ -799,24 +799,24 @@ namespace torveTec.wdChart {
 			PieSliceColors[1] = Color.Gray;
 			PieSliceColors[2] = Color.DimGray;
 
-			mGradientRect.Offset(sdOf, sdOf);
+			mGradientRect.Offset(shadowOffset, shadowOffset);
 
 			PieSlicePositions[1] = 0.25f;
 			
 			if (myIndex == HilightIndex && DisplaceSlices && PieSlicesFound > 1)
-				PieSliceWHiglight(myCls);
+				PieSliceWHiglight(slice);
 
 			SliceBrush = null;
 
-			G.FillPath(SliceBrush, SdGp);
-			SdGp.Dispose();
+			G.FillPath(SliceBrush, shadowPath);
+			shadowPath.Dispose();
 		}
 
 		// Handle mouse events on the graphic.
 		private void PieChartSliceHilight ( object sender, MouseEventArgs e ) {
-			wdPieSlice myCls = SliceAt(new Point(e.X, e.Y));
+			wdPieSlice slice = SliceAt(new Point(e.X, e.Y));
 
-			int index = Slices.IndexOf(myCls);
+			int index = Slices.IndexOf(slice);
 
 			OnChartMouseMove(new ChartClickedEventArgs(index));
 
@@ -826,9 +826,9 @@ namespace torveTec.wdChart {
 				return;
 
 
-			if (myCls != null) {
+			if (slice != null) {
 				if (HilightIndex != index) {
-					string nameVal = String.Format("{0}\n{1:C} {2:P}", myCls.Name, myCls.Value, myCls.Percent);
+					string nameVal = String.Format("{0}\n{1:C} {2:P}", slice.Name, slice.Value, slice.Percent);
 					PieSliceTips.SetToolTip(ChartPanel, nameVal);
 				}
 
@@ -844,10 +844,10 @@ namespace torveTec.wdChart {
 		private void Panel_MouseDown(object sender, MouseEventArgs e) {
 			
 			if (e.Button == System.Windows.Forms.MouseButtons.Left) {
-				wdPieSlice myCls = SliceAt(new Point(e.X, e.Y));
+				wdPieSlice slice = SliceAt(new Point(e.X, e.Y));
 				ChartClickedEventArgs chev = new ChartClickedEventArgs();
-				if (myCls != null)
-					chev.Index = Slices.IndexOf(myCls);
+				if (slice != null)
+					chev.Index = Slices.IndexOf(slice);
 				else
 					chev.Index = -1;
 
@@ -861,13 +861,13 @@ namespace torveTec.wdChart {
 		private void Legend_DrawItem ( object sender, DrawItemEventArgs e ) {
 
 			// Format the alignment of the text in the 3 columns.
-			wdPieSlice myCls = Slices[e.Index] as wdPieSlice;
-			StringFormat SfY = new StringFormat();
+			wdPieSlice slice = Slices[e.Index] as wdPieSlice;
+			StringFormat format = new StringFormat();
 
-			SfY.Alignment = StringAlignment.Near;
-			SfY.LineAlignment = StringAlignment.Center;
-			SfY.FormatFlags = StringFormatFlags.NoWrap;
-			SfY.Trimming = StringTrimming.EllipsisCharacter;
+			format.Alignment = StringAlignment.Near;
+			format.LineAlignment = StringAlignment.Center;
+			format.FormatFlags = StringFormatFlags.NoWrap;
+			format.Trimming = StringTrimming.EllipsisCharacter;
 
 			// Draw the colored title sections.
 			// lots of alpha's to make sure we can really read it.
@@ -875,26 +875,26 @@ namespace torveTec.wdChart {
 			e.Graphics.FillRectangle(TextBrush, e.Bounds);
 
 			TextBrush.Color = Color.Black;
-			e.Graphics.DrawString(myCls.Name,
+			e.Graphics.DrawString(slice.Name,
 				Font, TextBrush,
-				this.Legend.GetColumnRectangle(0, e.Bounds), SfY);
+				this.Legend.GetColumnRectangle(0, e.Bounds), format);
 
 
 
 			// right align percentage and draw it.
-			SfY.Alignment = StringAlignment.Far;
+			format.Alignment = StringAlignment.Far;
 			// The percent column shows a plain number times 100, e.g. 0.253 becomes "25.30", with
 			// the header giving the % sign.
-			e.Graphics.DrawString(string.Format("{0:N}", myCls.Percent * 100),
+			e.Graphics.DrawString(string.Format("{0:N}", slice.Percent * 100),
 				Font, TextBrush,
-				Legend.GetColumnRectangle(1, e.Bounds), SfY);
+				Legend.GetColumnRectangle(1, e.Bounds), format);
 
 			// right align value and draw it
-			e.Graphics.DrawString(String.Format("{0:N}", myCls.Value),
+			e.Graphics.DrawString(String.Format("{0:N}", slice.Value),
 				Font, TextBrush,
-				this.Legend.GetColumnRectangle(2, e.Bounds), SfY);
+				this.Legend.GetColumnRectangle(2, e.Bounds), format);
 
-			SfY.Dispose();
+			format.Dispose();
 		}
 
 		// Draw the button that hides and closes the legend display or the glyphs if present.
@@ -902,11 +902,11 @@ namespace torveTec.wdChart {
 
 			if (Glyphs != null)	// use the Glyphs images in the button
 			{
-				Image xi;
+				Image glyph;
 				if (mShowLegend)
-					xi = Glyphs.Images[GlyphCloseIndex];
+					glyph = Glyphs.Images[GlyphCloseIndex];
 				else
-					xi = Glyphs.Images[GlyphOpenIndex];
+					glyph = Glyphs.Images[GlyphOpenIndex];
 
 
 				if (bLegBtnHvr)
@@ -915,11 +915,11 @@ namespace torveTec.wdChart {
 					ModulateThisImage(1f, 1f, 1f, 0.3f);
 
 				
-				pe.Graphics.DrawImage(xi,
+				pe.Graphics.DrawImage(glyph,
 							btnLegend.ClientRectangle,
 							0,
 							0,
-							xi.Width, xi.Height,
+							glyph.Width, glyph.Height,
 							GraphicsUnit.Pixel, imageAttributes);
 
 			}  else 	// use characters
@@ -1022,10 +1022,10 @@ namespace torveTec.wdChart {
 			ChartPanel.Location = new Point(this.Padding.Left, this.Padding.Top);
 				
 			// chart is a square panel
-			int ww = Math.Max(maxHeight - this.Padding.Vertical, Legend.ItemHeight * Legend.Items.Count);
-			ww = Math.Min(ww, maxWidth - lenWidth - this.Padding.Horizontal); // dont let panel overlap legend
+			int side = Math.Max(maxHeight - this.Padding.Vertical, Legend.ItemHeight * Legend.Items.Count);
+			side = Math.Min(side, maxWidth - lenWidth - this.Padding.Horizontal); // dont let panel overlap legend
 
-			ChartPanel.Size = new Size(ww, ww);
+			ChartPanel.Size = new Size(side, side);
 		}
 
 		private int PaintLegendForPrint(Graphics g) {
