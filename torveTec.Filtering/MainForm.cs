@@ -801,6 +801,7 @@ namespace torveTec.Filtering
 				// e.g. "10,20,800,600,0" gives location (10,20), size 800x600 and state Normal.
 				intFormData[i] = Math.Abs(Convert.ToInt32(formData[i]));
 			}
+			StartPosition = FormStartPosition.Manual;
 			this.Location = new Point(intFormData[0], intFormData[1]);
 			this.Size = new Size(intFormData[2], intFormData[3]);
 			this.WindowState = (FormWindowState)intFormData[4];

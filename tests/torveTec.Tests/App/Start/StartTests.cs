@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,7 +13,7 @@ namespace torveTec.Tests.App
     public class StartTests
     {
         [Fact]
-        public void FirstStartRecordsTheTrialAndWelcomeSetsTheDataFolder()
+        public void FirstStartRecordsTheTrialWelcomeSetsTheDataFolderAndARestartOpensWhereTheWindowWasLeft()
         {
             using (StartedApp app = new StartedApp())
             {
@@ -29,11 +30,13 @@ namespace torveTec.Tests.App
                 MenuStrip menus = app.Main.Controls.OfType<MenuStrip>().Single();
                 Assert.True(menus.Visible);
                 Assert.Equal(new[] { "File", "&Tools", "&Help" }, menus.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                app.Main.Location = new Point(100, 60);
 
                 app.Restart();
                 Assert.False(app.Saw("wdMsgBox"));
                 Assert.False(app.Saw("WelcomeDialog"));
                 Assert.Equal(folder, app.Main.PIOSettings.PioFolder);
+                Assert.Equal(new Point(100, 60), app.Main.Location);
             }
         }
 
